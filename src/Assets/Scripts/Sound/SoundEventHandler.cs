@@ -1,0 +1,5 @@
+using UnityEngine;
+
+
+
+public delegate void SoundEventHandler(SoundOne sender, bool isDestroy);

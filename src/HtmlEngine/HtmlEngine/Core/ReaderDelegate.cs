@@ -1,0 +1,7 @@
+namespace HTMLEngine.Core
+{
+    /// <summary>
+    /// 读取回调
+    /// </summary>
+    internal delegate bool ReaderDelegate(Reader reader);
+}

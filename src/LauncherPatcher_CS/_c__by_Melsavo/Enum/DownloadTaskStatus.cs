@@ -1,0 +1,11 @@
+namespace Downloader
+{
+    public enum DownloadTaskStatus
+    {
+        Paused,
+        Waiting,
+        Downloading,
+        Finished,
+        Failed
+    }
+}

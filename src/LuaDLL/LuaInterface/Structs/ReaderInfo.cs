@@ -1,0 +1,10 @@
+using System;
+
+namespace LuaInterface
+{
+    public struct ReaderInfo
+    {
+        public String chunkData;
+        public bool finished;
+    }
+}

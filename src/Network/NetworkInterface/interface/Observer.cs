@@ -1,0 +1,7 @@
+namespace LANRAREL.Common
+{
+    public interface Observer
+    {
+        void update(Observable o, object arg);
+    }
+}

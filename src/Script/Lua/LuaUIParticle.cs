@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+namespace LuaInterface
+{
+public class LuaUIParticle
+	{ 
+	public LuaUIParticle()
+	{
+	}
+	public static readonly Dictionary<Int64, System.Object > objs = LuaStatic.objs;
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int get_modelGameObject (IntPtr L)
+    {
+        UIParticle obj = Funcs.GetObj(L, 1) as UIParticle;
+		if (obj == null)
+		{
+			LuaStatic.traceback(L, "nullobj call");
+			LuaDLL.lua_error(L);
+			return 1;
+		}
+        if (obj.modelGameObject == null) LuaStatic.addGameObject2Lua(L, null, string.Empty);
+        else LuaStatic.addGameObject2Lua(L, obj.modelGameObject, "GameObject");
+        return 1;
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int set_modelGameObject (IntPtr L)
+	{
+        UIParticle obj = Funcs.GetObj(L, 1) as UIParticle;
+		if (obj == null)
+		{
+			LuaStatic.traceback(L, "nullobj call");
+			LuaDLL.lua_error(L);
+			return 1;
+		}
+		if (!LuaDLL.lua_isnil(L,2)) obj.modelGameObject =  (UnityEngine.GameObject)Funcs.GetObj(L,	 2);
+		else obj.modelGameObject = null;
+		return 0;
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int get_IsLayerChanglable (IntPtr L)
+    {
+        UIParticle obj = Funcs.GetObj(L, 1) as UIParticle;
+		if (obj == null)
+		{
+			LuaStatic.traceback(L, "nullobj call");
+			LuaDLL.lua_error(L);
+			return 1;
+		}
+        LuaDLL.lua_pushboolean(L, obj.IsLayerChanglable);
+        return 1;
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int get_mModel (IntPtr L)
+    {
+        UIParticle obj = Funcs.GetObj(L, 1) as UIParticle;
+		if (obj == null)
+		{
+			LuaStatic.traceback(L, "nullobj call");
+			LuaDLL.lua_error(L);
+			return 1;
+		}
+        if (obj.mModel == null) LuaStatic.addGameObject2Lua(L, null, string.Empty);
+        else LuaStatic.addGameObject2Lua(L, obj.mModel, "Transform");
+        return 1;
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int set_mModel (IntPtr L)
+	{
+        UIParticle obj = Funcs.GetObj(L, 1) as UIParticle;
+		if (obj == null)
+		{
+			LuaStatic.traceback(L, "nullobj call");
+			LuaDLL.lua_error(L);
+			return 1;
+		}
+		if (!LuaDLL.lua_isnil(L,2)) obj.mModel =  (UnityEngine.Transform)Funcs.GetObj(L,	 2);
+		else obj.mModel = null;
+		return 0;
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	public static int get_isnil(IntPtr L)
+	{
+		IntPtr p = LuaDLL.lua_touserdata(L, 1);
+		UIParticle uip=null;
+		object obj=null;
+		if (objs.TryGetValue(p.ToInt64(), out obj))
+		{
+			uip = (UIParticle)obj;
+			LuaDLL.lua_pushboolean(L, uip==null);
+		}
+		else
+		{
+			LuaDLL.lua_pushboolean(L, true);
+		}
+		return 1;
+	}
+	public static void Register(IntPtr L)
+	{
+		LuaDLL.lua_newtable(L);
+		LuaDLL.lua_pushstdcallcfunction(L, get_modelGameObject);
+		LuaDLL.lua_setfield(L, -2, "get_modelGameObject");
+		LuaDLL.lua_pushstdcallcfunction(L, set_modelGameObject);
+		LuaDLL.lua_setfield(L, -2, "set_modelGameObject");
+		LuaDLL.lua_pushstdcallcfunction(L, get_IsLayerChanglable);
+		LuaDLL.lua_setfield(L, -2, "get_IsLayerChanglable");
+		LuaDLL.lua_pushstdcallcfunction(L, get_mModel);
+		LuaDLL.lua_setfield(L, -2, "get_mModel");
+		LuaDLL.lua_pushstdcallcfunction(L, set_mModel);
+		LuaDLL.lua_setfield(L, -2, "set_mModel");
+		LuaDLL.lua_pushstdcallcfunction(L, get_isnil);
+		LuaDLL.lua_setfield(L, -2, "get_isnil");
+		LuaDLL.lua_pushstdcallcfunction(L, LuaStatic.removeGameObjectFrameCache);
+		LuaDLL.lua_setfield(L, -2, "unbind");
+		LuaDLL.lua_pushvalue(L, -1);
+		LuaDLL.lua_setglobal(L, "mtUIParticle");
+		LuaDLL.lua_newtable(L);
+		LuaDLL.lua_pushvalue(L, -2);
+		LuaDLL.lua_setfield(L, -2, "__index");
+		LuaDLL.lua_setglobal(L, "mtpUIParticle");
+		LuaDLL.lua_pop(L, 1);
+	}
+	public static void SetMtLink(IntPtr L)
+	{
+		LuaDLL.lua_getglobal(L, "mtUIParticle");
+		LuaDLL.lua_getglobal(L, "mtpUIWidget");
+		LuaDLL.lua_setmetatable(L,-2);
+		LuaDLL.lua_newtable(L);
+		LuaDLL.lua_pushstring(L, "UIParticle");
+		LuaDLL.lua_setfield(L, -2, "name");
+		LuaDLL.lua_pushstdcallcfunction(L, LuaStatic.GameObjectGC);
+		LuaDLL.lua_setfield(L, -2, "__gc");
+		LuaDLL.lua_newtable(L);
+		LuaDLL.lua_getglobal(L, "createcstable");
+		LuaDLL.lua_pushvalue(L, -4);
+		LuaDLL.lua_pushvalue(L, -4);
+		LuaDLL.lua_pushvalue(L, -4);
+		LuaDLL.lua_pcall(L, 3, 0, 0);
+		LuaDLL.lua_setmetatable(L, -2);
+		LuaDLL.lua_setglobal(L,"UIParticle");
+		LuaDLL.lua_pop(L, 1);
+	}
+}
+}

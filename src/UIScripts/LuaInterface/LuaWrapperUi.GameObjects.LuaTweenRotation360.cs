@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+
+namespace LuaInterface
+{
+    public class LuaTweenRotation360
+    {
+        public static readonly Dictionary<long, object> objs = LuaStatic.objs;
+
+        #region 定制functions
+        [MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
+        public static int get_isnil(IntPtr L)
+        {
+            IntPtr p = LuaDLL.lua_touserdata(L, 1);
+
+            TweenRotation360 obj = null;
+            object o = null;
+            if (objs.TryGetValue(p.ToInt64(), out o))
+            {
+                obj = (TweenRotation360)o;
+                LuaDLL.lua_pushboolean(L, obj == null);
+            }
+            else
+            {
+                LuaDLL.lua_pushboolean(L, true);
+            }
+            return 1;
+        }
+        #endregion
+
+		public static void Register(IntPtr L)
+		{
+			LuaDLL.lua_newtable(L);
+			LuaDLL.lua_pushstdcallcfunction(L, get_isnil);
+			LuaDLL.lua_setfield(L, -2, "get_isnil");
+            LuaDLL.lua_pushstdcallcfunction(L, LuaStatic.removeGameObjectFrameCache);
+            LuaDLL.lua_setfield(L, -2, "unbind");
+            LuaDLL.lua_pushvalue(L, -1);
+            LuaDLL.lua_setglobal(L, "mtTweenRotation360");
+            
+            LuaDLL.lua_newtable(L);
+            LuaDLL.lua_pushvalue(L, -2);
+            LuaDLL.lua_setfield(L, -2, "__index");
+            LuaDLL.lua_setglobal(L, "mtpTweenRotation360");
+            LuaDLL.lua_pop(L, 1);
+        }
+        
+        public static void SetMtLink(IntPtr L)
+        {
+			LuaDLL.lua_getglobal(L, "mtTweenRotation360");
+			LuaDLL.lua_getglobal(L, "mtpTweenRotation");
+			LuaDLL.lua_setmetatable(L, -2);
+            //add static table
+			LuaDLL.lua_newtable(L);
+            LuaDLL.lua_pushstring(L, "TweenRotation360");
+            LuaDLL.lua_setfield(L, -2, "name");
+            LuaDLL.lua_pushstdcallcfunction(L, LuaStatic.GameObjectGC);
+            LuaDLL.lua_setfield(L, -2, "__gc");
+			LuaDLL.lua_newtable(L);
+			LuaDLL.lua_getglobal(L, "createcstable");
+			LuaDLL.lua_pushvalue(L, -4);
+			LuaDLL.lua_pushvalue(L, -4);
+			LuaDLL.lua_pushvalue(L, -4);
+			LuaDLL.lua_pcall(L, 3, 0, 0);
+			LuaDLL.lua_setmetatable(L, -2);
+			LuaDLL.lua_setglobal(L, "TweenRotation360");
+			LuaDLL.lua_pop(L, 1);
+        }
+    }
+}

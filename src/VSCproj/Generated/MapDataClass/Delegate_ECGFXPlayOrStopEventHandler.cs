@@ -1,0 +1,1 @@
+public delegate void ECGFXPlayOrStopEventHandler(FxOne sender, FXEVENT_ENUM fxevent);

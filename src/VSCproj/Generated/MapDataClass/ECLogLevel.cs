@@ -1,0 +1,11 @@
+using System;
+
+public enum ECLogLevel
+{
+	None,
+	Exception,
+	Error,
+	Warning,
+	Log,
+	All
+}

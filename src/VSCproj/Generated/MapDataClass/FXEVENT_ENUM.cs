@@ -1,0 +1,5 @@
+public enum FXEVENT_ENUM
+{
+	PLAY,
+	STOP
+}

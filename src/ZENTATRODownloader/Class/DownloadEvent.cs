@@ -1,0 +1,5 @@
+namespace Downloader
+{
+    public delegate void DownloadProgressHandler(object sender, DownloadEventArgs e);
+ 
+}

@@ -1,0 +1,10 @@
+namespace Downloader
+{
+    public enum DownloadTaskErrorCode
+    {
+        Success,
+        NetworkError,
+        IOError,
+        Md5Dismatch
+    }
+}
