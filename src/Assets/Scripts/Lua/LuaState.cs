@@ -12,6 +12,7 @@ namespace LuaInterface
         public static int LUA_REGISTRYINDEX = -10000;
         public static int LUA_ENVIRONINDEX = -10001;
         public static int LUA_GLOBALSINDEX = -10002;
+        public static int LUA_MULTRET = -1;
     }
 
     public sealed class LUAREF

@@ -10,8 +10,6 @@ using RTVoiceClientLib;
 
 using LANRAREL;
 using GothicSpeech;
-using ECGame.ECZero;
-using ECGame.MessageQueue;
 
 #region DELEGATES
 public partial class GameLuaInterface
