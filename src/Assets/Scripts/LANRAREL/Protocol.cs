@@ -79,11 +79,6 @@ namespace LANRAREL
             m_type = type;
         }
 
-        public int getCommandType()
-        {
-            return m_type;
-        }
-
         public abstract void marshal(BinaryWriter bw);
 
         public Octets encode()
