@@ -183,17 +183,31 @@ namespace UnityEngine
         internal virtual void Message(string name)
         {
         }
+
+        // a copy starts its life anew: Awake, OnEnable and Start come again
+        internal override Component CloneInto(GameObject owner)
+        {
+            Behaviour copy = (Behaviour)base.CloneInto(owner);
+            copy.m_awoken = copy.m_started = copy.m_onEnableCalled = false;
+            MonoBehaviour mb = copy as MonoBehaviour;
+            if (mb != null)
+            {
+                mb.m_coroutines = new List<Coroutine>();
+                mb.m_invokes = new List<FrameDriver.InvokeCall>();
+            }
+            return copy;
+        }
     }
 
     public class MonoBehaviour : Behaviour
     {
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-        internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
-        internal readonly List<FrameDriver.InvokeCall> m_invokes = new List<FrameDriver.InvokeCall>();
+        internal List<Coroutine> m_coroutines = new List<Coroutine>();
+        internal List<FrameDriver.InvokeCall> m_invokes = new List<FrameDriver.InvokeCall>();
 
         public bool useGUILayout { get; set; }
 
-        static MethodInfo FindMethod(Type type, string name)
+        internal static MethodInfo FindMethod(Type type, string name)
         {
             Dictionary<string, MethodInfo> methods;
             lock (s_messages)
