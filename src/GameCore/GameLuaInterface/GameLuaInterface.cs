@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 using LuaInterface;
-using GameHero;
 
 public partial class GameLuaInterface
 {

@@ -1,5 +1,4 @@
 using UnityEngine; 
-using IMMessage;
 namespace gcloud_voice
 {
 	public enum GCloudVoiceErr

@@ -1,8 +1,5 @@
 using UnityEngine;
 using LuaInterface;
-using WGame;
-using WDE;
-using LSPE;
 
 public class CGLuaAttachWeapon : CGLuaEvent {
 

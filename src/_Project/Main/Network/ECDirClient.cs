@@ -1,7 +1,6 @@
 namespace LANRAREL
 {
     using LANRAREL.IO;
-    using Global;
     using UnityEngine;
 
     public class CommandList

@@ -2,14 +2,8 @@ using UnityEngine;
 using System;
 using LuaInterface;
 using System.Collections;
-#if UNITY_IPHONE
-using AppleAuth;
-#endif
-using BestHTTP.WebSocket;
-using RTVoiceClientLib;
 
 using LANRAREL;
-using GothicSpeech;
 
 #region DELEGATES
 public partial class GameLuaInterface

@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Global;
 
 public class ProgramUpdateYYB : MonoBehaviour
 {

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PatcherSpace;
-using Global;
 
 public static class ResourceUpdate
 {

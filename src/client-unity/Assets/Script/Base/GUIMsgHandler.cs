@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LuaInterface;
-using Slate;
 
 public class GUIMsgHandler : MonoBehaviour {
 

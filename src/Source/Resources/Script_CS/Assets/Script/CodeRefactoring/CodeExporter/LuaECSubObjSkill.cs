@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LuaInterface;
 using LuaStatic = LuaInterface.LuaStatic;
 using UnityEngine;
-using LitJson;
 
 namespace LuaInterface {
 public class LuaECSubObjSkill
