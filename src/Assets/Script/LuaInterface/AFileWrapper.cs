@@ -3,12 +3,30 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 // The game's file layer: reads a file whole into an unmanaged buffer that the Lua loaders hand to Lua.
+// A relative path is looked for in the preview folder, then in the pck folder (files of the packages laid out
+// loose), then taken as it is.
 public class AFileWrapper
 {
+    public static string PckDebugDir;
+    public static string PreviewDir;
+
+    static string Resolve(string path)
+    {
+        if (Path.IsPathRooted(path))
+            return path;
+        foreach (string dir in new string[] { PreviewDir, PckDebugDir })
+        {
+            if (!string.IsNullOrEmpty(dir) && File.Exists(Path.Combine(dir, path)))
+                return Path.Combine(dir, path);
+        }
+        return path;
+    }
+
     public static bool af_ReadFileAllBytes(string path, out IntPtr buf, out int size)
     {
         buf = IntPtr.Zero;
         size = 0;
+        path = Resolve(path);
         if (!File.Exists(path))
             return false;
         byte[] bytes = File.ReadAllBytes(path);
@@ -26,6 +44,6 @@ public class AFileWrapper
 
     public static string af_ReadAllText(string path)
     {
-        return File.ReadAllText(path);
+        return File.ReadAllText(Resolve(path));
     }
 }
