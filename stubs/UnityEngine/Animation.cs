@@ -362,6 +362,25 @@ namespace UnityEngine
             return true;
         }
 
+        // the old play modes: Mix blends the state in, Queue queues it, Stop plays it alone in its layer
+        public bool Play(AnimationPlayMode mode)
+        {
+            AnimationState s = DefaultState();
+            return s != null && Play(s.name, mode);
+        }
+
+        public bool Play(string animation, AnimationPlayMode mode)
+        {
+            if (mode == AnimationPlayMode.Queue)
+                return PlayQueued(animation) != null;
+            if (mode == AnimationPlayMode.Mix && this[animation] != null)
+            {
+                Blend(animation, 1f, 0f);
+                return true;
+            }
+            return Play(animation);
+        }
+
         // no fading is computed: the state takes over at once
         public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }

@@ -339,6 +339,12 @@ namespace UnityEngine
         public static void SetGlobalBuffer(string propertyName, ComputeBuffer buffer) { s_globals[propertyName] = buffer; }
         public static void SetGlobalTexGenMode(string propertyName, TexGenMode mode) { s_globals[propertyName] = mode; }
         public static void SetGlobalTextureMatrixName(string propertyName, string matrixName) { s_globals[propertyName] = matrixName; }
+        public static void SetGlobalColor(int nameID, Color color) { SetGlobalColor(IDToProperty(nameID), color); }
+        public static void SetGlobalVector(int nameID, Vector4 vec) { SetGlobalVector(IDToProperty(nameID), vec); }
+        public static void SetGlobalFloat(int nameID, float value) { SetGlobalFloat(IDToProperty(nameID), value); }
+        public static void SetGlobalInt(int nameID, int value) { SetGlobalInt(IDToProperty(nameID), value); }
+        public static void SetGlobalTexture(int nameID, Texture tex) { SetGlobalTexture(IDToProperty(nameID), tex); }
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 mat) { SetGlobalMatrix(IDToProperty(nameID), mat); }
         public static void WarmupAllShaders() { }
     }
 
@@ -495,7 +501,7 @@ namespace UnityEngine
         ExponentialSquared = 3
     }
 
-    public static class RenderSettings
+    public sealed class RenderSettings : Object
     {
         public static bool fog { get; set; }
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;

@@ -396,6 +396,7 @@ namespace UnityEngine
         public bool IsCreated() { return m_created; }
         public void Release() { m_created = false; }
         public void DiscardContents() { }
+        public void DiscardContents(bool discardColor, bool discardDepth) { }
         public void MarkRestoreExpected() { }
         public Vector2 GetTexelOffset() { return Vector2.zero; }
         public void SetGlobalShaderProperty(string propertyName) { Shader.SetGlobalTexture(propertyName, this); }
