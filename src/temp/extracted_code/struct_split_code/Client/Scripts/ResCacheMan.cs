@@ -30,6 +30,7 @@ public class ResCacheMan
             if (m_instance == null)
             {
                 m_instance = new ResCacheMan();
+                m_instance.Init();
             }
             return m_instance;
         }
