@@ -7,5 +7,6 @@ public enum ECLogLevel
 	Error,
 	Warning,
 	Log,
+	Info = Log,
 	All
 }
