@@ -101,11 +101,13 @@ namespace UnityEngine
         public static bool quitRequested { get; private set; }
         public static string lastOpenedURL { get; private set; }
 
-        internal static event Action<string, string, LogType> logHook;
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
 
         internal static void CallLogCallback(string condition, string stackTrace, LogType type)
         {
-            Action<string, string, LogType> hook = logHook;
+            LogCallback hook = logMessageReceived;
             if (hook != null)
                 hook(condition, stackTrace, type);
         }

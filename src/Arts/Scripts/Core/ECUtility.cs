@@ -65,7 +65,7 @@ public static class ECUtility
     public static bool CheckLinePointAvailable(Vector3 start, Vector3 end, ref Vector3 reached)
     {
         RaycastHit hit;
-        if (Physics.Linecast(start, end, out hit))
+        if (Blocked(start, end, out hit))
         {
             reached = hit.point;
             return false;
@@ -77,6 +77,13 @@ public static class ECUtility
     // the arc from first over second to third is free when both of its legs are
     public static bool CheckArcPointAvailable(Vector3 first, Vector3 second, Vector3 third)
     {
-        return !Physics.Linecast(first, second) && !Physics.Linecast(second, third);
+        RaycastHit hit;
+        return !Blocked(first, second, out hit) && !Blocked(second, third, out hit);
+    }
+
+    static bool Blocked(Vector3 from, Vector3 to, out RaycastHit hit)
+    {
+        Vector3 d = to - from;
+        return Physics.Raycast(from, d.normalized, out hit, d.magnitude);
     }
 }
