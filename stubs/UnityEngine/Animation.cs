@@ -90,16 +90,6 @@ namespace UnityEngine
         }
 
         public int length { get { return m_keys.Length; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
-
-        public int AddKey(float time, float value)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_keys);
-            list.Add(new Keyframe(time, value));
-            keys = list.ToArray();
-            return Array.FindIndex(m_keys, k => k.time == time);
-        }
 
         // Hermite interpolation between the keys, clamped outside them
         public float Evaluate(float time)
@@ -121,16 +111,6 @@ namespace UnityEngine
                 + (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
     }
 
     public sealed class AnimationEvent

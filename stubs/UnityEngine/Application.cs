@@ -54,8 +54,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; } = true;
         public float progress { get { return isDone ? 1f : 0f; } }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public static class Application
@@ -418,10 +416,6 @@ namespace UnityEngine
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
             return File.Exists(path) || File.Exists(Path.Combine(Application.streamingAssetsPath, path));
-        }
-
-        public static void Vibrate()
-        {
         }
     }
 

@@ -75,15 +75,11 @@ namespace UnityEngine
     public class Gyroscope
     {
         public bool enabled { get; set; }
-        public Vector3 rotationRate { get; set; }
-        public Quaternion attitude { get; set; } = Quaternion.identity;
     }
 
     public class Compass
     {
         public bool enabled { get; set; }
-        public float magneticHeading { get; set; }
-        public float trueHeading { get; set; }
     }
 
     public static class Input

@@ -5,9 +5,6 @@ namespace UnityEngine
 {
     public class PhysicMaterial : Object
     {
-        public float dynamicFriction { get; set; } = 0.6f;
-        public float staticFriction { get; set; } = 0.6f;
-        public float bounciness { get; set; }
     }
 
     public class Collider : Component
@@ -89,7 +86,6 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         internal override Bounds LocalBounds { get { return sharedMesh == null ? new Bounds() : sharedMesh.bounds; } }
     }
 
@@ -106,36 +102,24 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
     }
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool isKinematic { get; set; }
     }
 
     public class ConstantForce : Behaviour
     {
-        public Vector3 force { get; set; }
     }
 
     public class HingeJoint : Component
     {
-        public Rigidbody connectedBody { get; set; }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Vector3 origin, Vector3 direction)
         {
@@ -158,7 +142,8 @@ namespace UnityEngine
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
         }
 
-        // the nearest enabled collider of an active object on the layers of the mask whose world bounds the ray meets
+        // the nearest enabled collider of an active object on the layers of the mask whose world bounds the ray
+        // enters (a ray that starts inside a collider does not hit it, as in Unity)
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
@@ -175,7 +160,7 @@ namespace UnityEngine
                 {
                     float d;
                     Bounds b = c.bounds;
-                    if (!c.enabled || !b.IntersectRay(ray, out d) || d > best)
+                    if (!c.enabled || b.Contains(origin) || !b.IntersectRay(ray, out d) || d > best)
                         continue;
                     Vector3 p = ray.GetPoint(d);
                     best = d;

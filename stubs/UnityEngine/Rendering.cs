@@ -208,31 +208,22 @@ namespace UnityEngine
 
     public sealed class GUIText : GUIElement
     {
-        public string text { get; set; }
     }
 
     public sealed class GUITexture : GUIElement
     {
-        public Texture texture { get; set; }
     }
 
     public sealed class Light : Behaviour
     {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public sealed class ParticleEmitter : Component
     {
-        public bool emit { get; set; } = true;
     }
 
     public static class StaticBatchingUtility
@@ -413,6 +404,7 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color) { m_props[propertyName] = color; }
         public void SetColor(int nameID, Color color) { SetColor(Shader.IDToProperty(nameID), color); }
+
         public Color GetColor(string propertyName)
         {
             object v;
@@ -459,7 +451,6 @@ namespace UnityEngine
 
         public void EnableKeyword(string keyword) { m_keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { m_keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_keywords.Contains(keyword); }
         public bool SetPass(int pass) { return pass >= 0 && pass < passCount; }
 
         public void CopyPropertiesFromMaterial(Material mat)

@@ -44,13 +44,6 @@ namespace UnityEngine
         sRGB = 2
     }
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
     public enum TextureWrapMode
     {
         Repeat = 0,
@@ -61,10 +54,7 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
     }
 
     public sealed class Texture2D : Texture
@@ -94,6 +84,13 @@ namespace UnityEngine
         public override int width { get { return m_width; } }
         public override int height { get { return m_height; } }
         public TextureFormat format { get; private set; }
+
+        protected override Object CloneObject()
+        {
+            Texture2D copy = (Texture2D)base.CloneObject();
+            copy.m_pixels = (Color[])m_pixels.Clone();
+            return copy;
+        }
 
         public int mipmapCount
         {
