@@ -1,6 +1,5 @@
 using UnityEngine;
 using LuaInterface;
-using LSPE;
 
 public class AnimEvent : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using LuaInterface;
-using WGame;
 using WDE;
-using LSPE;
 
 public class CGLuaAttachWeapon : CGLuaEvent {
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void OnBehaviorFinsh();
+public delegate void OnBehaviorFinsh(BehaviorFinishState FinishState);
 
 /*************** ECBehavior +  ******************/
 //每个逻辑行为，必须要制定一个类型
@@ -20,6 +20,8 @@ public enum BehaviorType
     HPMove,
     CameraMotion,
     CameraLookAt,
+    Move,
+    Turn,
     //Invalid，用于处理Behavior的缓存机制
     Invalid
 }
@@ -64,7 +66,7 @@ public abstract class ECBehavior
 //如果设计是每个怪物只缓存自己的 ECBehavior 的话，这 ECBehavior 将被释放到 orc 的缓存中
 public class ECBehaviorCache
 {
-    private static int[] MaxCacheNum ={ 100, 2, 2, 0, 0, 0, 0, 0 };
+    private static int[] MaxCacheNum ={ 100, 2, 2, 0, 0, 0, 0, 0, 0 };
     LinkedList<ECBehavior>[] m_cache = new LinkedList<ECBehavior>[(int)BehaviorType.Invalid];
 
     private ECBehaviorCache()
