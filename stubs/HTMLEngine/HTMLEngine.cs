@@ -1,0 +1,14 @@
+// Stand-in for the HTML Engine text library (parts of it sit in src/___HTML-Engine and src/HtmlEngine): PoolableObject and Reader.
+namespace HTMLEngine
+{
+    internal abstract class PoolableObject
+    {
+    }
+}
+
+namespace HTMLEngine.Core
+{
+    internal class Reader
+    {
+    }
+}
