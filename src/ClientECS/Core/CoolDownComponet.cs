@@ -1,29 +1,5 @@
 using UnityEngine;
 
-//一个冷却: 设置时记下剩余时间, 之后随游戏时间减少
-public class CoolDownItem
-{
-    float m_curTime;
-    float m_setTime;
-    public float MaxTime;
-
-    public CoolDownItem(float curTime, float maxTime)
-    {
-        CurTime = curTime;
-        MaxTime = maxTime;
-    }
-
-    public float CurTime
-    {
-        get { return Mathf.Max(0.0f, m_curTime - (Time.time - m_setTime)); }
-        set
-        {
-            m_curTime = value;
-            m_setTime = Time.time;
-        }
-    }
-}
-
 //技能图标上的冷却遮罩: 按 ECTimeManager 里 CDIndex 号冷却填充 UISprite, 冷却结束时隐藏自己并调用 onOver
 public class CoolDownComponet : MonoBehaviour
 {

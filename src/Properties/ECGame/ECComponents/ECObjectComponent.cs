@@ -3,15 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 
-//移动协议里的移动标志
-[Flags]
-public enum GP_MOVE_FLAG
-{
-    GP_MOVE_NONE = 0,
-    GP_MOVE_WALK = 0x0001,
-    GP_MOVE_STOP = 0x0100,
-}
-
 //服务器移动通知(PTC_OBJECTMOVE)的 move_mode 标志
 public enum MoveFlag
 {
@@ -333,9 +324,9 @@ public class ECObjectComponent : MonoBehaviour
     #endregion
 
     #region timers
-    public int AddTimer(float ttl, bool loop, int callbackRef, int endCallbackRef)
+    public int AddTimer(float ttl, bool bOnce, int callbackRef, int endCallbackRef)
     {
-        return m_TimerList.AddTimer(ttl, loop, callbackRef, endCallbackRef);
+        return m_TimerList.AddTimer(ttl, bOnce, callbackRef, endCallbackRef);
     }
 
     public void RemoveTimer(int id)

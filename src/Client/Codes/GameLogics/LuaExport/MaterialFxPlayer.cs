@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 //一个材质特效 (如受击闪白、冰冻): 播放时模型的每个材质换成 material
-public class MaterialFxV2 : ScriptableObject
+public class MaterialFxV2 : Object
 {
     public Material material;
 }
