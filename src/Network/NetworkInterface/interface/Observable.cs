@@ -1,46 +1,9 @@
-using System.Collections.Generic;
-
 namespace LANRAREL.Common
 {
-    //被观察者: 有变化时通知登记的 Observer
+    /// <summary>
+    /// 被观察者：Observer.update 的第一个参数；游戏中没有登记观察者的代码，所以只有类型本身
+    /// </summary>
     public class Observable
     {
-        List<Observer> observers = new List<Observer>();
-        bool changed = false;
-
-        public void addObserver(Observer o)
-        {
-            if (o != null && !observers.Contains(o))
-                observers.Add(o);
-        }
-
-        public void deleteObserver(Observer o)
-        {
-            observers.Remove(o);
-        }
-
-        public int countObservers()
-        {
-            return observers.Count;
-        }
-
-        protected void setChanged()
-        {
-            changed = true;
-        }
-
-        public bool hasChanged()
-        {
-            return changed;
-        }
-
-        public void notifyObservers(object arg)
-        {
-            if (!changed)
-                return;
-            changed = false;
-            foreach (Observer o in observers.ToArray())
-                o.update(this, arg);
-        }
     }
 }
