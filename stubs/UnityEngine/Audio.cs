@@ -41,6 +41,31 @@ namespace UnityEngine
         {
             return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
         }
+
+        float[] m_data;
+
+        public bool GetData(float[] data, int offsetSamples)
+        {
+            for (int i = 0; i < data.Length; ++i)
+            {
+                int j = offsetSamples * channels + i;
+                data[i] = m_data != null && j >= 0 && j < m_data.Length ? m_data[j] : 0f;
+            }
+            return true;
+        }
+
+        public bool SetData(float[] data, int offsetSamples)
+        {
+            if (m_data == null)
+                m_data = new float[samples * channels];
+            for (int i = 0; i < data.Length; ++i)
+            {
+                int j = offsetSamples * channels + i;
+                if (j >= 0 && j < m_data.Length)
+                    m_data[j] = data[i];
+            }
+            return true;
+        }
     }
 
     public sealed class AudioSource : Behaviour

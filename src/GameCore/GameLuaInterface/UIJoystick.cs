@@ -21,7 +21,10 @@ public class UIJoystick : MonoBehaviour
 
     void OnDrag(Vector2 delta)
     {
-        SetOffset(Vector2.ClampMagnitude(m_offset + delta, radius));
+        Vector2 offset = m_offset + delta;
+        if (offset.magnitude > radius)
+            offset = offset.normalized * radius;
+        SetOffset(offset);
     }
 
     void SetOffset(Vector2 offset)
