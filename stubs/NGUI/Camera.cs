@@ -374,7 +374,7 @@ public class UICamera : MonoBehaviour
         else if (useMouse)
             ProcessMouse();
         ProcessOthers();
-        if (useMouse && mTooltip != null && mTooltipTime != 0f && (mTooltipTime < RealTime.time || Input.GetKey(KeyCode.LeftShift)))
+        if (useMouse && mTooltip != null && mTooltipTime != 0f && mTooltipTime < RealTime.time)
             ShowTooltip(true);
         current = null;
         currentTouchID = -100;

@@ -1492,9 +1492,10 @@ public class UIGrid : UIWidgetContainer
             sv.UpdateScrollbars(true);
     }
 
-    // the game's own: scrolls the panel so that the child is in view
-    public void DragToMakeVisible(Transform child, float padding)
+    // the game's own: scrolls the panel so that the child at index is in view
+    public void DragToMakeVisible(int index, float padding)
     {
+        Transform child = GetChild(index);
         if (mPanel == null)
             mPanel = NGUITools.FindInParents<UIPanel>(gameObject);
         UIScrollView sv = mPanel != null ? mPanel.GetComponent<UIScrollView>() : null;
@@ -1529,6 +1530,8 @@ public class UITable : UIWidgetContainer
     public bool center;
     public Bounds mTotalBounds;
     public bool mTotalBoundsValid;
+    // the game's own switch: children's bounds taken from all their widgets, not only the child's own
+    public bool RecursiveCalcBounds = true;
     protected bool mReposition;
 
     public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
@@ -1554,9 +1557,14 @@ public class UITable : UIWidgetContainer
         }
     }
 
-    // the bounds of a child's widgets in the child's own space
-    public Bounds RecursiveCalcBounds(Transform t)
+    // the bounds of a child's widgets (or its own widget only) in the child's own space
+    Bounds ChildBounds(Transform t)
     {
+        if (!RecursiveCalcBounds)
+        {
+            UIWidget w = t.GetComponent<UIWidget>();
+            return w != null ? w.CalculateBounds() : new Bounds(Vector3.zero, Vector3.zero);
+        }
         return NGUIMath.CalculateRelativeWidgetBounds(t, t, !hideInactive);
     }
 
@@ -1585,7 +1593,7 @@ public class UITable : UIWidgetContainer
         float[] rowHeight = new float[Math.Max(rows, 1)];
         for (int i = 0; i < list.Count; ++i)
         {
-            Bounds b = RecursiveCalcBounds(list[i]);
+            Bounds b = ChildBounds(list[i]);
             Vector3 scale = list[i].localScale;
             b.min = Vector3.Scale(b.min, scale);
             b.max = Vector3.Scale(b.max, scale);

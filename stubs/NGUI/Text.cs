@@ -1319,7 +1319,8 @@ public class UIInput : MonoBehaviour
     [Obsolete("Use UIInput.isSelected instead")]
     public bool selected { get { return isSelected; } set { isSelected = value; } }
 
-    public bool isFull { get { return characterLimit > 0 && mValue.Length >= characterLimit; } }
+    // the game's own flag, kept as set
+    public bool isFull { get; set; }
 
     public int cursorPosition
     {

@@ -122,7 +122,7 @@ public static class NGUITools
         if (box == null)
             return;
         Bounds b = NGUIMath.CalculateRelativeWidgetBounds(box.transform, box.transform, considerInactive);
-        box.offset = new Vector2(b.center.x, b.center.y);
+        box.center = new Vector2(b.center.x, b.center.y);
         box.size = new Vector2(b.size.x, b.size.y);
     }
 
@@ -865,6 +865,12 @@ public class PropertyReference
         return false;
     }
 
+    public void Set(Component target, string fieldName)
+    {
+        this.target = target;
+        name = fieldName;
+    }
+
     public void Clear()
     {
         target = null;
@@ -971,7 +977,7 @@ public class PropertyBinding : MonoBehaviour
 }
 
 // time that ignores Time.timeScale: the frame driver's unscaled clock
-public static class RealTime
+public class RealTime : MonoBehaviour
 {
     public static float time { get { return Time.unscaledTime; } }
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }

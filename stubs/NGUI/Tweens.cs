@@ -470,20 +470,21 @@ public class TweenPosition : UITweener
     public Vector3 to;
     public bool worldSpace;
 
-    public Transform cachedTransform { get { return transform; } }
+    Transform mTrans;
+    public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } set { mTrans = value; } }
 
     [Obsolete("Use 'value' instead")]
     public Vector3 position { get { return value; } set { this.value = value; } }
 
     public Vector3 value
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
+        get { return worldSpace ? cachedTransform.position : cachedTransform.localPosition; }
         set
         {
             if (worldSpace)
-                transform.position = value;
+                cachedTransform.position = value;
             else
-                transform.localPosition = value;
+                cachedTransform.localPosition = value;
         }
     }
 
@@ -627,9 +628,10 @@ public class TweenScale : UITweener
     public bool updateTable;
     UITable mTable;
 
-    public Transform cachedTransform { get { return transform; } }
+    Transform mTrans;
+    public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } set { mTrans = value; } }
 
-    public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+    public Vector3 value { get { return cachedTransform.localScale; } set { cachedTransform.localScale = value; } }
 
     [Obsolete("Use 'value' instead")]
     public Vector3 scale { get { return value; } set { this.value = value; } }
@@ -672,12 +674,13 @@ public class TweenRotation : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Transform cachedTransform { get { return transform; } }
+    Transform mTrans;
+    public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } set { mTrans = value; } }
 
     [Obsolete("Use 'value' instead")]
     public Quaternion rotation { get { return value; } set { this.value = value; } }
 
-    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
+    public Quaternion value { get { return cachedTransform.localRotation; } set { cachedTransform.localRotation = value; } }
 
     protected override void OnUpdate(float factor, bool isFinished)
     {

@@ -660,7 +660,8 @@ public class UIWidget : UIRect
             gameObject.layer = mPanel.gameObject.layer;
     }
 
-    public bool IsLayerChanglable() { return mPanel == null || mPanel.gameObject.layer == gameObject.layer; }
+    // the game's own: whether the widget's layer may differ from its panel's
+    public bool IsLayerChanglable { get { return mPanel == null || mPanel.gameObject.layer == gameObject.layer; } }
 
     public UIPanel CreatePanel()
     {
