@@ -784,15 +784,17 @@ public class ByteReader
 [Serializable]
 public class PropertyReference
 {
-    public Component target { get; set; }
-    public string name { get; set; }
+    Component mTarget;
+    string mName;
+
+    public Component target { get { return mTarget; } set { mTarget = value; Reset(); } }
+    public string name { get { return mName; } set { mName = value; Reset(); } }
 
     public PropertyReference() { }
 
     public PropertyReference(Component target, string fieldName)
     {
-        this.target = target;
-        name = fieldName;
+        Set(target, fieldName);
     }
 
     const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -810,8 +812,21 @@ public class PropertyReference
         }
     }
 
-    FieldInfo Field { get { return isValid ? target.GetType().GetField(name, Flags) : null; } }
-    PropertyInfo Property { get { return isValid ? target.GetType().GetProperty(name, Flags) : null; } }
+    FieldInfo mField;
+    PropertyInfo mProperty;
+    bool mCached;
+
+    void Cache()
+    {
+        if (mCached || !isValid)
+            return;
+        mCached = true;
+        mField = target.GetType().GetField(name, Flags);
+        mProperty = mField == null ? target.GetType().GetProperty(name, Flags) : null;
+    }
+
+    FieldInfo Field { get { Cache(); return mField; } }
+    PropertyInfo Property { get { Cache(); return mProperty; } }
 
     public Type GetPropertyType()
     {
@@ -869,15 +884,23 @@ public class PropertyReference
     {
         this.target = target;
         name = fieldName;
+        Reset();
     }
 
     public void Clear()
     {
         target = null;
         name = null;
+        Reset();
     }
 
-    public void Reset() { }
+    // forgets the field or property found, so the next use looks it up again
+    public void Reset()
+    {
+        mCached = false;
+        mField = null;
+        mProperty = null;
+    }
 
     public override string ToString()
     {

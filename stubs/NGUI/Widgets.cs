@@ -1108,7 +1108,15 @@ public class UISprite : UIWidget
             UISpriteData sp = GetAtlasSprite();
             return sp == null ? Vector4.zero : new Vector4(sp.borderLeft, sp.borderBottom, sp.borderRight, sp.borderTop);
         }
-        set { }
+        set
+        {
+            UISpriteData sp = GetAtlasSprite();
+            if (sp != null)
+            {
+                sp.SetBorder(Mathf.RoundToInt(value.x), Mathf.RoundToInt(value.y), Mathf.RoundToInt(value.z), Mathf.RoundToInt(value.w));
+                MarkAsChanged();
+            }
+        }
     }
 
     public override int minWidth
