@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Unity is the host and is not rebuilt here.
-// The value types compute for real: Vector2/3/4 and Mathf.
+// The value types compute for real: Vector2/3/4, Mathf and Random.
 using System;
 
 namespace UnityEngine
@@ -96,6 +96,16 @@ namespace UnityEngine
         }
 
         public static bool IsPowerOfTwo(int value) { return value > 0 && (value & (value - 1)) == 0; }
+    }
+
+    public static class Random
+    {
+        static readonly System.Random s_random = new System.Random();
+
+        public static float Range(float min, float max)
+        {
+            return min + (float)s_random.NextDouble() * (max - min);
+        }
     }
 
     public struct Vector2

@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 using LuaInterface;
+using ThreadPriority = System.Threading.ThreadPriority;
 
 public partial class GameLuaInterface
 {

@@ -81,7 +81,7 @@ namespace LuaInterface
 			}
 			//lua table to Set
 			obj.ItemList = new List<ECMallCatalogItem>();
-			for (var n = LuaDLL.lua_objlen(L, 2), i = 0; i < n; ++i)
+			for (int n = LuaDLL.lua_objlen(L, 2), i = 0; i < n; ++i)
 			{
 				ECMallCatalogItem v = null;
 				LuaDLL.lua_pushinteger(L, i + 1);

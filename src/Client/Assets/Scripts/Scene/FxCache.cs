@@ -39,7 +39,7 @@ public class FxCache : MonoBehaviour {
     public void InitWithPrefab(string name) {
         m_name = name;
 
-        AssetUtility.ResourceManager.AsyncLoadResourceAndCleanUp(name, major_part: false, isKeepInMemory: false, callBack: delegate (UnityEngine.Object asset) {
+        AssetUtility.ResourceManager.AsyncLoadResourceAndCleanUp(name, false, false, delegate (UnityEngine.Object asset) {
 
             //这个时候加载完毕
             m_asset = asset as GameObject;
