@@ -90,16 +90,6 @@ namespace UnityEngine
         }
 
         public int length { get { return m_keys.Length; } }
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
-
-        public int AddKey(float time, float value)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_keys);
-            list.Add(new Keyframe(time, value));
-            keys = list.ToArray();
-            return Array.FindIndex(m_keys, k => k.time == time);
-        }
 
         // Hermite interpolation between the keys, clamped outside them
         public float Evaluate(float time)
@@ -121,16 +111,6 @@ namespace UnityEngine
                 + (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * dt * k1.inTangent;
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
     }
 
     public sealed class AnimationEvent
@@ -360,6 +340,25 @@ namespace UnityEngine
             }
             Start(s, mode, 1f);
             return true;
+        }
+
+        // the old play modes: Mix blends the state in, Queue queues it, Stop plays it alone in its layer
+        public bool Play(AnimationPlayMode mode)
+        {
+            AnimationState s = DefaultState();
+            return s != null && Play(s.name, mode);
+        }
+
+        public bool Play(string animation, AnimationPlayMode mode)
+        {
+            if (mode == AnimationPlayMode.Queue)
+                return PlayQueued(animation) != null;
+            if (mode == AnimationPlayMode.Mix && this[animation] != null)
+            {
+                Blend(animation, 1f, 0f);
+                return true;
+            }
+            return Play(animation);
         }
 
         // no fading is computed: the state takes over at once

@@ -208,31 +208,22 @@ namespace UnityEngine
 
     public sealed class GUIText : GUIElement
     {
-        public string text { get; set; }
     }
 
     public sealed class GUITexture : GUIElement
     {
-        public Texture texture { get; set; }
     }
 
     public sealed class Light : Behaviour
     {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public sealed class ParticleEmitter : Component
     {
-        public bool emit { get; set; } = true;
     }
 
     public static class StaticBatchingUtility
@@ -339,6 +330,12 @@ namespace UnityEngine
         public static void SetGlobalBuffer(string propertyName, ComputeBuffer buffer) { s_globals[propertyName] = buffer; }
         public static void SetGlobalTexGenMode(string propertyName, TexGenMode mode) { s_globals[propertyName] = mode; }
         public static void SetGlobalTextureMatrixName(string propertyName, string matrixName) { s_globals[propertyName] = matrixName; }
+        public static void SetGlobalColor(int nameID, Color color) { SetGlobalColor(IDToProperty(nameID), color); }
+        public static void SetGlobalVector(int nameID, Vector4 vec) { SetGlobalVector(IDToProperty(nameID), vec); }
+        public static void SetGlobalFloat(int nameID, float value) { SetGlobalFloat(IDToProperty(nameID), value); }
+        public static void SetGlobalInt(int nameID, int value) { SetGlobalInt(IDToProperty(nameID), value); }
+        public static void SetGlobalTexture(int nameID, Texture tex) { SetGlobalTexture(IDToProperty(nameID), tex); }
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 mat) { SetGlobalMatrix(IDToProperty(nameID), mat); }
         public static void WarmupAllShaders() { }
     }
 
@@ -407,6 +404,7 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color) { m_props[propertyName] = color; }
         public void SetColor(int nameID, Color color) { SetColor(Shader.IDToProperty(nameID), color); }
+
         public Color GetColor(string propertyName)
         {
             object v;
@@ -453,7 +451,6 @@ namespace UnityEngine
 
         public void EnableKeyword(string keyword) { m_keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { m_keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_keywords.Contains(keyword); }
         public bool SetPass(int pass) { return pass >= 0 && pass < passCount; }
 
         public void CopyPropertiesFromMaterial(Material mat)
@@ -495,7 +492,7 @@ namespace UnityEngine
         ExponentialSquared = 3
     }
 
-    public static class RenderSettings
+    public sealed class RenderSettings : Object
     {
         public static bool fog { get; set; }
         public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
