@@ -8,15 +8,15 @@ namespace LuaInterface
     public class LuaGVoice
     {
         static IntPtr s_L;
-        static int s_joinRef = -2;
-        static int s_quitRef = -2;
+        static int s_joinRef = LUAREF.LUA_NOREF;
+        static int s_quitRef = LUAREF.LUA_NOREF;
 
         static int SetRef(IntPtr L, int oldRef)
         {
             LuaDLL.luaL_unref(L, LuaIndexes.LUA_REGISTRYINDEX, oldRef);
             if (!LuaDLL.lua_isfunction(L, 1))
             {
-                return -2;
+                return LUAREF.LUA_NOREF;
             }
             LuaDLL.lua_pushvalue(L, 1);
             return LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
