@@ -130,6 +130,22 @@ public class UIButtonColor : UIWidgetContainer
 }
 
 // a button: click runs onClick, a disabled one shows disabledColor
+public class UIButtonActivate : MonoBehaviour
+{
+}
+
+public class UIKeyBinding : MonoBehaviour
+{
+}
+
+public class UISnapshotPoint : MonoBehaviour
+{
+}
+
+public class UISoundVolume : MonoBehaviour
+{
+}
+
 public class UIButton : UIButtonColor
 {
     public static UIButton current;

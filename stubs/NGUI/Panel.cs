@@ -750,7 +750,11 @@ public class UIProgressBar : UIWidgetContainer
     protected virtual void Start() { ForceUpdate(); }
 }
 
-public class UIScrollBar : UIProgressBar
+public class UISlider : UIProgressBar
+{
+}
+
+public class UIScrollBar : UISlider
 {
     protected float mSize = 1f;
 

@@ -309,6 +309,10 @@ public static class NGUIText
     }
 }
 
+public class BMGlyph
+{
+}
+
 public class BMFont
 {
     public int charSize = 16;

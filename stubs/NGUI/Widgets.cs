@@ -1023,7 +1023,11 @@ public class UIAtlas : MonoBehaviour
     }
 }
 
-public class UISprite : UIWidget
+public class UIBasicSprite : UIWidget
+{
+}
+
+public class UISprite : UIBasicSprite
 {
     public enum Type
     {
@@ -1156,13 +1160,13 @@ public class UISprite : UIWidget
     }
 }
 
-public class UITexture : UIWidget
+public class UITexture : UIBasicSprite
 {
     public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     public bool premultipliedAlpha;
 }
 
-public class UI2DSprite : UIWidget
+public class UI2DSprite : UIBasicSprite
 {
     Sprite mSprite;
     public bool premultipliedAlpha;
