@@ -1,5 +1,6 @@
 using UnityEngine;
 using LuaInterface;
+using WDE;
 
 public class CGLuaAttachWeapon : CGLuaEvent {
 
