@@ -8,6 +8,7 @@ using System.IO;
 using LuaInterface;
 
 using AssetUtility;
+using PatcherSpace;
 
 public static class EntryPointParam
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Security.Cryptography;
 using PatcherSpace;
 
+namespace PatcherSpace {
 public class GameUpdateManager {
 	private const string IMPORT_NAME = "AzureMobile";
 
@@ -168,6 +169,7 @@ public class GameUpdateManager {
 	{
 		return EntryPointCache.IsJustResumed();
 	}
+}
 }
 
 

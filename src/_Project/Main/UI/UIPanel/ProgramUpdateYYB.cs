@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using PatcherSpace;
 
 public class ProgramUpdateYYB : MonoBehaviour
 {
