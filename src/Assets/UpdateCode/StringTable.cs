@@ -19,7 +19,7 @@ namespace PatcherSpace
 			m_stringMap = new Dictionary<string, string>();
 			try 
 			{
-				SecurityElement doc = SecurityElement.FromString(content);
+				SecurityElement doc = SecurityXml.FromString(content);
 				
 				SecurityElement root = doc;
 				if (root == null)

@@ -17,7 +17,7 @@ namespace PatcherSpace
                 if (s_root == null)
                 {
                     TextAsset asset = Resources.Load("PlatformConfig") as TextAsset;
-                    s_root = SecurityElement.FromString(asset != null ? asset.text : "<platform />");
+                    s_root = SecurityXml.FromString(asset != null ? asset.text : "<platform />");
                 }
                 return s_root;
             }

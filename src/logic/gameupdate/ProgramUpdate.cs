@@ -369,7 +369,7 @@ public static class ProgramUpdate {
         Exception error = null;
         try
         {
-            SecurityElement versionDoc = SecurityElement.FromString(newestVersionInfo);
+            SecurityElement versionDoc = SecurityXml.FromString(newestVersionInfo);
             SecurityElement normalVerNode = versionDoc;
             string specialRegion = PlatformConfig.GetSpecialRegion();
             if (specialRegion != string.Empty)
@@ -583,7 +583,7 @@ public static class ProgramUpdate {
     {
         string str = StreamingAssetHelper.ReadFileText(Path.Combine("config", "local_version.xml"));
         SecurityElement xmlRootElm;
-        xmlRootElm = SecurityElement.FromString(str);
+        xmlRootElm = SecurityXml.FromString(str);
 
         int currentVersion = Convert.ToInt32(xmlRootElm.Attributes["value"].ToString());
         return currentVersion;
@@ -593,7 +593,7 @@ public static class ProgramUpdate {
     {
         string str = StreamingAssetHelper.ReadFileText(Path.Combine("config", "local_version.xml"));
         SecurityElement xmlRootElm;
-        xmlRootElm = SecurityElement.FromString(str);
+        xmlRootElm = SecurityXml.FromString(str);
 
         int currentVersion = Convert.ToInt32(xmlRootElm.Attributes["value"].ToString());
         SecurityElement descriptionNode = xmlRootElm.SearchForChildByTag("description");
@@ -608,7 +608,7 @@ public static class ProgramUpdate {
     {
         string str = StreamingAssetHelper.ReadFileText(Path.Combine("config", "local_version.xml"));
         SecurityElement xmlRootElm;
-        xmlRootElm = SecurityElement.FromString(str);
+        xmlRootElm = SecurityXml.FromString(str);
 
         return xmlRootElm.Attributes["res_base_can_downgrade"] != null
             && xmlRootElm.Attributes["res_base_can_downgrade"].ToString() == "true";

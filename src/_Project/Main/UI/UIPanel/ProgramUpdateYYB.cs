@@ -110,7 +110,7 @@ public class ProgramUpdateYYB : MonoBehaviour
     void OnCheckNeedUpdateInfo(string paramXml)
     {
         Debug.Log("OnCheckNeedUpdateInfo: " + paramXml);
-        SecurityElement seRoot = SecurityElement.FromString(paramXml);
+        SecurityElement seRoot = SecurityXml.FromString(paramXml);
         long newApkSize = Convert.ToInt64(seRoot.SearchForChildByTag("newApkSize").Text);
         string newFeature = seRoot.SearchForChildByTag("newFeature").Text;
         long patchSize = Convert.ToInt64(seRoot.SearchForChildByTag("patchSize").Text);
@@ -166,7 +166,7 @@ public class ProgramUpdateYYB : MonoBehaviour
     void OnDownloadAppProgressChanged(string paramXml)
     {
         Debug.Log("OnDownloadAppProgressChanged: " + paramXml);
-        SecurityElement seRoot = SecurityElement.FromString(paramXml);
+        SecurityElement seRoot = SecurityXml.FromString(paramXml);
         long receiveDataLen = Convert.ToInt64(seRoot.SearchForChildByTag("receiveDataLen").Text);
         long totalDataLen = Convert.ToInt64(seRoot.SearchForChildByTag("totalDataLen").Text);
 
@@ -179,7 +179,7 @@ public class ProgramUpdateYYB : MonoBehaviour
     void OnDownloadAppStateChanged(string paramXml)
     {
         Debug.Log("OnDownloadAppStateChanged: " + paramXml);
-        SecurityElement seRoot = SecurityElement.FromString(paramXml);
+        SecurityElement seRoot = SecurityXml.FromString(paramXml);
         int state = Convert.ToInt32(seRoot.SearchForChildByTag("state").Text);
         int errorCode = Convert.ToInt32(seRoot.SearchForChildByTag("errorCode").Text);
         string errorMsg = seRoot.SearchForChildByTag("errorMsg").Text;
@@ -193,7 +193,7 @@ public class ProgramUpdateYYB : MonoBehaviour
     void OnDownloadYYBProgressChanged(string paramXml)
     {
         Debug.Log("OnDownloadYYBProgressChanged: " + paramXml);
-        SecurityElement seRoot = SecurityElement.FromString(paramXml);
+        SecurityElement seRoot = SecurityXml.FromString(paramXml);
         string url = seRoot.SearchForChildByTag("url").Text;
         long receiveDataLen = Convert.ToInt64(seRoot.SearchForChildByTag("receiveDataLen").Text);
         long totalDataLen = Convert.ToInt64(seRoot.SearchForChildByTag("totalDataLen").Text);
@@ -207,7 +207,7 @@ public class ProgramUpdateYYB : MonoBehaviour
     void OnDownloadYYBStateChanged(string paramXml)
     {
         Debug.Log("OnDownloadYYBStateChanged: " + paramXml);
-        SecurityElement seRoot = SecurityElement.FromString(paramXml);
+        SecurityElement seRoot = SecurityXml.FromString(paramXml);
         string url = seRoot.SearchForChildByTag("url").Text;
         int state = Convert.ToInt32(seRoot.SearchForChildByTag("state").Text);
         int errorCode = Convert.ToInt32(seRoot.SearchForChildByTag("errorCode").Text);

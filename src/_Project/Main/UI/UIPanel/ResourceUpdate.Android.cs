@@ -211,7 +211,7 @@ public static class ResourceUpdate
             }
             else
             {
-                var root1 = SecurityElement.FromString(
+                var root1 = SecurityXml.FromString(
                         StreamingAssetHelper.ReadFileText(Path.Combine(
                                 GetResBaseStreamingAssetPath(),
                                 @"res_base_version.xml")));
