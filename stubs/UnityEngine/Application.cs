@@ -424,6 +424,17 @@ namespace UnityEngine
     public static class Profiler
     {
         public static uint usedHeapSize { get { return (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue); } }
+
+        // the samples begun and not yet ended, innermost last
+        public static readonly Stack<string> openSamples = new Stack<string>();
+
+        public static void BeginSample(string name) { openSamples.Push(name); }
+
+        public static void EndSample()
+        {
+            if (openSamples.Count > 0)
+                openSamples.Pop();
+        }
     }
 
     // The Android bridge answers defaults (default(T)); where the caller goes on calling the answer,

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): Unity is the host and is not rebuilt here.
-// Renderers, Material, Shader, textures, render settings, lights and sprites: they keep what they are given;
+// Renderers, Material, Shader, textures, render settings, lights, sprites and terrains: they keep what they are given;
 // nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -111,6 +111,11 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
+    }
+
+    public class Terrain : Behaviour
+    {
+        public float heightmapPixelError { get; set; } = 5f;
     }
 
     public enum SkinQuality

@@ -332,7 +332,7 @@ public partial class GameLuaInterface
     static int SetFileLoaderLowPriority(IntPtr L)
     {
         bool bLow = LuaDLL.lua_toboolean(L, 1);
-        AssetUtility.FileLoader.SetThreadPriority(bLow ? ThreadPriority.BelowNormal : ThreadPriority.Normal);
+        AssetUtility.FileLoader.SetThreadPriority(bLow ? System.Threading.ThreadPriority.BelowNormal : System.Threading.ThreadPriority.Normal);
         return 0;
         
     }

@@ -11,6 +11,7 @@ public class UIJoystick : MonoBehaviour
     public Vector2 JoyStickValue
     {
         get { return radius > 0.0f ? m_offset / radius : Vector2.zero; }
+        set { SetOffset(value * radius); }
     }
 
     void OnPress(bool pressed)

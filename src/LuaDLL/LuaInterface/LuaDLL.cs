@@ -81,6 +81,8 @@ namespace LuaInterface
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern void lua_rawgeti(IntPtr L, int index, int n);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int lua_next(IntPtr L, int index);
+        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         static extern void lua_createtable(IntPtr L, int narr, int nrec);
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_newuserdata")]
         static extern IntPtr lua_newuserdata_(IntPtr L, UIntPtr size);

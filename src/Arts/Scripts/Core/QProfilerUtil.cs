@@ -3,7 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 
-// times each frame from Update to LateUpdate; the frames the Lua profiler ran in are marked
+// times each frame from Update to LateUpdate while Recording; the frames the Lua profiler ran in are marked, and
+// those recorded while LocalFlag is on
 public class QProfilerUtil
 {
     struct FrameRecord
@@ -11,6 +12,7 @@ public class QProfilerUtil
         public int frame;
         public double ms;
         public bool lua;
+        public bool local;
     }
 
     // the frames kept: the last minute at 60 frames a second
@@ -22,6 +24,9 @@ public class QProfilerUtil
     Stopwatch m_watch = new Stopwatch();
     Queue<FrameRecord> m_records = new Queue<FrameRecord>();
 
+    public bool Recording = true;
+    public bool LocalFlag;
+
     public static QProfilerUtil Instance()
     {
         return s_instance;
@@ -32,7 +37,7 @@ public class QProfilerUtil
         s_luaFrame = frame;
     }
 
-    // writes the kept frames that took threshold milliseconds or more: frame, milliseconds, lua
+    // writes the kept frames that took threshold milliseconds or more: frame, milliseconds, lua, local
     public static void profiler_savefile(string fname, double threshold)
     {
         using (StreamWriter w = new StreamWriter(fname))
@@ -41,15 +46,23 @@ public class QProfilerUtil
             {
                 if (r.ms >= threshold)
                 {
-                    w.WriteLine(string.Format("{0}\t{1:0.###}\t{2}", r.frame, r.ms, r.lua ? 1 : 0));
+                    w.WriteLine(string.Format("{0}\t{1:0.###}\t{2}\t{3}", r.frame, r.ms, r.lua ? 1 : 0, r.local ? 1 : 0));
                 }
             }
         }
     }
 
+    public void ClearRecords()
+    {
+        m_records.Clear();
+    }
+
     public void UpdateQProfiler()
     {
-        m_watch.Restart();
+        if (Recording)
+        {
+            m_watch.Restart();
+        }
     }
 
     public void LateUpdateQProfiler()
@@ -63,6 +76,7 @@ public class QProfilerUtil
         r.frame = Time.frameCount;
         r.ms = m_watch.Elapsed.TotalMilliseconds;
         r.lua = s_luaFrame == r.frame;
+        r.local = LocalFlag;
         m_records.Enqueue(r);
         if (m_records.Count > MaxRecords)
         {

@@ -36,6 +36,20 @@ public class AssetCacheMan
         get { return asset_list.Count; }
     }
 
+    public int TextureCount
+    {
+        get
+        {
+            int count = 0;
+            foreach (entry ent in asset_list)
+            {
+                if (ent.asset is Texture)
+                    count++;
+            }
+            return count;
+        }
+    }
+
     public void AddAssetCache(string path, Object asset)
     {
         RemoveAssetCache(path);
