@@ -360,7 +360,7 @@ public partial class GameLuaInterface
         }
         bool ok = task.Status == TaskStatus.RanToCompletion;
         LuaDLL.lua_pushboolean(L, ok);
-        LuaDLL.lua_pushstring(L, ok ? task.Result : task.Exception.GetBaseException().Message);
+        LuaDLL.lua_pushstring(L, ok ? task.Result : task.Exception == null ? "canceled" : task.Exception.GetBaseException().Message);
         wLua.L.PCall(2, 0);
     }
 
@@ -1137,15 +1137,18 @@ public partial class GameLuaInterface
             {
                 if (m_replayNext == null)
                 {
-                    if (proto_br.BaseStream.Position >= proto_br.BaseStream.Length)
+                    try
+                    {
+                        m_replayNextTime = proto_br.ReadSingle();
+                        int type = proto_br.ReadInt32();
+                        byte[] data = proto_br.ReadBytes(proto_br.ReadInt32());
+                        m_replayNext = new CommonData(type, OctetsStream.wrap(new Octets(data)));
+                    }
+                    catch (EndOfStreamException)
                     {
                         ended = true;
                         break;
                     }
-                    m_replayNextTime = proto_br.ReadSingle();
-                    int type = proto_br.ReadInt32();
-                    byte[] data = proto_br.ReadBytes(proto_br.ReadInt32());
-                    m_replayNext = new CommonData(type, OctetsStream.wrap(new Octets(data)));
                 }
                 if (m_replayNextTime > now)
                     break;
