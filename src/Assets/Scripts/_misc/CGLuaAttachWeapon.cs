@@ -1,6 +1,5 @@
 using UnityEngine;
 using LuaInterface;
-using WDE;
 
 public class CGLuaAttachWeapon : CGLuaEvent {
 
