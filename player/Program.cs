@@ -1,8 +1,9 @@
 // The host's part of a Unity player, and no more: the GameObject that holds EntryPoint with its inspector values,
 // then the frame loop of the UnityEngine stand-in.
-//   dotnet run --project player -- [frames] [lua folder]
+//   dotnet run --project player -- [frames] [lua folder] [update server folder]
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 static class Program
@@ -13,8 +14,9 @@ static class Program
         string bin = AppContext.BaseDirectory;
         string luaPath = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine(bin, "lua"));
 
-        Application.rootFolder = Path.Combine(Path.GetTempPath(), "ecgame-player");
+        Application.rootFolder = bin;
         Resources.folder = Path.Combine(bin, "Resources");
+        new UpdateServer(Path.GetFullPath(args.Length > 2 ? args[2] : Path.Combine(bin, "server")), "http://127.0.0.1:29101/");
 
         GameObject go = new GameObject("EntryPoint");
         go.SetActive(false);
@@ -26,8 +28,12 @@ static class Program
         entry.ServerPort = 29000;
         go.SetActive(true);
 
+        // frames at Unity's pace, so that what runs on other threads (downloads) goes on between them
         for (int i = 0; i < frames; ++i)
+        {
             FrameDriver.Step();
+            Thread.Sleep((int)(FrameDriver.FrameTime * 1000));
+        }
         return 0;
     }
 }

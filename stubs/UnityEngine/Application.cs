@@ -258,7 +258,8 @@ namespace UnityEngine
     }
 
     // Resources.Load finds first an object the host registered under the path, then a file
-    // <folder>/<path>.<any extension>, which it gives back as a TextAsset.
+    // <folder>/<path>.<any extension>, which it gives back as a TextAsset; a .prefab file (the art is not carried)
+    // gives a blank GameObject template of that name.
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>();
@@ -285,13 +286,16 @@ namespace UnityEngine
             Object found;
             if (s_registered.TryGetValue(path, out found) && found && systemTypeInstance.IsInstanceOfType(found))
                 return found;
-            if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-                return null;
             string dir = Path.GetDirectoryName(Path.Combine(folder, path));
             if (!Directory.Exists(dir))
                 return null;
             foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-                return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            {
+                if (file.EndsWith(".prefab") && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+                    return GameObject.CreateAsset(Path.GetFileName(path));
+                if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            }
             return null;
         }
 

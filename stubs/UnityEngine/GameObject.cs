@@ -27,6 +27,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_all = new List<GameObject>();
         internal readonly List<Component> m_components = new List<Component>();
         bool m_activeSelf = true;
+        bool m_isAsset;
         Transform m_transform;
 
         public GameObject() : this("New Game Object")
@@ -66,7 +67,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!m_activeSelf || m_destroyed)
+                if (!m_activeSelf || m_destroyed || m_isAsset)
                     return false;
                 Transform parent = m_transform.parent;
                 return ReferenceEquals(parent, null) || parent.gameObject.activeInHierarchy;
@@ -403,6 +404,15 @@ namespace UnityEngine
                 c.DestroyNow();
             m_transform.DetachFromParent();
             s_all.Remove(this);
+        }
+
+        // a loaded prefab: a template outside the scene, which Instantiate copies into it
+        internal static GameObject CreateAsset(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.m_isAsset = true;
+            s_all.Remove(go);
+            return go;
         }
 
         internal void RemoveComponent(Component c)

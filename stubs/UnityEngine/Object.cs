@@ -180,7 +180,10 @@ namespace UnityEngine
                         found.Add(c);
                 }
             }
-            return found.ToArray();
+            // as in Unity, the array's element type is the type asked for
+            Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(result);
+            return result;
         }
     }
 
