@@ -15,13 +15,22 @@ public sealed class HttpFolderServer : IDisposable
     public readonly BlockingCollection<string> Posted = new BlockingCollection<string>();
     public readonly string Url;
 
-    public HttpFolderServer(string folder)
+    public HttpFolderServer(string folder) : this(folder, 0)
+    {
+    }
+
+    // port 0: a free one
+    public HttpFolderServer(string folder, int port)
     {
         m_folder = folder;
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
+        if (port == 0)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        Url = "http://127.0.0.1:" + port + "/";
         m_listener.Prefixes.Add(Url);
         m_listener.Start();
         new Thread(Serve) { IsBackground = true }.Start();
