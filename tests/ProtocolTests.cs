@@ -99,6 +99,8 @@ public class ProtocolTests
             Assert.NotNull(dc.GetMethod("RequestInfo").Invoke(null, new object[] { "127.0.0.1", server.Port }));
             Assert.True(SpinWait.SpinUntil(() => (bool)dc.GetMethod("HasGotInfo").Invoke(client, null), 5000));
             Assert.Equal(list, dc.GetMethod("GetServerList").Invoke(client, null));
+            // the directory client is the game's singleton: forget this list, as the game after a restart
+            dc.GetField("m_dirInfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, null);
         }
     }
 
