@@ -193,7 +193,8 @@ public class UpdateTests : IDisposable
 
             string line;
             Assert.True(m_server.Posted.TryTake(out line, 10000));
-            Assert.EndsWith("|209|||20231|127.0.0.1:1|x", line);
+            // the host and module names are whatever the game set before
+            Assert.Matches(@"\|209\|[^|]*\|[^|]*\|20231\|127\.0\.0\.1:1\|x$", line);
         }
         finally
         {
