@@ -1,7 +1,7 @@
 -- entry: the globals that EntryPoint calls, and the game's first step
 local config = require "EntryPointConfig"
 
-local game = { ticks = 0, timerFired = 0 }
+local game = { ticks = 0, timerFired = 0, events = {} }
 Game = game
 
 function SetUserName(user, password, ip, port)
@@ -45,4 +45,20 @@ function LateTickGame(dt)
 end
 
 function OnApplicationPause(paused)
+end
+
+-- where a Lua function was defined, for the error messages of LuaState.GetFunctionInfo
+function FormatFunctionInfo(f)
+    local info = debug.getinfo(f, "S")
+    return info.short_src .. ":" .. info.linedefined
+end
+
+-- the events the C# side calls by name (protocols, objects, camera, cutscenes, shake): the latest of each is
+-- kept with its arguments in Game.events for the game's logic to read
+for _, name in ipairs({ "ProcessGameDataSend", "OnObjectMove", "OnObjectTurn", "OnObjectNotifyPropDelta",
+        "OnObjectPerformSkill", "OnObjectBeAttacked", "OnObjectStopSession", "OnZoomChange", "OnMainCameraEndOp",
+        "OnShake", "Drama_Init", "Drama_Event", "Drama_Finish" }) do
+    _G[name] = function(...)
+        game.events[name] = { ... }
+    end
 end
