@@ -171,7 +171,21 @@ namespace LuaInterface
             {
                 if (!pinned.TryGetValue(function, out kept))
                 {
-                    kept = function;
+                    // a C# exception must not cross the Lua frames: it comes back as a Lua error pcall catches
+                    kept = delegate (IntPtr state)
+                    {
+                        string error;
+                        try
+                        {
+                            return function(state);
+                        }
+                        catch (Exception e)
+                        {
+                            error = e.Message;
+                        }
+                        lua_pushstring(state, error);
+                        return lua_error(state);
+                    };
                     pinned[function] = kept;
                 }
             }
