@@ -918,7 +918,7 @@ public partial class GameLuaInterface
     public static int GetResBaseVersionInfo(IntPtr L)
     {
         string text = StreamingAssetHelper.ReadFileText(Path.Combine(EntryPoint.GetResBaseRelativePath(), "res_base_version.xml"));
-        object value = text == null ? null : SecurityElement.FromString(text).Attributes["value"];
+        object value = text == null ? null : PatcherSpace.SecurityXml.FromString(text).Attribute("value");
         LuaDLL.lua_pushstring(L, value == null ? null : value.ToString());
         LuaDLL.lua_pushboolean(L, ProgramUpdate.GetResBaseCanDowngrade());
         return 2;

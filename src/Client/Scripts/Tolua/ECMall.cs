@@ -69,7 +69,7 @@ public class ECMall
         SecurityElement root;
         try
         {
-            root = SecurityElement.FromString(AFileWrapper.af_ReadAllText(DataFile));
+            root = PatcherSpace.SecurityXml.FromString(AFileWrapper.af_ReadAllText(DataFile));
         }
         catch (Exception e)
         {
