@@ -165,6 +165,7 @@ namespace LuaInterface
 
         public static void Register(IntPtr L)
         {
+            s_L = L;
             LuaDLL.lua_newtable(L);
             LuaDLL.lua_pushstdcallcfunction(L, SetOpenId);
             LuaDLL.lua_setfield(L, -2, "SetOpenId");

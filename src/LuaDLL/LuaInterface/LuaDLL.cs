@@ -98,10 +98,31 @@ namespace LuaInterface
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_call")]
         static extern void lua_call_(IntPtr L, int nargs, int nresults);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_pcall(IntPtr L, int nargs, int nresults, int errfunc);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_error(IntPtr L);
+        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_pcall")]
+        static extern int lua_pcall_(IntPtr L, int nargs, int nresults, int errfunc);
+        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_error")]
+        static extern int lua_error_(IntPtr L);
+
+        // lua_error called by a C# function that Lua called is raised when the function returns: unwinding out of
+        // its catch block would leave the runtime hanging at its next exception
+        [ThreadStatic] static int s_callDepth;
+        [ThreadStatic] static bool s_errorPending;
+
+        public static int lua_error(IntPtr L)
+        {
+            if (s_callDepth == 0)
+                return lua_error_(L);
+            s_errorPending = true;
+            return 0;
+        }
+
+        public static int lua_pcall(IntPtr L, int nargs, int nresults, int errfunc)
+        {
+            int depth = s_callDepth;
+            int res = lua_pcall_(L, nargs, nresults, errfunc);
+            s_callDepth = depth;
+            return res;
+        }
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int luaL_ref(IntPtr L, int t);
@@ -171,7 +192,16 @@ namespace LuaInterface
             {
                 if (!pinned.TryGetValue(function, out kept))
                 {
-                    kept = function;
+                    kept = l =>
+                    {
+                        int depth = s_callDepth++;
+                        int n = function(l);
+                        s_callDepth = depth;
+                        if (!s_errorPending)
+                            return n;
+                        s_errorPending = false;
+                        return lua_error_(l);
+                    };
                     pinned[function] = kept;
                 }
             }

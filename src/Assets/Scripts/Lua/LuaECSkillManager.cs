@@ -171,11 +171,20 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int Init(IntPtr L)
         {
-            IntPtr p = LuaDLL.lua_touserdata(L, 1);
-            ECSkillManager self = (ECSkillManager)objs[p.ToInt64()];
-            bool o = self.Init();
-            LuaDLL.lua_pushboolean(L, o);
-            return 1;
+            try
+            {
+                IntPtr p = LuaDLL.lua_touserdata(L, 1);
+                ECSkillManager self = (ECSkillManager)objs[p.ToInt64()];
+                bool o = self.Init();
+                LuaDLL.lua_pushboolean(L, o);
+                return 1;
+            }
+            catch (Exception e)
+            {
+                LuaStatic.traceback(L, e.Message);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
         }
 
         public static void Register(IntPtr L)

@@ -169,6 +169,10 @@ namespace MapEditor
         private void Awake()
         {
             // 导出数据的前提是曾经存在shape，从序列化数据恢复出来
+            if (shape != null)
+            {
+                return;
+            }
             switch (m_ShapeType)
             {
                 case REGION_SHAPE_TYPE.Rect:
