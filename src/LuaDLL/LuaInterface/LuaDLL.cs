@@ -98,10 +98,31 @@ namespace LuaInterface
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_call")]
         static extern void lua_call_(IntPtr L, int nargs, int nresults);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_pcall(IntPtr L, int nargs, int nresults, int errfunc);
-        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
-        public static extern int lua_error(IntPtr L);
+        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_pcall")]
+        static extern int lua_pcall_(IntPtr L, int nargs, int nresults, int errfunc);
+        [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl, EntryPoint = "lua_error")]
+        static extern int lua_error_(IntPtr L);
+
+        // lua_error called by a C# function that Lua called is raised when the function returns: unwinding out of
+        // its catch block would leave the runtime hanging at its next exception
+        [ThreadStatic] static int s_callDepth;
+        [ThreadStatic] static bool s_errorPending;
+
+        public static int lua_error(IntPtr L)
+        {
+            if (s_callDepth == 0)
+                return lua_error_(L);
+            s_errorPending = true;
+            return 0;
+        }
+
+        public static int lua_pcall(IntPtr L, int nargs, int nresults, int errfunc)
+        {
+            int depth = s_callDepth;
+            int res = lua_pcall_(L, nargs, nresults, errfunc);
+            s_callDepth = depth;
+            return res;
+        }
 
         [DllImport(LUADLL, CallingConvention = CallingConvention.Cdecl)]
         public static extern int luaL_ref(IntPtr L, int t);
@@ -171,20 +192,28 @@ namespace LuaInterface
             {
                 if (!pinned.TryGetValue(function, out kept))
                 {
-                    // a C# exception must not cross the Lua frames: it comes back as a Lua error pcall catches
-                    kept = delegate (IntPtr state)
+                    // a C# exception must not cross the Lua frames, and lua_error called inside the function is
+                    // raised when it has returned: both come back as a Lua error that pcall catches
+                    kept = l =>
                     {
-                        string error;
+                        int depth = s_callDepth++;
+                        int n = 0;
+                        string exception = null;
                         try
                         {
-                            return function(state);
+                            n = function(l);
                         }
                         catch (Exception e)
                         {
-                            error = e.Message;
+                            exception = e.Message;
                         }
-                        lua_pushstring(state, error);
-                        return lua_error(state);
+                        s_callDepth = depth;
+                        if (exception == null && !s_errorPending)
+                            return n;
+                        s_errorPending = false;
+                        if (exception != null)
+                            lua_pushstring(l, exception);
+                        return lua_error_(l);
                     };
                     pinned[function] = kept;
                 }
