@@ -79,15 +79,57 @@ namespace UnityEngine
                 m_gameObject.RemoveComponent(this);
         }
 
-        // a copy of this component on another object, fields copied as they are
+        // a copy of this component on another object: references to engine objects are kept, lists, arrays and
+        // [Serializable] objects are copied, as Unity's serialization copies them
         internal virtual Component CloneInto(GameObject owner)
         {
             Component copy = (Component)MemberwiseClone();
+            CopyValues(copy, GetType(), typeof(Component), 0);
             AssignNewId(copy);
             copy.m_gameObject = owner;
             copy.m_destroyed = false;
             copy.m_destroyPending = false;
             return copy;
+        }
+
+        // nesting stops at Unity's serialization depth limit
+        static void CopyValues(object target, Type type, Type stop, int depth)
+        {
+            for (Type t = type; t != null && t != stop && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsInitOnly)
+                        f.SetValue(target, CopyValue(f.GetValue(target), depth));
+                }
+            }
+        }
+
+        static object CopyValue(object value, int depth)
+        {
+            if (value == null || depth > 10 || value is Object || value is string || value is Delegate || value.GetType().IsPrimitive)
+                return value;
+            Array array = value as Array;
+            if (array != null)
+            {
+                Array copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; ++i)
+                    copy.SetValue(CopyValue(copy.GetValue(i), depth + 1), i);
+                return copy;
+            }
+            Type type = value.GetType();
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList list = (IList)Activator.CreateInstance(type);
+                foreach (object item in (IList)value)
+                    list.Add(CopyValue(item, depth + 1));
+                return list;
+            }
+            if (!type.IsSerializable)
+                return value;
+            object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+            CopyValues(clone, type, typeof(object), depth + 1);
+            return clone;
         }
 
         protected override Object CloneObject()
