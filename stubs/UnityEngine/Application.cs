@@ -84,7 +84,8 @@ namespace UnityEngine
         public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
         public static bool isPlaying { get { return true; } }
         public static bool isWebPlayer { get { return false; } }
-        public static bool genuine { get { return true; } }
+        // no integrity check can be made here: the stand-in never vouches for the build
+        public static bool genuine { get { return false; } }
         public static bool genuineCheckAvailable { get { return false; } }
         public static bool webSecurityEnabled { get { return false; } }
         public static bool runInBackground { get; set; }
@@ -113,7 +114,11 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; }
         public static void CancelQuit() { quitRequested = false; }
         public static void OpenURL(string url) { lastOpenedURL = url; }
-        public static void CaptureScreenshot(string filename) { }
+        // nothing is drawn, so the screen is a blank image of the screen's size
+        public static void CaptureScreenshot(string filename)
+        {
+            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+        }
         public static bool HasProLicense() { return false; }
         public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
         public static float GetStreamProgressForLevel(string levelName) { return 1f; }
