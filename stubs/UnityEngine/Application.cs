@@ -117,7 +117,9 @@ namespace UnityEngine
         // nothing is drawn, so the screen is a blank image of the screen's size
         public static void CaptureScreenshot(string filename)
         {
-            File.WriteAllBytes(Path.Combine(persistentDataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+            string path = Path.Combine(persistentDataPath, filename);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
         }
         public static bool HasProLicense() { return false; }
         public static bool CanStreamedLevelBeLoaded(string levelName) { return true; }
