@@ -1872,8 +1872,11 @@ public class UIAnchor : MonoBehaviour
 
     void Start() { Update(); }
 
-    void Update()
+    // the world point at the side of the container (its widget, its panel, or else the camera's view), moved by
+    // relativeOffset in shares of the container's size; false when there is no container to anchor to
+    internal static bool SidePoint(GameObject container, Camera uiCamera, Side side, Vector2 relativeOffset, out Vector3 pos)
     {
+        pos = Vector3.zero;
         Vector3[] c = null;
         UIWidget w = container != null ? container.GetComponent<UIWidget>() : null;
         UIPanel p = container != null ? container.GetComponent<UIPanel>() : null;
@@ -1884,7 +1887,7 @@ public class UIAnchor : MonoBehaviour
         else if (uiCamera != null)
             c = NGUITools.GetWorldCorners(uiCamera);
         if (c == null)
-            return;
+            return false;
         float fx = 0.5f, fy = 0.5f;
         if (side == Side.BottomLeft || side == Side.Left || side == Side.TopLeft)
             fx = 0f;
@@ -1897,7 +1900,15 @@ public class UIAnchor : MonoBehaviour
         fx += relativeOffset.x;
         fy += relativeOffset.y;
         Vector3 bottom = Vector3.Lerp(c[0], c[3], fx), top = Vector3.Lerp(c[1], c[2], fx);
-        Vector3 pos = Vector3.Lerp(bottom, top, fy);
+        pos = Vector3.Lerp(bottom, top, fy);
+        return true;
+    }
+
+    void Update()
+    {
+        Vector3 pos;
+        if (!SidePoint(container, uiCamera, side, relativeOffset, out pos))
+            return;
         Transform parentT = transform.parent;
         Vector3 local = parentT != null ? parentT.InverseTransformPoint(pos) : pos;
         local.x += pixelOffset.x;

@@ -34,19 +34,10 @@ public class UIBoundsAnchor : MonoBehaviour
 
     void Update()
     {
-        Vector3[] c = null;
-        UIWidget w = container != null ? container.GetComponent<UIWidget>() : null;
-        UIPanel p = container != null ? container.GetComponent<UIPanel>() : null;
-        if (w != null)
-            c = w.worldCorners;
-        else if (p != null)
-            c = p.worldCorners;
-        else if (uiCamera != null)
-            c = NGUITools.GetWorldCorners(uiCamera);
-        if (c == null)
+        // the sides are UIAnchor's, in the same order
+        Vector3 anchor;
+        if (!UIAnchor.SidePoint(container, uiCamera, (UIAnchor.Side)side, relativeOffset, out anchor))
             return;
-        Vector2 f = SideFactors(side) + relativeOffset;
-        Vector3 anchor = Vector3.Lerp(Vector3.Lerp(c[0], c[3], f.x), Vector3.Lerp(c[1], c[2], f.x), f.y);
         Transform parent = transform.parent;
         Vector3 local = parent != null ? parent.InverseTransformPoint(anchor) : anchor;
 
@@ -60,19 +51,5 @@ public class UIBoundsAnchor : MonoBehaviour
         transform.localPosition = local;
         if (runOnlyOnce && Application.isPlaying)
             enabled = false;
-    }
-
-    static Vector2 SideFactors(Side s)
-    {
-        float x = 0.5f, y = 0.5f;
-        if (s == Side.BottomLeft || s == Side.Left || s == Side.TopLeft)
-            x = 0f;
-        else if (s == Side.TopRight || s == Side.Right || s == Side.BottomRight)
-            x = 1f;
-        if (s == Side.BottomLeft || s == Side.Bottom || s == Side.BottomRight)
-            y = 0f;
-        else if (s == Side.TopLeft || s == Side.Top || s == Side.TopRight)
-            y = 1f;
-        return new Vector2(x, y);
     }
 }
