@@ -2,6 +2,7 @@
 // then the frame loop of the UnityEngine stand-in.
 //   dotnet run --project player -- [frames] [lua folder] [update server folder]
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -16,6 +17,9 @@ static class Program
 
         Application.rootFolder = bin;
         Resources.folder = Path.Combine(bin, "Resources");
+        // the host's reading of a bundle body (Unity's format is not decoded here): a text asset of its bytes,
+        // under the name ResourceManager loads
+        AssetBundle.Reader = data => new Dictionary<string, UnityEngine.Object> { { "1", new TextAsset(data) } };
         new UpdateServer(Path.GetFullPath(args.Length > 2 ? args[2] : Path.Combine(bin, "server")), "http://127.0.0.1:29101/");
 
         GameObject go = new GameObject("EntryPoint");

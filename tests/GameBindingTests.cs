@@ -42,7 +42,8 @@ public class GameBindingTests
         }
     }
 
-    // job 11: values go into an OctetsStream and a BinaryWriter and come back out; reading past the end is an error
+    // job 11: values go into an OctetsStream and a BinaryWriter and come back out, lines out of a ByteReader;
+    // reading past the end is an error
     [Fact]
     public void LuaWritesAndReadsDataStreams()
     {
@@ -61,11 +62,14 @@ public class GameBindingTests
                 w:WriteSingle(1.5)
                 w:WriteUnicodeString('hi')
                 local rd = BinaryReader.Create(Octets.Create(w))
-                return os, n, d, c, ByteArray.createByteArray(o).string, ok, err, rd:ReadInt32(), rd:ReadSingle(), rd:ReadUnicodeString(4), w.length");
+                local br = ByteReader.ByteReaderWithBytes('first\n\nthird')
+                local lines = { br:ReadLine(), br:ReadLine2(false), br:ReadLine() }
+                return os, n, d, c, ByteArray.createByteArray(o).string, ok, err, rd:ReadInt32(), rd:ReadSingle(), rd:ReadUnicodeString(4), w.length,
+                    table.concat(lines, '|'), br.canRead");
             Assert.Equal(4 + 8 + 2 + 3, ((OctetsStream)r[0]).size());
             Assert.Equal(new object[] { -5.0, 2.5, 300.0, "ab", false }, r[1..6]);
             Assert.Contains("not enough data", (string)r[6]);
-            Assert.Equal(new object[] { 7.0, 1.5, "hi", 12.0 }, r[7..]);
+            Assert.Equal(new object[] { 7.0, 1.5, "hi", 12.0, "first||third", false }, r[7..]);
         }
     }
 

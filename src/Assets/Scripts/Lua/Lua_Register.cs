@@ -82,6 +82,7 @@ namespace LuaInterface
             LuaBoxCollider.Register(L);
             LuaTextAsset.Register(L);
             LuaByteArray.Register(L);
+            LuaByteReader.Register(L);
             LuaUITexture.Register(L);
             LuaUIAnchor.Register(L);
             LuaUIResizedSnap.Register(L);
@@ -288,6 +289,7 @@ namespace LuaInterface
             LuaBoxCollider.SetMtLink(L);
             LuaTextAsset.SetMtLink(L);
             LuaByteArray.SetMtLink(L);
+            LuaByteReader.SetMtLink(L);
             LuaUITexture.SetMtLink(L);
             LuaUIAnchor.SetMtLink(L);
             LuaUIResizedSnap.SetMtLink(L);
