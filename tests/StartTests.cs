@@ -7,8 +7,9 @@ using Xunit;
 
 public class StartTests
 {
-    // job 1: EntryPoint, driven by the frame driver on the shipped scripts, updates against the loopback server of
-    // the shipped config, reaches StartGame, ticks the game, and fires the timer StartGame added through GameUtil
+    // job 1: EntryPoint, driven by the frame driver on the shipped scripts, applies the resolution file it wrote on an
+    // earlier launch, updates against the loopback server of the shipped config, reaches StartGame, ticks the game,
+    // and fires the timer StartGame added through GameUtil
     [Fact]
     public void EntryPointStartsTheGameOnTheShippedScripts()
     {
@@ -23,8 +24,12 @@ public class StartTests
             + "<resource_update address=\"http://127.0.0.1:29101/res\" project=\"\" packext=\".pck\" importantlist=\"\" packdownloadurl=\"\" /></version>");
         File.WriteAllText(Path.Combine(server, "res", "version.txt"), "1.0.0");
         File.WriteAllText(Path.Combine(server, "res", "1.0.0", "files.txt"), "");
+        Directory.CreateDirectory(Application.persistentDataPath);
+        string resolution = Path.Combine(Application.persistentDataPath, "screen-resolution.txt");
+        File.WriteAllText(resolution, "800 600 0 2");
 
         using (new HttpFolderServer(server, 29101))
+        try
         {
             GameObject go = new GameObject("EntryPoint");
             go.SetActive(false);
@@ -47,6 +52,12 @@ public class StartTests
             Assert.Equal("Login: tester@127.0.0.1:0", LuaDLL.lua_tostring(wLua.L.L, -2));
             Assert.Equal("tester", LuaDLL.lua_tostring(wLua.L.L, -1));
             Assert.NotNull(GUIRoot.GetUIRootObj().transform.Find("Panel_Login").GetComponent<UILabel>());
+            Assert.Equal(new object[] { 800, 600, false }, new object[] { Screen.width, Screen.height, Screen.fullScreen });
+        }
+        finally
+        {
+            File.Delete(resolution);
+            Screen.SetResolution(1280, 720, false);
         }
     }
 

@@ -693,7 +693,7 @@ public class EntryPoint : MonoBehaviour
             int width = int.Parse(values[0]);
             int height = int.Parse(values[1]);
             bool fullScreen = true;
-            if (values.Length == 3)
+            if (values.Length >= 3)
             {
                 fullScreen = values[2] == "1" || values[2] == "true";
             }
@@ -705,7 +705,8 @@ public class EntryPoint : MonoBehaviour
                     state = int.Parse(values[3]);
                 }
 
-                string sout = string.Format("{0} {1} {2} {3}", width, height, values[2], 1);
+                string fullScreenText = values.Length >= 3 ? values[2] : "1";
+                string sout = string.Format("{0} {1} {2} {3}", width, height, fullScreenText, 1);
                 File.WriteAllText(filePath, sout);
 
                 if (state == 2 || state == 0)
@@ -714,7 +715,7 @@ public class EntryPoint : MonoBehaviour
                 }
                 StartCoroutine(DelayCall(3, () =>
                 {
-                    sout = string.Format("{0} {1} {2} {3}", width, height, values[2], 2);
+                    sout = string.Format("{0} {1} {2} {3}", width, height, fullScreenText, 2);
                     File.WriteAllText(filePath, sout);
                     Debug.Log("Modify Resolution Success.");
                 }));
