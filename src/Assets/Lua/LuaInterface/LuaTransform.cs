@@ -294,7 +294,7 @@ namespace LuaInterface {
 			Transform self = GetSelf(L);
 			if (self == null) return 1;
 			Vector3 eulerAngles = LuaStatic.ReadVector3FromLua(L, 2);
-			Space relativeTo = (Space)LuaDLL.lua_tointeger(L, 3);
+			Space relativeTo = LuaDLL.lua_isnumber(L, 3) ? (Space)LuaDLL.lua_tointeger(L, 3) : Space.Self;
 			self.Rotate(eulerAngles, relativeTo);
 			return 0;
 		}
@@ -329,7 +329,7 @@ namespace LuaInterface {
 			Transform self = GetSelf(L);
 			if (self == null) return 1;
 			Vector3 translation = LuaStatic.ReadVector3FromLua(L, 2);
-			Space relativeTo = (Space)LuaDLL.lua_tointeger(L, 3);
+			Space relativeTo = LuaDLL.lua_isnumber(L, 3) ? (Space)LuaDLL.lua_tointeger(L, 3) : Space.Self;
 			self.Translate(translation, relativeTo);
 			return 0;
 		}
