@@ -227,7 +227,9 @@ namespace LuaInterface
                     return 3;
                 }
 
-                LuaDLL.luaL_loadbufferPtr(L, buf, bufsize, "@" + filePath);
+                int res = LuaDLL.luaL_loadbufferPtr(L, buf, bufsize, "@" + filePath);
+                if (res != 0)
+                    return res;
                 int argc = 0;
                 if (pushargs != null)
                     argc = pushargs();
