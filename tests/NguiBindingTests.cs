@@ -106,7 +106,8 @@ public class NguiBindingTests
     }
 
     // job 9: a toggle set from Lua, an input's value, a grid's Reposition and a button's click through UICamera.Notify
-    // reach the Lua handlers registered with AddUIEventHandler
+    // reach the Lua handlers registered with AddUIEventHandler; a handler added again after its removal runs once, and
+    // a tooltip reaches Lua and leaves nothing on the stack
     [Fact]
     public void InteractionReachesLuaHandlers()
     {
@@ -140,6 +141,23 @@ public class NguiBindingTests
             Assert.Equal(false, r[3]);
             Assert.Contains("need function", (string)r[4]);
             Assert.Equal(new Vector3(100, 0, 0), grid.transform.GetChild(2).localPosition);
+
+            r = lua.Run(@"
+                clicks = 0
+                local function count() clicks = clicks + 1 end
+                local go = button.gameObject
+                go:AddUIEventHandler('onDoubleClick', count)
+                go:RemoveUIEventHandler('onDoubleClick', count)
+                UICamera.Notify(go, 'OnDoubleClick', nil)
+                go:AddUIEventHandler('onDoubleClick', count)
+                UICamera.Notify(go, 'OnDoubleClick', nil)
+                go:AddUIEventHandler('onTooltip', function(g, show) tooltip = show end)
+                return clicks, go");
+            Assert.Equal(1.0, r[0]);
+            int top = LuaDLL.lua_gettop(lua.State.L);
+            UICamera.Notify((GameObject)r[1], "OnTooltip", true);
+            Assert.Equal(top, LuaDLL.lua_gettop(lua.State.L));
+            Assert.Equal(true, lua.Run("return tooltip")[0]);
         }
     }
 }

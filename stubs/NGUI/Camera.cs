@@ -605,6 +605,7 @@ public class UIEventListener : MonoBehaviour
     public ObjectDelegate onDrop;
     public KeyCodeDelegate onKey;
     public BoolDelegate onLongPress;
+    public BoolDelegate onTooltip;
 
     public float longPressTime = 0.5f;
     bool mPressed;
@@ -624,6 +625,7 @@ public class UIEventListener : MonoBehaviour
     void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
     void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
     void OnKey(KeyCode key) { if (onKey != null) onKey(gameObject, key); }
+    void OnTooltip(bool show) { if (onTooltip != null) onTooltip(gameObject, show); }
 
     // a press held for longPressTime is a long press: onLongPress(false) then, onLongPress(true) on release
     void OnPress(bool isPressed)

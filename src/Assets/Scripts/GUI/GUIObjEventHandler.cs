@@ -134,6 +134,9 @@ internal class GUIObjEventHandler : MonoBehaviour
 		case "onLongPress":
 			Listener.onLongPress += onLongPressHandler;
 			break;
+		case "onTooltip":
+			Listener.onTooltip += onTooltipHandler;
+			break;
 			
 		case "onInputSubmit":
 			Deliver.OnSubmitHandle += onInputSubmitHandler;
@@ -165,6 +168,7 @@ internal class GUIObjEventHandler : MonoBehaviour
 
 	public void AddHandler(string eventName) {
 		nint l = wLua.L.L;
+		bool attached = this.getCallbackList(eventName) != null;
 		List<int> callbackList = this.requireCallbackList(eventName);
 		if (callbackList == null) {
 			LuaDLL.lua_pop(l, 1);
@@ -172,7 +176,7 @@ internal class GUIObjEventHandler : MonoBehaviour
 			return;
 		}
 		
-		if(callbackList.Count == 0) {
+		if(!attached) {
 			AttachEventHandlers(eventName);
 		}
 		
@@ -233,6 +237,8 @@ internal class GUIObjEventHandler : MonoBehaviour
 			uiEventListener.onDrop -= onDropHandler;
 			uiEventListener.onKey -= onKeyHandler;
 			uiEventListener.onLongPress -= onLongPressHandler;
+			uiEventListener.onSubmit -= onSubmitHandler;
+			uiEventListener.onTooltip -= onTooltipHandler;
 		}
 		if (kd) {
 			kd.OnSubmitHandle -= onInputSubmitHandler;
@@ -307,6 +313,7 @@ internal class GUIObjEventHandler : MonoBehaviour
 		if (callbackList != null) {
 			CallCallbackList(callbackList, paramCount);
 		}
+		LuaDLL.lua_pop(wLua.L.L, paramCount);
 	}
 	
 	private void CallCallbackList(List<int> callbackList, int paramCount) {
