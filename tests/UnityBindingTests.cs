@@ -91,6 +91,7 @@ public class UnityBindingTests
                     local mesh = Mesh.Mesh()
                     mesh.vertices = { Vector3.New(-1, 0, 0), Vector3.New(1, 0, 0), Vector3.New(0, 4, 0) }
                     mesh.triangles = { 0, 1, 2 }
+                    mesh:SetTriangles({ 2, 1, 0 }, 1)
                     mesh:RecalculateBounds()
                     local skin = shape:AddComponent('SkinnedMeshRenderer')
                     skin.sharedMesh = mesh
@@ -105,10 +106,11 @@ public class UnityBindingTests
                     RenderSettings.fogDensity = 0.5
                     Object.DestroyImmediate(rt)
                     local ok, err = pcall(function() return rt.width end)
-                    return skin.bounds.size.y, skin.isVisible, mesh.vertexCount, skin.sharedMaterial.shader.name, ok, err, cam.fieldOfView");
+                    return skin.bounds.size.y, skin.isVisible, mesh.vertexCount, skin.sharedMaterial.shader.name, ok, err, cam.fieldOfView,
+                        mesh.subMeshCount, mesh:GetTriangles(1)[1]");
                 Assert.Equal(new object[] { 4.0, true, 3.0, "Unlit/Texture", false }, r[..5]);
                 Assert.Contains("nullobj call", (string)r[5]);
-                Assert.Equal(60.0, r[6]);
+                Assert.Equal(new object[] { 60.0, 2.0, 2.0 }, r[6..]);
                 GameObject shape = GameObject.Find("shape");
                 Material mat = shape.GetComponent<SkinnedMeshRenderer>().sharedMaterial;
                 Assert.Equal(Color.red, mat.GetColor("_Color"));

@@ -756,7 +756,7 @@ namespace LuaInterface
             {
                 int rk1_tmp_unit;
                 LuaDLL.lua_pushinteger(L, i + 1);
-                LuaDLL.lua_gettable(L, -2);
+                LuaDLL.lua_gettable(L, 2);
                 rk1_tmp_unit = LuaDLL.lua_tointeger(L, -1);
                 LuaDLL.lua_pop(L, 1);
                 rk1_tmp.Add(rk1_tmp_unit);
@@ -809,7 +809,7 @@ namespace LuaInterface
             {
                 int rk1_tmp_unit;
                 LuaDLL.lua_pushinteger(L, i + 1);
-                LuaDLL.lua_gettable(L, -2);
+                LuaDLL.lua_gettable(L, 2);
                 rk1_tmp_unit = LuaDLL.lua_tointeger(L, -1);
                 LuaDLL.lua_pop(L, 1);
                 rk1_tmp.Add(rk1_tmp_unit);
@@ -855,7 +855,7 @@ namespace LuaInterface
             {
                 int rk1_tmp_unit;
                 LuaDLL.lua_pushinteger(L, i + 1);
-                LuaDLL.lua_gettable(L, -2);
+                LuaDLL.lua_gettable(L, 2);
                 rk1_tmp_unit = LuaDLL.lua_tointeger(L, -1);
                 LuaDLL.lua_pop(L, 1);
                 rk1_tmp.Add(rk1_tmp_unit);
@@ -908,7 +908,7 @@ namespace LuaInterface
             {
                 UnityEngine.CombineInstance rk1_tmp_unit;
                 LuaDLL.lua_pushinteger(L, i + 1);
-                LuaDLL.lua_gettable(L, -2);
+                LuaDLL.lua_gettable(L, 2);
                 if(!LuaDLL.lua_isnil(L,-1))
                 {
                     rk1_tmp_unit = (UnityEngine.CombineInstance)Funcs.GetObj(L, -1);
@@ -945,7 +945,7 @@ namespace LuaInterface
             {
                 UnityEngine.CombineInstance rk1_tmp_unit;
                 LuaDLL.lua_pushinteger(L, i + 1);
-                LuaDLL.lua_gettable(L, -2);
+                LuaDLL.lua_gettable(L, 2);
                 if(!LuaDLL.lua_isnil(L,-1))
                 {
                     rk1_tmp_unit = (UnityEngine.CombineInstance)Funcs.GetObj(L, -1);
