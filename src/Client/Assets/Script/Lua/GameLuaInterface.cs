@@ -647,7 +647,7 @@ public partial class GameLuaInterface
     public static int GetServerSendTime(IntPtr L)
     {
         double epochtime = LuaDLL.lua_tonumber(L, 1);
-        ushort delta = (ushort)(ECTimeManager.GetMillisecondsFromEpoch() + epochtime);
+        ushort delta = (ushort)((long)(ECTimeManager.GetMillisecondsFromEpoch() + epochtime) & 0xffff);
 
         ushort systime = (ushort)((long)ECTimeManager.GetMillisecondsFromStart() & 0xffff);
 
