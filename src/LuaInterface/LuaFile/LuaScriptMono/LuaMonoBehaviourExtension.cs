@@ -98,7 +98,12 @@ namespace LuaInterface {
             else if (LuaDLL.lua_isuserdata(L, 3)) {
                 GameObject gameObject = null;
                 IntPtr addr = LuaDLL.lua_touserdata(L, 3);
-                object o1 = objs[addr.ToInt64()];
+                object o1;
+                if (!objs.TryGetValue(addr.ToInt64(), out o1)) {
+                    LuaStatic.traceback(L, "Motor.Fly #3 must be EC.Vector3 or GameObject");
+                    LuaDLL.lua_error(L);
+                    return 1;
+                }
                 gameObject = (GameObject)o1;
                 target = gameObject;
             }
