@@ -138,6 +138,7 @@ public class ECChargeBehavior : ECBehavior
     //设定现在的目标位置, time 表示到达目标的时间
     public void SetData(Vector3 vDest, float time, OnBehaviorFinsh onFinish)
     {
+        m_onFinish = onFinish;
         if (time <= 0.0f)
         {
             Debug.LogWarning("Move time can not be 0 !!!!");
