@@ -23,7 +23,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadBoolean();
+            bool result;
+            try
+            {
+                result = t_Lua.ReadBoolean();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushboolean(L, result);
             return 1;
         }
