@@ -309,6 +309,13 @@ public class SoundClip : MonoBehaviour {
 			m_loading = false;
 			if (asset == null || m_destroy)
 			{
+				if (asset == null)
+				{
+					foreach(SoundOne one in m_deferGetSounds.ToArray())
+					{
+						one.Stop(0);
+					}
+				}
 				m_deferGetSounds.Clear();
 				return;
 			}
@@ -386,6 +393,7 @@ public class SoundClip : MonoBehaviour {
 	void OnSoundLifeEnd(SoundOne soundone, bool isDestroy)
 	{
 		m_usedCount -- ;
+		m_deferGetSounds.Remove(soundone);
 		lastReleaseTime = Time.time ;
 		soundone.GetComponent<AudioSource>().clip = null ;
 		soundone.SetEndHandler(null);
@@ -651,7 +659,7 @@ public class SoundOne : MonoBehaviour
 	{
 		Debug.Log("------OnApplicationPause  " + pauseStatus);
 	
-		if(!pauseStatus)
+		if(!pauseStatus && m_volumeSpeed > 0.0f)
 			currentVolume =0.1f;
 	}
 	
