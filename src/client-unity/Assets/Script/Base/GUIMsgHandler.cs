@@ -81,7 +81,7 @@ public class GUIMsgHandler : MonoBehaviour {
 		if ( m_luaTableRef != LUAREF.LUA_NOREF )
 			LuaDLL.luaL_unref(l, LuaIndexes.LUA_REGISTRYINDEX, m_luaTableRef);
 
-		if ( m_luaInstanceRef != LUAREF.LUA_NOREF )
+		if ( m_luaInstanceRef != m_luaTableRef && m_luaInstanceRef != LUAREF.LUA_NOREF )
 			LuaDLL.luaL_unref(l, LuaIndexes.LUA_REGISTRYINDEX, m_luaInstanceRef);
 
 		m_luaTableRef = msgTableRef;
