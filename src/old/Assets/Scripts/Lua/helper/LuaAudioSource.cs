@@ -536,6 +536,12 @@ namespace LuaInterface
 			int arg1=0;
 			arg1=LuaDLL.lua_tointeger(L,3);
 			obj.GetOutputData(arg0,arg1);
+			for(int i=0;i<arg0.Length;i++)
+			{
+				LuaDLL.lua_pushinteger(L,i+1);
+				LuaDLL.lua_pushnumber(L,arg0[i]);
+				LuaDLL.lua_settable(L,2);
+			}
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -566,6 +572,12 @@ namespace LuaInterface
 			UnityEngine.FFTWindow arg2=(UnityEngine.FFTWindow)0;
 			arg2=(UnityEngine.FFTWindow)LuaDLL.lua_tointeger(L,4);
 			obj.GetSpectrumData(arg0,arg1,arg2);
+			for(int i=0;i<arg0.Length;i++)
+			{
+				LuaDLL.lua_pushinteger(L,i+1);
+				LuaDLL.lua_pushnumber(L,arg0[i]);
+				LuaDLL.lua_settable(L,2);
+			}
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
