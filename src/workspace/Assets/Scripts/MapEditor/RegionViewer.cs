@@ -9,6 +9,7 @@ namespace MapEditor
     public class RegionViewer : MonoBehaviour
     {
         public REGION_SHAPE_TYPE m_ShapeType;       //图形类型
+        [SerializeField]
         private REGION_FUNCTION_TYPE m_RegionType;
         public int regionID;
         [SerializeField]
