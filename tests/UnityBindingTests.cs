@@ -3,7 +3,8 @@ using Xunit;
 
 public class UnityBindingTests
 {
-    // job 2: a scene built from Lua (parent, move, a collider the ray finds), then a call on a destroyed object
+    // job 2: a scene built from Lua (parent, move, a collider the ray finds), a turned object moved along its own axes,
+    // then a call on a destroyed object
     [Fact]
     public void LuaBuildsASceneAndIsStoppedOnADestroyedObject()
     {
@@ -25,6 +26,16 @@ public class UnityBindingTests
             Assert.Equal(new object[] { 1.0, 10.0, 5.0, "root", "child", child.GetComponent<BoxCollider>(), true, 14.0 }, r);
             Assert.True(child.GetComponent<BoxCollider>().isTrigger);
             Assert.Equal(new Vector3(10, 0, 5), child.transform.position);
+
+            r = lua.Run(@"
+                local turned = GameObject.GameObject('turned')
+                turned.localEulerAngles = Vector3.New(0, 90, 0)
+                turned:Translate(Vector3.New(0, 0, 1))
+                turned.transform:Translate(Vector3.New(0, 0, 1))
+                local p = turned.transform.position
+                return p.x, p.z");
+            Assert.Equal(2.0, (double)r[0], 3);
+            Assert.Equal(0.0, (double)r[1], 3);
 
             lua.Run("Object.Destroy(child)");
             FrameDriver.Step();

@@ -3177,7 +3177,7 @@ namespace LuaInterface
 	arg1 = LuaStatic.ReadVector3FromLua(L,2);
 			arg0 = arg1;
 			Space relativeTo = 0;
-			relativeTo = (Space)LuaDLL.lua_tointeger(L, 3);
+			relativeTo = LuaDLL.lua_isnumber(L, 3) ? (Space)LuaDLL.lua_tointeger(L, 3) : Space.Self;
 			gb.transform.Rotate(arg0,relativeTo);
 			
 			objs[ptr.ToInt64()] = gb;
@@ -3370,7 +3370,7 @@ namespace LuaInterface
 	arg1 = LuaStatic.ReadVector3FromLua(L,2);
 			arg0 = arg1;
 			Space relativeTo = 0;
-			relativeTo = (Space)LuaDLL.lua_tointeger(L, 3);
+			relativeTo = LuaDLL.lua_isnumber(L, 3) ? (Space)LuaDLL.lua_tointeger(L, 3) : Space.Self;
 			gb.transform.Translate(arg0,relativeTo);
 			
 			objs[ptr.ToInt64()] = gb;
