@@ -49,7 +49,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadByte();
+            byte result;
+            try
+            {
+                result = t_Lua.ReadByte();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -64,7 +75,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadDouble();
+            double result;
+            try
+            {
+                result = t_Lua.ReadDouble();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -79,7 +101,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadInt16();
+            short result;
+            try
+            {
+                result = t_Lua.ReadInt16();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -94,7 +127,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadInt32();
+            int result;
+            try
+            {
+                result = t_Lua.ReadInt32();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -109,7 +153,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadSByte();
+            sbyte result;
+            try
+            {
+                result = t_Lua.ReadSByte();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -124,7 +179,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadSingle();
+            float result;
+            try
+            {
+                result = t_Lua.ReadSingle();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -139,7 +205,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadUInt16();
+            ushort result;
+            try
+            {
+                result = t_Lua.ReadUInt16();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -154,7 +231,18 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            var result = t_Lua.ReadUInt32();
+            uint result;
+            try
+            {
+                result = t_Lua.ReadUInt32();
+            }
+            catch (System.Exception e)
+            {
+                string extraInfo = e.ToString();
+                LuaStatic.traceback(L, extraInfo);
+                LuaDLL.lua_error(L);
+                return 1;
+            }
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
