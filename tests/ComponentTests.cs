@@ -5,10 +5,10 @@ using LuaInterface;
 using UnityEngine;
 using Xunit;
 
-// Jobs 20, 21 and 23: voice messages, HTML text in labels and the game's own UI components, from Lua.
+// Voice messages, HTML text in labels and the game's own UI components, from Lua.
 public class ComponentTests
 {
-    // job 20: a sine is compressed by AudioCode from Lua, saved and read back through SpeechChat, decoded to the
+    // a sine is compressed by AudioCode from Lua, saved and read back through SpeechChat, decoded to the
     // same length with much the same energy, and played; a message whose file is missing comes back nil
     [Fact]
     public void VoiceMessageIsCompressedSavedDecodedAndPlayed()
@@ -44,7 +44,7 @@ public class ComponentTests
         return sum;
     }
 
-    // job 21: a coloured, larger run and a plain one share a line, <br> starts the next, which wraps at the line
+    // a coloured, larger run and a plain one share a line, <br> starts the next, which wraps at the line
     // width; unclosed tags keep their style to the end and a lone '<' is text
     [Fact]
     public void HtmlLaysOutStyledRunsInLines()
@@ -71,7 +71,7 @@ public class ComponentTests
         }
     }
 
-    // job 23: a dab in the middle of a 20x20 scratch card, then a stroke to the right, scratch away the share of
+    // a dab in the middle of a 20x20 scratch card, then a stroke to the right, scratch away the share of
     // pixels the brush covers; the destroyed card refuses the next call
     [Fact]
     public void ScratchCardCountsWhatIsScratchedAndRefusesWhenDestroyed()

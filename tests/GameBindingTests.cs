@@ -5,10 +5,10 @@ using LANRAREL.Common;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10, 11 and 12: Lua on game objects, on data streams, and the GameUtil helpers, through the global class tables.
+// Lua on game objects, on data streams, and the GameUtil helpers, through the global class tables.
 public class GameBindingTests
 {
-    // job 10: the mall read from Lua; a GameObject given an ECObjectComponent and a move behaviour moves on the
+    // the mall read from Lua; a GameObject given an ECObjectComponent and a move behaviour moves on the
     // frames and calls its Lua finish callback; a method of an unbound mall is an error
     [Fact]
     public void LuaReadsTheMallAndMovesAGameObject()
@@ -42,7 +42,7 @@ public class GameBindingTests
         }
     }
 
-    // job 11: values go into an OctetsStream and a BinaryWriter and come back out, lines out of a ByteReader;
+    // values go into an OctetsStream and a BinaryWriter and come back out, lines out of a ByteReader;
     // reading past the end is an error
     [Fact]
     public void LuaWritesAndReadsDataStreams()
@@ -73,7 +73,7 @@ public class GameBindingTests
         }
     }
 
-    // job 12: GameUtil's timer on an object's ECObjectComponent fires on the frames, the global timer list counts,
+    // GameUtil's timer on an object's ECObjectComponent fires on the frames, the global timer list counts,
     // files under the assets path are read and deleted, a time is split, a resource goes in and out of the cache;
     // a file function given no path reports its error
     [Fact]

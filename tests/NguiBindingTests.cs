@@ -2,10 +2,10 @@ using LuaInterface;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6-9: Lua on sound and on NGUI widgets, tweens and interaction, through the global class tables.
+// Lua on sound and on NGUI widgets, tweens and interaction, through the global class tables.
 public class NguiBindingTests
 {
-    // job 6: a SoundOne played from Lua on a clip ends by itself and calls back; SoundCacheMan mutes a sound type
+    // a SoundOne played from Lua on a clip ends by itself and calls back; SoundCacheMan mutes a sound type
     [Fact]
     public void SoundPlaysToItsEndAndCallsBack()
     {
@@ -39,7 +39,7 @@ public class NguiBindingTests
         }
     }
 
-    // job 7: a label's text and size, a sprite's name and depth set from Lua; NGUIText strips the colour codes
+    // a label's text and size, a sprite's name and depth set from Lua; NGUIText strips the colour codes
     [Fact]
     public void WidgetsTakeWhatLuaSets()
     {
@@ -72,7 +72,7 @@ public class NguiBindingTests
         }
     }
 
-    // job 8: TweenPosition.Begin moves the object over the frames and its finish reaches the Lua handler;
+    // TweenPosition.Begin moves the object over the frames and its finish reaches the Lua handler;
     // SpringPosition.Begin draws another to its target
     [Fact]
     public void TweenAndSpringMoveAndFinish()
@@ -105,7 +105,7 @@ public class NguiBindingTests
         }
     }
 
-    // job 9: a toggle set from Lua, an input's value, a grid's Reposition and a button's click through UICamera.Notify
+    // a toggle set from Lua, an input's value, a grid's Reposition and a button's click through UICamera.Notify
     // reach the Lua handlers registered with AddUIEventHandler; a handler added again after its removal runs once, and
     // a tooltip reaches Lua and leaves nothing on the stack
     [Fact]

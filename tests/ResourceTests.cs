@@ -7,7 +7,7 @@ using AssetUtility;
 using UnityEngine;
 using Xunit;
 
-// Job 14: resource bundles read from the assets path and the shipped res_base, synchronously and through the
+// Resource bundles read from the assets path and the shipped res_base, synchronously and through the
 // loader thread and task queue, cached and released by ResourceManager and ResCacheMan.
 public class ResourceTests
 {

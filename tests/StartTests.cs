@@ -7,7 +7,7 @@ using Xunit;
 
 public class StartTests
 {
-    // job 1: EntryPoint, driven by the frame driver on the shipped scripts, applies the resolution file it wrote on an
+    // EntryPoint, driven by the frame driver on the shipped scripts, applies the resolution file it wrote on an
     // earlier launch, updates against the loopback server of the shipped config, reaches StartGame, ticks the game,
     // and fires the timer StartGame added through GameUtil
     [Fact]

@@ -7,10 +7,10 @@ using MapEditor;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16, 17 and 19: voice chat on its SDK stand-in, map editor regions, skills loaded from XML.
+// Voice chat on its SDK stand-in, map editor regions, skills loaded from XML.
 public class SystemTests
 {
-    // job 16: Lua joins a voice room and quits it through the GVoice table; the callbacks come from GVoice.Update,
+    // Lua joins a voice room and quits it through the GVoice table; the callbacks come from GVoice.Update,
     // which ECChatEntry calls once a frame as EntryPoint sets it up
     [Fact]
     public void VoiceChatJoinsARoomGetsItsCallbacksAndQuits()
@@ -39,7 +39,7 @@ public class SystemTests
         }
     }
 
-    // job 17: a region group with a circle and a polygon region, kept as Unity keeps scene objects (a copy of the
+    // a region group with a circle and a polygon region, kept as Unity keeps scene objects (a copy of the
     // object tree) and loaded back by the group's Reset; a region node of the exported XML names a region
     [Fact]
     public void RegionGroupIsSavedAndLoadedBackEqual()
@@ -76,7 +76,7 @@ public class SystemTests
         FrameDriver.Reset();
     }
 
-    // job 19: Lua has ECSkillManager read the skill files of Configs/ and reads a skill and its performs back;
+    // Lua has ECSkillManager read the skill files of Configs/ and reads a skill and its performs back;
     // an unreadable file comes back as a Lua error
     [Fact]
     public void SkillManagerLoadsSkillsFromXml()

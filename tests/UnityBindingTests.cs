@@ -3,7 +3,7 @@ using Xunit;
 
 public class UnityBindingTests
 {
-    // job 2: a scene built from Lua (parent, move, a collider the ray finds), a turned object moved along its own axes,
+    // a scene built from Lua (parent, move, a collider the ray finds), a turned object moved along its own axes,
     // then a call on a destroyed object
     [Fact]
     public void LuaBuildsASceneAndIsStoppedOnADestroyedObject()
@@ -49,7 +49,7 @@ public class UnityBindingTests
         }
     }
 
-    // job 3: a rotation made by Quaternion.Euler turns a transform and a vector, a collider's bounds grow, a color
+    // a rotation made by Quaternion.Euler turns a transform and a vector, a collider's bounds grow, a color
     // and a rect go on a camera; a nil multiplied by a quaternion is refused
     [Fact]
     public void LuaComputesWithValueTypesAndRefusesANilOperand()
@@ -83,7 +83,7 @@ public class UnityBindingTests
         }
     }
 
-    // job 4: a camera renders into a texture; a mesh in a skinned renderer with a material and a line renderer;
+    // a camera renders into a texture; a mesh in a skinned renderer with a material and a line renderer;
     // the fog of the render settings; a released texture no longer answers
     [Fact]
     public void LuaSetsUpRenderingAndIsStoppedOnADestroyedTexture()
@@ -138,7 +138,7 @@ public class UnityBindingTests
         }
     }
 
-    // job 5: a clip cut from frames with an event plays through ActiveAnimation at double speed; the event reaches
+    // a clip cut from frames with an event plays through ActiveAnimation at double speed; the event reaches
     // the Lua table given to AnimEvent; an Animator keeps its parameters; a nil message table is refused
     [Fact]
     public void LuaPlaysAnAnimationWhoseEventReachesLua()

@@ -11,7 +11,7 @@ using PatcherSpace;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 and 18: the resource update against a loopback update server, and the update dialogs. The update runs
+// The resource update against a loopback update server, and the update dialogs. The update runs
 // through Patcher in the stages ResourceUpdate drives (ResourceUpdate and GameUpdateManager come into the build only
 // with EntryPoint, issue 14).
 public class UpdateTests : IDisposable
