@@ -2,4 +2,4 @@ using UnityEngine;
 using System.Xml.Serialization;
 
 public delegate bool OnBehaviorTick(bool bEnd);
-public delegate void OnBehaviorFinsh(BehaviorFinishState FinishState);
+public delegate void OnBehaviorFinish(BehaviorFinishState FinishState);

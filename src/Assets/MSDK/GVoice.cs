@@ -74,11 +74,11 @@ public static class GVoice
 			{
 				if (value == GVOICE_STATE.GVOICE_QUITING)
 				{
-					m_otTimer = STATE_TIMEOUT + Time.time;
+					m_quitDeadline = STATE_TIMEOUT + Time.time;
 				}
 				else
 				{
-					m_otTimer = -1f;
+					m_quitDeadline = -1f;
 				}
 			}
 			_state = value;
@@ -91,7 +91,7 @@ public static class GVoice
 	private static RoomInfo m_nextRoomInfo = new RoomInfo();
 	private static bool m_quitAfterJoin = false;
 	private static bool m_bLog = true;
-	private static float m_otTimer = 0.0f;
+	private static float m_quitDeadline = 0.0f;
 	private static int m_memberId = 0;
 	private static bool m_improveMic = false;
 
@@ -464,10 +464,10 @@ public static class GVoice
     /// </summary>
     public static void Update()
     {
-		if ((m_state == GVOICE_STATE.GVOICE_QUITING) && (m_otTimer > 0f) && (m_otTimer < Time.time))
+		if ((m_state == GVOICE_STATE.GVOICE_QUITING) && (m_quitDeadline > 0f) && (m_quitDeadline < Time.time))
 		{
 			DebugLog("state over time, force quit:" + m_state);
-			m_otTimer = -1f;
+			m_quitDeadline = -1f;
 			GVoiceQuitRoomHandler(IGCloudVoice.GCloudVoiceCompleteCode.GV_ON_QUITROOM_SUCC, m_roomInfo.roomName, m_memberId);
 		}
 		if (m_joinParam.UpdateFlag >= 0)
@@ -536,38 +536,38 @@ public static class GVoice
 
 	public static int SetForeignNode(string strNode)
 	{
-		bool bReturnTrue = false;
+		bool knownNode = false;
 		string strURI = string.Empty;
 		switch (strNode)
 		{
 			case "hk":
 				strURI = "udp://hk.voice.gcloudcs.com:10013";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			case "tw":
 				strURI = "udp://tw.voice.gcloudcs.com:8700";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			case "kr":
 				strURI = "udp://kr.voice.gcloudcs.com:8700";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			case "vn":
 				strURI = "udp://vn.voice.gcloudcs.com:8700";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			case "th":
 				strURI = "udp://th.voice.gcloudcs.com:8700";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			case "my":
 				strURI = "udp://my.voice.gcloudcs.com:8700";
-				bReturnTrue = true;
+				knownNode = true;
 				break;
 			default:
 				break;
 		}
-		if (!bReturnTrue)
+		if (!knownNode)
 		{
 			strURI = "udp://cn.voice.gcloudcs.com:10001";
 		}

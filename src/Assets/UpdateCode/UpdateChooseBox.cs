@@ -27,25 +27,25 @@ public class UpdateChooseBox
 		ECUnityHelper.FindChild(Group_UpdateChoose, "Scroll View", "Txt_UpdateMessageTitle").GetComponent<UILabel>().text = title;
 		ECUnityHelper.FindChild(Group_UpdateChoose, "Scroll View", "Txt_UpdateMessage").GetComponent<UILabel>().text = content;
 
-		bool hasChoose = false;
+		bool chosen = false;
 		result.value_0 = false;
 
 
 		EventDelegate.Add(ECUnityHelper.FindChild(Group_UpdateChoose, "Btn_Yes").GetComponent<UIButton>().onClick, 
 			()=>
 		    {
-				hasChoose = true;
+				chosen = true;
 				result.value_0 = true;
 		    });
 
 		EventDelegate.Add(ECUnityHelper.FindChild(Group_UpdateChoose, "Btn_No").GetComponent<UIButton>().onClick, 
 			()=>
 		    {
-				hasChoose = true;
+				chosen = true;
 				result.value_0 = false;
 		    });
 
-		while (!hasChoose) 
+		while (!chosen) 
 		{
 			yield return null;
 		}
@@ -68,26 +68,26 @@ public class UpdateChooseBox
 		GameObject Group_UpdateTypeChoose = ECUnityHelper.FindChild(dialog, "Widget", "Group_UpdateTypeChoose");
 		Group_UpdateTypeChoose.SetActive(true);
 
-		bool hasChoose = false;
+		bool chosen = false;
 		result.value_0 = YYBUpdateStyle.None;
 
 		
 		EventDelegate.Add(ECUnityHelper.FindChild(Group_UpdateTypeChoose, "Btn_Type01").GetComponent<UIButton>().onClick, 
 			()=>
 		    {
-				hasChoose = true;
+				chosen = true;
 				result.value_0 = YYBUpdateStyle.InGame;
 		    });
 		
 		EventDelegate.Add(ECUnityHelper.FindChild(Group_UpdateTypeChoose, "Btn_Type02").GetComponent<UIButton>().onClick, 
 			()=>
 		    {
-				hasChoose = true;
+				chosen = true;
 				result.value_0 = YYBUpdateStyle.PopYYB;
 		    });
 
 
-		while (!hasChoose) 
+		while (!chosen) 
 		{
 			yield return null;
 		}

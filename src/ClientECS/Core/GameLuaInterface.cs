@@ -54,7 +54,7 @@ public partial class GameLuaInterface
 		{
 			protocols.Clear();
 			proto_times.Clear();
-			m_bProtoStaticEnable = true;
+			m_bProtoStatisticEnable = true;
 		}
 		else
 		{
@@ -75,7 +75,7 @@ public partial class GameLuaInterface
 			writer.Flush();
 			writer.Close();
 			stream.Close();
-			m_bProtoStaticEnable = false;
+			m_bProtoStatisticEnable = false;
 		}
 		return 0;
 	}
@@ -432,10 +432,10 @@ public partial class GameLuaInterface
 			}
 		}
 
-		CoolDownComponet coolDown = go.GetComponent<CoolDownComponet>();
+		CoolDownComponent coolDown = go.GetComponent<CoolDownComponent>();
 		if (coolDown == null)
 		{
-			coolDown = go.AddComponent<CoolDownComponet>();
+			coolDown = go.AddComponent<CoolDownComponent>();
 		}
 		int cdIndex = LuaDLL.lua_tointeger(L, 2);
 		bool isForward = LuaDLL.lua_toboolean(L, 3);
@@ -452,11 +452,11 @@ public partial class GameLuaInterface
 		return 0;
 	}
 
-	private static CoolDownComponet.OnOver SetCoolDownComponetOverCallback(IntPtr L, int nCallBackIndex)
+	private static CoolDownComponent.OnOver SetCoolDownComponentOverCallback(IntPtr L, int nCallBackIndex)
 	{
 		LuaDLL.lua_pushvalue(L, nCallBackIndex);
 		int callbackRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
-		return new CoolDownComponet.OnOver(() =>
+		return new CoolDownComponent.OnOver(() =>
 		{
 			if (wLua.L == null)
 			{
@@ -553,14 +553,14 @@ public partial class GameLuaInterface
 			}
 		}
 
-		CoolDownComponet coolDown = go.GetComponent<CoolDownComponet>();
+		CoolDownComponent coolDown = go.GetComponent<CoolDownComponent>();
 		if (coolDown == null)
 		{
-			coolDown = go.AddComponent<CoolDownComponet>();
+			coolDown = go.AddComponent<CoolDownComponent>();
 		}
 		if (coolDown != null && LuaDLL.lua_isfunction(L, 5))
 		{
-			coolDown.onOver = SetCoolDownComponetOverCallback(L, 5);
+			coolDown.onOver = SetCoolDownComponentOverCallback(L, 5);
 		}
 		if (coolDown != null)
 		{

@@ -40,7 +40,7 @@ public partial class GameLuaInterface
     private static float m_resDelay = 0;
     private static bool m_resDelayOnCache = false;
     private static FlowGroup.Crypto.MD5 m_md5 = null;
-    private static bool m_bProtoStaticEnable = false;
+    private static bool m_bProtoStatisticEnable = false;
     private static Dictionary<int, int> protocols = new Dictionary<int,int>();
     private static Dictionary<int, double> proto_times = new Dictionary<int,double>();
     private static GameObject goPanelJoystick = null;
@@ -97,8 +97,8 @@ public partial class GameLuaInterface
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetDefaultCreateImmidiate(IntPtr L)
     {
-        bool bDefaultCreateImmidiate = LuaDLL.lua_toboolean( L, 1 );
-        m_bDefaultCreateImmediate = bDefaultCreateImmidiate;
+        bool bDefaultCreateImmediate = LuaDLL.lua_toboolean( L, 1 );
+        m_bDefaultCreateImmediate = bDefaultCreateImmediate;
         return 0;
     }
 
@@ -114,7 +114,7 @@ public partial class GameLuaInterface
     static int SetCreateImmidiateThreshold(IntPtr L)
     {
         int nLimit = LuaDLL.lua_tointeger( L, 1 );
-        (AssetUtility.ResourceLoader.CreateImmidiateThreshold) = nLimit;
+        (AssetUtility.ResourceLoader.CreateImmediateThreshold) = nLimit;
         return 0;
     }
 
@@ -339,7 +339,7 @@ public partial class GameLuaInterface
     }
 
     #region ECObjectComponent
-    private static OnBehaviorFinsh SetBehaviorOnFinishCallback(IntPtr L, int nCallBackIndex)
+    private static OnBehaviorFinish SetBehaviorOnFinishCallback(IntPtr L, int nCallBackIndex)
     {
         LuaDLL.lua_pushvalue(L, nCallBackIndex);
         int callbackRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
@@ -441,7 +441,7 @@ public partial class GameLuaInterface
         }
         Vector3 toPos = LuaStatic.ReadVector3FromLua(L, 2);
         float fMoveSpeed = LuaDLL.lua_tofloat(L, 3);
-        OnBehaviorFinsh bFins = null;
+        OnBehaviorFinish bFins = null;
         if (bCallBack)
         {
             bFins = SetBehaviorOnFinishCallback(L, 4);
@@ -508,13 +508,13 @@ public partial class GameLuaInterface
         }
         Vector3 toPos = LuaStatic.ReadVector3FromLua(L, 2);
         float fMoveSpeed = LuaDLL.lua_tofloat(L, 3);
-        bool bOpenUI = LuaDLL.lua_toboolean(L, 4);
-        OnBehaviorFinsh bFins = null;
+        bool bSkillMove = LuaDLL.lua_toboolean(L, 4);
+        OnBehaviorFinish bFins = null;
         if (bCallBack)
         {
             bFins = SetBehaviorOnFinishCallback(L, 5);
         }
-        ecObject.AddHPMoveBehavior(toPos, fMoveSpeed, bOpenUI, bFins);
+        ecObject.AddHPMoveBehavior(toPos, fMoveSpeed, bSkillMove, bFins);
         return 0;
     }
 
@@ -569,13 +569,13 @@ public partial class GameLuaInterface
             return 1;
         }
         float fMoveSpeed = LuaDLL.lua_tofloat(L, 2);
-        bool bOpenUI = LuaDLL.lua_toboolean(L, 3);
-        OnBehaviorFinsh bFins = null;
+        bool bSkillMove = LuaDLL.lua_toboolean(L, 3);
+        OnBehaviorFinish bFins = null;
         if (bCallBack)
         {
             bFins = SetBehaviorOnFinishCallback(L, 4);
         }
-        ecObject.AddHPJoystickMoveBehavior(fMoveSpeed, bOpenUI, bFins);
+        ecObject.AddHPJoystickMoveBehavior(fMoveSpeed, bSkillMove, bFins);
         return 0;
     }
 
@@ -636,14 +636,14 @@ public partial class GameLuaInterface
             return 1;
         }
         Vector3 toPos = LuaStatic.ReadVector3FromLua(L, 2);
-        Vector3 chargeTaregetPos = LuaStatic.ReadVector3FromLua(L, 3);
+        Vector3 chargeTargetPos = LuaStatic.ReadVector3FromLua(L, 3);
         float fMoveSpeed = LuaDLL.lua_tofloat(L, 4);
-        OnBehaviorFinsh bFins = null;
+        OnBehaviorFinish bFins = null;
         if (bCallBack)
         {
             bFins = SetBehaviorOnFinishCallback(L, 5);
         }
-        ecObject.AddHPArcMoveBehavior(toPos, chargeTaregetPos, fMoveSpeed, bFins);
+        ecObject.AddHPArcMoveBehavior(toPos, chargeTargetPos, fMoveSpeed, bFins);
         return 0;
     }
 
@@ -785,7 +785,7 @@ public partial class GameLuaInterface
         }
         Vector3 toPos = LuaStatic.ReadVector3FromLua(L, 2);
         float fMoveSpeed = LuaDLL.lua_tofloat(L, 3);
-        OnBehaviorFinsh bFins = null;
+        OnBehaviorFinish bFins = null;
         if (bCallBack)
         {
             bFins = SetBehaviorOnFinishCallback(L, 4);

@@ -106,12 +106,12 @@ public static class ProgramUpdate {
         bool hasDirBackUpAddress = true;
 
         object importantlist_address = PlatformConfig.GetConfig("resource_update").Attributes["importantlist"];
-        object backup_Adress = PlatformConfig.GetConfig("dir_server").Attributes["backupAddress"];
+        object backupAddress = PlatformConfig.GetConfig("dir_server").Attributes["backupAddress"];
         if (importantlist_address == null || importantlist_address.ToString() == string.Empty)
         {
             hasBackupAddress = false;
         }
-        if (backup_Adress == null || backup_Adress.ToString() == string.Empty)
+        if (backupAddress == null || backupAddress.ToString() == string.Empty)
         {
             hasDirBackUpAddress = false;
         }

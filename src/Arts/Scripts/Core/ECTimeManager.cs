@@ -50,7 +50,7 @@ public class ECTimeManager
     }
 
     // milliseconds since the last server time stamp
-    public int GetSeverTimeStampDelta()
+    public int GetServerTimeStampDelta()
     {
         return (int)(GetMillisecondsFromStart() - m_stampRecvTime);
     }

@@ -5,8 +5,8 @@ using UnityEngine;
 // a patch of grass that bends away from what steps within its reach; ECGame keeps the registered ones
 public class InteractiveGrass : MonoBehaviour
 {
-    public static event Action<InteractiveGrass> RegisteInGrassManage;
-    public static event Action<InteractiveGrass> UnRegisteInGrassManage;
+    public static event Action<InteractiveGrass> RegisterInGrassManager;
+    public static event Action<InteractiveGrass> UnregisterInGrassManager;
 
     // where the last step came from and how strong it still is (0..1)
     public Vector3 bendFrom;
@@ -15,17 +15,17 @@ public class InteractiveGrass : MonoBehaviour
 
     void OnEnable()
     {
-        if (RegisteInGrassManage != null)
+        if (RegisterInGrassManager != null)
         {
-            RegisteInGrassManage(this);
+            RegisterInGrassManager(this);
         }
     }
 
     void OnDisable()
     {
-        if (UnRegisteInGrassManage != null)
+        if (UnregisterInGrassManager != null)
         {
-            UnRegisteInGrassManage(this);
+            UnregisterInGrassManager(this);
         }
     }
 

@@ -244,7 +244,7 @@ public class EntryPoint : MonoBehaviour
 
     IEnumerable InitGame()
     {
-        ResourceLoader.CreateImmidiateThreshold = 102400;
+        ResourceLoader.CreateImmediateThreshold = 102400;
 
         Debug.Log("After Update: " + Time.realtimeSinceStartup);
 
@@ -262,8 +262,8 @@ public class EntryPoint : MonoBehaviour
         BiLogUploader.UploadLog("20241");
 
         UICamera.onNotifyHandler += GUIMsgHandler.OnNotify;
-        InteractiveGrass.RegisteInGrassManage += ECGame.Instance.AddInteractiveGrass;
-        InteractiveGrass.UnRegisteInGrassManage += ECGame.Instance.RemoveInteractiveGrass;
+        InteractiveGrass.RegisterInGrassManager += ECGame.Instance.AddInteractiveGrass;
+        InteractiveGrass.UnregisterInGrassManager += ECGame.Instance.RemoveInteractiveGrass;
 
         ECChatEntry.Init();
         ShakeDetector.Init();

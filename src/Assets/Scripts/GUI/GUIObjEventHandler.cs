@@ -84,7 +84,7 @@ internal class GUIObjEventHandler : MonoBehaviour
 		}
 	}
 	
-	private void DettachEventHandlers(string eventName) {
+	private void DetachEventHandlers(string eventName) {
 	}
 	
 	private void AttachEventHandlers(string eventName) {

@@ -82,7 +82,7 @@ public class CGCameraMove : MonoBehaviour {
         {
             eventMove = this.gameObject.AddComponent<WEventMove>();
             eventMove.mDriverType = WEventMove.DRIVERTYPE.MAINCAMERA;
-            eventMove.mDirType = WEventMove.DIRTIONTYPE.POINT;
+            eventMove.mDirType = WEventMove.DIRECTIONTYPE.POINT;
         }
 
 		eventMove.mPath = childGO.transform;

@@ -105,7 +105,7 @@ namespace WDE
             DRIVER,
         }
 
-        public enum DIRTIONTYPE
+        public enum DIRECTIONTYPE
         {
             NONE = 0,
             POINT,
@@ -113,7 +113,7 @@ namespace WDE
         }
 
         public DRIVERTYPE mDriverType = DRIVERTYPE.DRIVER;
-        public DIRTIONTYPE mDirType = DIRTIONTYPE.POINT;
+        public DIRECTIONTYPE mDirType = DIRECTIONTYPE.POINT;
         public Transform mPath;
         public Transform mTarget;
         public Transform mDriver;
@@ -174,9 +174,9 @@ namespace WDE
             }
             Vector3 dest = mPoints[mNext];
             driver.position = Vector3.MoveTowards(driver.position, dest, mSpeed * dt);
-            if (mDirType == DIRTIONTYPE.POINT && dest != driver.position)
+            if (mDirType == DIRECTIONTYPE.POINT && dest != driver.position)
                 driver.rotation = Quaternion.LookRotation(dest - driver.position);
-            else if (mDirType == DIRTIONTYPE.TARGET && mTarget != null)
+            else if (mDirType == DIRECTIONTYPE.TARGET && mTarget != null)
                 driver.LookAt(mTarget);
             if (driver.position == dest)
                 ++mNext;

@@ -27,7 +27,7 @@ public enum BehaviorType
 public abstract class ECBehavior
 {
     protected ECObjectComponent m_ECObj	= null;
-    protected OnBehaviorFinsh m_onFinish= null;
+    protected OnBehaviorFinish m_onFinish= null;
     //逻辑更新
     public abstract bool Tick(float dt);
 
@@ -42,7 +42,7 @@ public abstract class ECBehavior
     {
         get { return m_Type; }
     }
-    public OnBehaviorFinsh OnFinish
+    public OnBehaviorFinish OnFinish
     {
         get { return m_onFinish; }
     }
@@ -136,7 +136,7 @@ public class ECChargeBehavior : ECBehavior
     private float _FinishedTime;
 
     //设定现在的目标位置, time 表示到达目标的时间
-    public void SetData(Vector3 vDest, float time, OnBehaviorFinsh onFinish)
+    public void SetData(Vector3 vDest, float time, OnBehaviorFinish onFinish)
     {
         m_onFinish = onFinish;
         if (time <= 0.0f)
@@ -219,7 +219,7 @@ public class ECHPArcMoveBehavior : ECBehavior
 
     int _createframecount; 
 
-    public void SetData(Vector3 vDest, Vector3 vO, float s, OnBehaviorFinsh onFinish)
+    public void SetData(Vector3 vDest, Vector3 vO, float s, OnBehaviorFinish onFinish)
     {
         m_onFinish = onFinish;
 
@@ -317,7 +317,7 @@ public class ECHPArcMoveBehavior : ECBehavior
         LANRAREL.player_move info = new LANRAREL.player_move();
         info.pos = m_Trans.position;
         info.flags = iFlag;
-        info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+        info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
         info.move_dir = MoveDir;
         info.face_dir = FaceDir;
         info.use_time = usedTime;
@@ -372,7 +372,7 @@ public class ECHPAutoMoveBehavior : ECBehavior
 
     int _createframecount;
 
-    public void SetData(Vector3 vDest, float s, OnBehaviorFinsh onFinish)
+    public void SetData(Vector3 vDest, float s, OnBehaviorFinish onFinish)
     {
         m_onFinish = onFinish;
 
@@ -472,7 +472,7 @@ public class ECHPAutoMoveBehavior : ECBehavior
         LANRAREL.player_move info = new LANRAREL.player_move();
         info.pos = m_Trans.position;
         info.flags = iFlag;
-        info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+        info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
         info.move_dir = MoveDir;
         info.face_dir = FaceDir;
         info.use_time = usedTime;
@@ -559,7 +559,7 @@ public class ECHPJoystickMoveBehavior : ECBehavior
     /// <param name="s">移动的速度</param>
     /// <param name="onFinish">行为完成后的回调</param>
     /// <param name="isSkillMove">是否是技能移动类型</param>
-    public void SetData(float s, OnBehaviorFinsh onFinish, bool isSkillMove = false)
+    public void SetData(float s, OnBehaviorFinish onFinish, bool isSkillMove = false)
     {
         if (m_Trans == null)
             return ;
@@ -628,26 +628,26 @@ public class ECHPJoystickMoveBehavior : ECBehavior
         RaycastHit hit;
         Vector3 vJoyDir = joystick.JoyStickValue;
         // 摄像机朝向模型处理
-        Vector3 vCameraForwordXZ = camera.transform.forward;
-        vCameraForwordXZ.y = 0;
-        vCameraForwordXZ = Vector3.Normalize(vCameraForwordXZ);
+        Vector3 vCameraForwardXZ = camera.transform.forward;
+        vCameraForwardXZ.y = 0;
+        vCameraForwardXZ = Vector3.Normalize(vCameraForwardXZ);
 
         Vector3 vCameraRightXZ = camera.transform.right;
         vCameraRightXZ.y = 0;
         vCameraRightXZ = Vector3.Normalize(vCameraRightXZ);
 
-        Vector3 vDir = vCameraForwordXZ * vJoyDir.y + vCameraRightXZ * vJoyDir.x;
+        Vector3 vDir = vCameraForwardXZ * vJoyDir.y + vCameraRightXZ * vJoyDir.x;
 
         // 模型旋转
-        Vector3 vCurFoward = m_Trans.forward;
-        vCurFoward.y = 0;
-        if (Vector3.Angle(vDir, vCurFoward) < 10f)
+        Vector3 vCurForward = m_Trans.forward;
+        vCurForward.y = 0;
+        if (Vector3.Angle(vDir, vCurForward) < 10f)
         {
             m_Trans.forward = vDir;
         }
         else
         {
-            m_Trans.forward = Vector3.Slerp(vCurFoward, vDir, dt * 10);
+            m_Trans.forward = Vector3.Slerp(vCurForward, vDir, dt * 10);
         }
         
         //移动预判检测
@@ -723,7 +723,7 @@ public class ECHPJoystickMoveBehavior : ECBehavior
             if (!AutoMove.exp_GetPixel(info.pos.x, info.pos.z))
                 Debug.LogWarning(string.Format("发送 x = {0}, z = {1}", info.pos.x, info.pos.z));
             info.flags = iFlag;
-            info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+            info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
             info.move_dir = MoveDir;
             info.face_dir = FaceDir;
             info.use_time = usedTime;
@@ -736,7 +736,7 @@ public class ECHPJoystickMoveBehavior : ECBehavior
         {
             LANRAREL.player_skill_move info = new LANRAREL.player_skill_move();
             info.pos = m_Trans.position;
-            info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+            info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
             info.flags = iFlag;
             info.move_dir = MoveDir;
             info.use_time = usedTime;
@@ -881,7 +881,7 @@ public class ECHPMoveBehavior : ECBehavior
     Vector3 m_vAdjustDir = Vector3.zero;
     bool m_bIsSkillMove = false;
     int _createframecount;
-    public void SetData(Vector3 vDest, float s, OnBehaviorFinsh onFinish, bool bSkillMove = false)
+    public void SetData(Vector3 vDest, float s, OnBehaviorFinish onFinish, bool bSkillMove = false)
     {
         if (m_Trans == null)
             return;
@@ -1044,7 +1044,7 @@ public class ECHPMoveBehavior : ECBehavior
             LANRAREL.player_move info = new LANRAREL.player_move();
             info.pos = m_Trans.position;
             info.flags = iFlag;
-            info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+            info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
             info.move_dir = MoveDir;
             info.face_dir = FaceDir;
             info.use_time = usedTime;
@@ -1057,7 +1057,7 @@ public class ECHPMoveBehavior : ECBehavior
         {
             LANRAREL.player_skill_move info = new LANRAREL.player_skill_move();
             info.pos = m_Trans.position;
-            info.timestamp = ECGame.Instance.TimeMgr.GetSeverTimeStampDelta();
+            info.timestamp = ECGame.Instance.TimeMgr.GetServerTimeStampDelta();
             info.flags = iFlag;
             info.move_dir = MoveDir;
             info.use_time = usedTime;

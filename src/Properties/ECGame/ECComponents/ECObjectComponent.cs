@@ -14,7 +14,7 @@ public static class ECHostComponentInfo
 {
     public static float m_fSyncPushMoveTimer = 0.0f;
 
-    public static void RestHostComponentInfo()
+    public static void ResetHostComponentInfo()
     {
         m_fSyncPushMoveTimer = 0.0f;
     }
@@ -118,7 +118,7 @@ public class ECObjectComponent : MonoBehaviour
     class BehaviorEntry
     {
         public ECBehavior beh;
-        public OnBehaviorFinsh onFinish;
+        public OnBehaviorFinish onFinish;
     }
 
     //区域: type 0 为圆 (a, b) 半径 c; type 1 为矩形 (a, b) - (c, d); 平面为 xz
@@ -218,7 +218,7 @@ public class ECObjectComponent : MonoBehaviour
             e.onFinish(state);
     }
 
-    void StartBehavior(ECBehavior beh, OnBehaviorFinsh onFinish)
+    void StartBehavior(ECBehavior beh, OnBehaviorFinish onFinish)
     {
         BehaviorEntry old;
         if (m_behaviors.TryGetValue(beh.Type, out old))
@@ -249,21 +249,21 @@ public class ECObjectComponent : MonoBehaviour
         EndBehavior(e, BehaviorFinishState.Cancel);
     }
 
-    public void AddMoveBehavior(Vector3 vDest, float speed, OnBehaviorFinsh onFinish)
+    public void AddMoveBehavior(Vector3 vDest, float speed, OnBehaviorFinish onFinish)
     {
         ECMoveBehavior beh = new ECMoveBehavior(vDest, speed);
         beh.ECObj = this;
         StartBehavior(beh, onFinish);
     }
 
-    public void AddTurnBehavior(Vector3 vTarget, float time, OnBehaviorFinsh onFinish)
+    public void AddTurnBehavior(Vector3 vTarget, float time, OnBehaviorFinish onFinish)
     {
         ECTurnBehavior beh = new ECTurnBehavior(vTarget, time);
         beh.ECObj = this;
         StartBehavior(beh, onFinish);
     }
 
-    public void AddChargeBehavior(Vector3 vDest, float time, OnBehaviorFinsh onFinish)
+    public void AddChargeBehavior(Vector3 vDest, float time, OnBehaviorFinish onFinish)
     {
         ECChargeBehavior beh = ECChargeBehavior.Create();
         beh.ECObj = this;
@@ -283,7 +283,7 @@ public class ECObjectComponent : MonoBehaviour
         return Mathf.RoundToInt(v.magnitude);
     }
 
-    public void AddHPArcMoveBehavior(Vector3 vDest, Vector3 vO, float speed, OnBehaviorFinsh onFinish)
+    public void AddHPArcMoveBehavior(Vector3 vDest, Vector3 vO, float speed, OnBehaviorFinish onFinish)
     {
         ECHPArcMoveBehavior beh = ECHPArcMoveBehavior.Create();
         beh.ECObj = this;
@@ -298,7 +298,7 @@ public class ECObjectComponent : MonoBehaviour
             beh.ChangeSpeed(speed);
     }
 
-    public void AddHPAutoMoveBehavior(Vector3 vDest, float speed, OnBehaviorFinsh onFinish)
+    public void AddHPAutoMoveBehavior(Vector3 vDest, float speed, OnBehaviorFinish onFinish)
     {
         ECHPAutoMoveBehavior beh = ECHPAutoMoveBehavior.Create();
         beh.ECObj = this;
@@ -306,7 +306,7 @@ public class ECObjectComponent : MonoBehaviour
         StartBehavior(beh, onFinish);
     }
 
-    public void AddHPJoystickMoveBehavior(float speed, bool bSkillMove, OnBehaviorFinsh onFinish)
+    public void AddHPJoystickMoveBehavior(float speed, bool bSkillMove, OnBehaviorFinish onFinish)
     {
         ECHPJoystickMoveBehavior beh = ECHPJoystickMoveBehavior.Create();
         beh.ECObj = this;
@@ -314,7 +314,7 @@ public class ECObjectComponent : MonoBehaviour
         StartBehavior(beh, onFinish);
     }
 
-    public void AddHPMoveBehavior(Vector3 vDest, float speed, bool bSkillMove, OnBehaviorFinsh onFinish)
+    public void AddHPMoveBehavior(Vector3 vDest, float speed, bool bSkillMove, OnBehaviorFinish onFinish)
     {
         ECHPMoveBehavior beh = ECHPMoveBehavior.Create();
         beh.ECObj = this;

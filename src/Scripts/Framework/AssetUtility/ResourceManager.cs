@@ -1283,7 +1283,7 @@ namespace AssetUtility
             return Instance.m_forceSepFileResPathSet.Contains(path);
         }
 
-        public static void UnloadUsedResources()
+        public static void UnloadUnusedResources()
         {
             foreach (var kv in Instance.m_assetCacheMap)
             {
@@ -1409,8 +1409,8 @@ namespace AssetUtility
         private static float m_totalAsyncLoadTime = 0.0f;
         private static float m_lastLoadBeginTime = 0.0f;
         private static float m_totalLoadTime = 0.0f;
-        private static float m_lastCreateFromMemoryImmediateEndTime = 0.0f;
-        private static float m_totalCreateFromMemoryImmediateEndTime = 0.0f;
+        private static float m_lastCreateFromMemoryImmediateBeginTime = 0.0f;
+        private static float m_totalCreateFromMemoryImmediateTime = 0.0f;
         public static void EnableLog(bool bEnable, bool bPrint)
         {
             m_bPrintLog = bPrint;
@@ -1428,7 +1428,7 @@ namespace AssetUtility
                 m_totalAsyncLoadTime = 0.0f;
                 m_lastAsyncLoadBeginTime = -1;
                 m_totalLoadTime = 0.0f;
-                m_totalCreateFromMemoryImmediateEndTime = 0.0f;
+                m_totalCreateFromMemoryImmediateTime = 0.0f;
             }
             else
             {
@@ -1436,7 +1436,7 @@ namespace AssetUtility
                 m_logs.AppendLine();
                 m_logs.AppendFormat("total async load time: {0} ms", m_totalAsyncLoadTime * 1000);
                 m_logs.AppendLine();
-                m_logs.AppendFormat("total CreateFromMemoryImmediate time: {0} ms", m_totalCreateFromMemoryImmediateEndTime * 1000);
+                m_logs.AppendFormat("total CreateFromMemoryImmediate time: {0} ms", m_totalCreateFromMemoryImmediateTime * 1000);
                 m_logs.AppendLine();
             }
         }
@@ -1450,7 +1450,7 @@ namespace AssetUtility
         {
             if (m_bEnableLog)
             {
-                m_lastCreateFromMemoryImmediateEndTime = Time.realtimeSinceStartup;
+                m_lastCreateFromMemoryImmediateBeginTime = Time.realtimeSinceStartup;
             }
         }
 
@@ -1458,8 +1458,8 @@ namespace AssetUtility
         {
             if (m_bEnableLog)
             {
-                float time = Time.realtimeSinceStartup - m_lastCreateFromMemoryImmediateEndTime;
-                m_totalCreateFromMemoryImmediateEndTime += time;
+                float time = Time.realtimeSinceStartup - m_lastCreateFromMemoryImmediateBeginTime;
+                m_totalCreateFromMemoryImmediateTime += time;
                 Log(string.Format("{0} CreateFromMemoryImmediate: {1} @ {2} ms", Time.frameCount, path, time * 1000));
             }
         }

@@ -223,7 +223,7 @@ public partial class GameLuaInterface
         }
 
         float secs = (float)LuaInterface.LuaDLL.lua_tonumber(L, 2);
-        UISelfDestory sd = go.AddComponent<UISelfDestory>();
+        UISelfDestroy sd = go.AddComponent<UISelfDestroy>();
         sd._LifeTime = secs;
 
         return 0;

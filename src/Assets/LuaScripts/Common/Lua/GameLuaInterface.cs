@@ -32,7 +32,7 @@ public partial class GameLuaInterface
 
         double extra = 0;
 
-        if (m_bProtoStaticEnable)
+        if (m_bProtoStatisticEnable)
         {
             if (!protocols.ContainsKey(type))
             {
@@ -104,7 +104,7 @@ public partial class GameLuaInterface
             wLua.L.Call(4);
 
         }
-        else if (type == (ushort)ProtocolTypes.PTC_OBJETCNOTIFYPROPDELTA)
+        else if (type == (ushort)ProtocolTypes.PTC_OBJECTNOTIFYPROPDELTA)
         {
             int who = r.ReadInt32();
             sbyte count = r.ReadSByte();
@@ -416,7 +416,7 @@ public partial class GameLuaInterface
         }
         LuaStatic.RemoveGameObject(data);
 
-        if (m_bProtoStaticEnable)
+        if (m_bProtoStatisticEnable)
         {
             proto_times[type] = proto_times[type] + (DateTime.Now - startTime).TotalMilliseconds;
         }
@@ -455,7 +455,7 @@ public partial class GameLuaInterface
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static public int RestHostComponentInfo(System.IntPtr L)
     {
-        ECHostComponentInfo.RestHostComponentInfo();
+        ECHostComponentInfo.ResetHostComponentInfo();
         return 0;
     }
 
@@ -565,16 +565,15 @@ public partial class GameLuaInterface
             return 1;
         }
 
-        string ht = LuaDLL.lua_tostring(L, 2);
-        string hf = LuaDLL.lua_tostring(L, 3);
-        int hc = (int)LuaDLL.lua_tonumber(L, 4);
-        float hh = (float)LuaDLL.lua_tonumber(L, 5);
-        Vector3 ho = default(Vector3);
-        ho = LuaStatic.ReadVector3FromLua(L, 6);
-        bool hz = LuaDLL.lua_toboolean(L, 7);
-        bool hg = LuaDLL.lua_toboolean(L, 8);
+        string text = LuaDLL.lua_tostring(L, 2);
+        string fontName = LuaDLL.lua_tostring(L, 3);
+        int color = (int)LuaDLL.lua_tonumber(L, 4);
+        float height = (float)LuaDLL.lua_tonumber(L, 5);
+        Vector3 offset = LuaStatic.ReadVector3FromLua(L, 6);
+        bool zoom = LuaDLL.lua_toboolean(L, 7);
+        bool gravity = LuaDLL.lua_toboolean(L, 8);
 
-        eco.SetHudTextString(ht, hf, hc, hh, ho, hz, hg);
+        eco.SetHudTextString(text, fontName, color, height, offset, zoom, gravity);
 
         return 0;
     }

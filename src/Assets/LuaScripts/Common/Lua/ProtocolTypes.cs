@@ -4,7 +4,7 @@ public static class ProtocolTypes
 {
     public const int PTC_OBJECTMOVE = 1;
     public const int PTC_OBJECTTURN = 2;
-    public const int PTC_OBJETCNOTIFYPROPDELTA = 3;
+    public const int PTC_OBJECTNOTIFYPROPDELTA = 3;
     public const int PTC_OBJECTPERFORMSKILL = 4;
     public const int PTC_OBJECTBEATTACKED = 5;
     public const int PTC_OBJECTSTOPSESSION = 6;

@@ -21,17 +21,17 @@ public class UIPanelUpdateMessageBox : MonoBehaviour
         EnableButtons(false, false);
     }
 
-    public void EnabelYes()
+    public void EnableYes()
     {
         EnableButtons(true, false);
     }
 
-    public void EnabelYesNO()
+    public void EnableYesNo()
     {
         EnableButtons(true, true);
     }
 
-    public void EnableYesCancle()
+    public void EnableYesCancel()
     {
         EnableButtons(true, true);
     }

@@ -43,7 +43,7 @@ public class UpdateMessageBox : MonoBehaviour
 		switch (type)
 		{
 		case MessageBoxType.OK:
-			messageBox.EnabelYes();
+			messageBox.EnableYes();
 
 			if (callback != null)
 			{
@@ -56,7 +56,7 @@ public class UpdateMessageBox : MonoBehaviour
 			break;
 
 		case MessageBoxType.YES_NO:
-			messageBox.EnabelYesNO();
+			messageBox.EnableYesNo();
 
 			if (callback != null)
 			{
@@ -73,7 +73,7 @@ public class UpdateMessageBox : MonoBehaviour
 			break;
 
 		case MessageBoxType.OK_CANCEL:
-			messageBox.EnableYesCancle();
+			messageBox.EnableYesCancel();
 
 			if (callback != null)
 			{

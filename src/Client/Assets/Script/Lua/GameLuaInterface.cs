@@ -67,7 +67,7 @@ public partial class GameLuaInterface
 
         Vector3 pos = LuaStatic.ReadVector3FromLua(L, 2);
         float time = (float)LuaDLL.lua_tonumber(L, 3);
-        OnBehaviorFinsh callback = null;
+        OnBehaviorFinish callback = null;
         if (hascallback)
             callback = SetBehaviorOnFinishCallback(L, 4);
 
@@ -133,7 +133,7 @@ public partial class GameLuaInterface
 
         Vector3 pos = LuaStatic.ReadVector3FromLua(L, 2);
         float time = (float)LuaDLL.lua_tonumber(L, 3);
-        OnBehaviorFinsh callback = null;
+        OnBehaviorFinish callback = null;
         if (hascallback)
             callback = SetBehaviorOnFinishCallback(L, 4);
 

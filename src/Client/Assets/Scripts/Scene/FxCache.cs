@@ -289,22 +289,22 @@ public class FxCacheMan : MonoBehaviour {
         get { return mCurLodIndex; }
     }
 
-    public static int GetMaxLodCostLevelCount(int lodIndedx, int costIndex)
+    public static int GetMaxLodCostLevelCount(int lodIndex, int costIndex)
     {
-        return mMaxLodCostLevelCount[lodIndedx, costIndex];
+        return mMaxLodCostLevelCount[lodIndex, costIndex];
     }
-    public static void SetMaxLodCostLevelCount(int lodIndedx, int costIndex, int count)
+    public static void SetMaxLodCostLevelCount(int lodIndex, int costIndex, int count)
     {
-        mMaxLodCostLevelCount[lodIndedx, costIndex] = count;
+        mMaxLodCostLevelCount[lodIndex, costIndex] = count;
     }
 
-    public static int GetCurLodCostLevelCount(int lodIndedx, int costIndex)
+    public static int GetCurLodCostLevelCount(int lodIndex, int costIndex)
     {
-        return mCurLodCostLevelCount[lodIndedx, costIndex];
+        return mCurLodCostLevelCount[lodIndex, costIndex];
     }
-    public static void SetCurLodCostLevelCount(int lodIndedx, int costIndex, int count)
+    public static void SetCurLodCostLevelCount(int lodIndex, int costIndex, int count)
     {
-        mCurLodCostLevelCount[lodIndedx, costIndex] = count;
+        mCurLodCostLevelCount[lodIndex, costIndex] = count;
     }
 
     // Use this for initialization

@@ -88,12 +88,12 @@ public class ECSkillManager
 		return skill;
 	}
 
-	public ECPerform GetPerform(int iPerfromID)
+	public ECPerform GetPerform(int iPerformID)
 	{
 		ECPerform perform;
-		if (!PerformMap.TryGetValue(iPerfromID, out perform))
+		if (!PerformMap.TryGetValue(iPerformID, out perform))
 		{
-			Debug.LogWarning(string.Format("Failed to get perform, ID: {0}\n{1}",iPerfromID,LuaInterface.LuaStatic.GetTraceBack(wLua.L.L, "Lua traceback:")));
+			Debug.LogWarning(string.Format("Failed to get perform, ID: {0}\n{1}",iPerformID,LuaInterface.LuaStatic.GetTraceBack(wLua.L.L, "Lua traceback:")));
 			return null;
 		}
 		return perform;
@@ -136,12 +136,12 @@ public class ECSkillManager
 		return mskill;
 	}
 
-	public ECPerform GetSubObjectPerform(int iPerfromID)
+	public ECPerform GetSubObjectPerform(int iPerformID)
 	{
 		ECPerform perform;
-		if (!SubObjectPerformMap.TryGetValue(iPerfromID, out perform))
+		if (!SubObjectPerformMap.TryGetValue(iPerformID, out perform))
 		{
-			Debug.LogWarning(string.Format("Failed to get subobject perform, ID: {0}\n{1}",  iPerfromID,LuaInterface.LuaStatic.GetTraceBack(wLua.L.L, "Lua traceback:")));
+			Debug.LogWarning(string.Format("Failed to get subobject perform, ID: {0}\n{1}",  iPerformID,LuaInterface.LuaStatic.GetTraceBack(wLua.L.L, "Lua traceback:")));
 			return null;
 		}
 		return perform;

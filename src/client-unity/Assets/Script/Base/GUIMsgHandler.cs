@@ -282,11 +282,11 @@ public class GUIMsgHandler : MonoBehaviour {
 		return true;
 	}
 
-	void CallLuaEnd(int exteraParamCount)
+	void CallLuaEnd(int extraParamCount)
 	{
 		IntPtr l = wLua.L.L;
 
-		wLua.L.Call(2 + exteraParamCount);
+		wLua.L.Call(2 + extraParamCount);
 		LuaDLL.lua_pop(l, 1);
 	}
 

@@ -126,11 +126,11 @@ namespace MapEditor
 
             foreach (Transform child in this.gameObject.transform)
             {
-                RegionViewer chldViewer = child.gameObject.GetComponent<RegionViewer>();
-                if (chldViewer == null) continue;
+                RegionViewer childViewer = child.gameObject.GetComponent<RegionViewer>();
+                if (childViewer == null) continue;
 
-                List<RegionViewer> viewers = viewerDict[chldViewer.regionType];
-                viewers.Add(chldViewer);
+                List<RegionViewer> viewers = viewerDict[childViewer.regionType];
+                viewers.Add(childViewer);
                 ++regionNum;
             }
 

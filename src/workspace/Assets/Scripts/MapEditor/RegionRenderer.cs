@@ -17,7 +17,7 @@ namespace MapEditor
         public static readonly string SHAPE = "shape";    //形状
         public static readonly string VERTICES_INDEX = "vertices_index";    //顶点表索引
         public static readonly string VERTEX_SPLITTER = ",";    //顶点索引表之间的分隔符
-        public static readonly string LEHGTH = "length";    //矩形长度
+        public static readonly string LENGTH = "length";    //矩形长度
         public static readonly string WIDTH = "width";    //矩形宽度
         public static readonly string HEIGHT = "height";    //矩形高度
         public static readonly string CENTER_X = "center_x";    //矩形中心X坐标

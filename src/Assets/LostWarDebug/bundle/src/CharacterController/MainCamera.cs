@@ -216,12 +216,12 @@ public class MainCamera
 
 				float angle = Vector3.Angle(oldpos, newpos);
 				
-				float rotate_fator = Mathf.Sin(Mathf.Deg2Rad * angle);
+				float rotateFactor = Mathf.Sin(Mathf.Deg2Rad * angle);
 				Vector3 cross = Vector3.Cross(_targetOffset, dest);
 				cameraTransform.position = vLookTarget + _targetOffset;
                 cameraTransform.LookAt(vLookTarget);
 				
-				float deltarotate = rotate_fator*dt* (cross.y>0?50:-50);
+				float deltarotate = rotateFactor*dt* (cross.y>0?50:-50);
 				if(Mathf.Abs(deltarotate) < 0.2f)
 				{
 					deltarotate = deltarotate>0?0.3f:-0.2f;
@@ -349,7 +349,7 @@ public class MainCamera
 		}
 		else if(type == "xmove")
 		{
-			_hasmanuallxmove =true;
+			_hasmanuallyxmove =true;
 			cameraTransform.Translate(Vector3.left * delta);
 		}
 		else if(type == "ymove")
@@ -438,7 +438,7 @@ public class MainCamera
 
 
 	bool _hasmanuallymove = false;
-	bool _hasmanuallxmove = false;
+	bool _hasmanuallyxmove = false;
 	bool _hasmanuallyyaw = false;
 	bool _hasmanuallypitch = false;
 	bool _inManualCameraControl = false;

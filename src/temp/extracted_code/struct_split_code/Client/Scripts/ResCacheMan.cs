@@ -13,14 +13,14 @@ public class ResCacheMan
     Dictionary<string, LinkedList<LinkedListNode<entry>>> res_cache_tab = new Dictionary<string, LinkedList<LinkedListNode<entry>>>();
     LinkedList<entry> res_list = new LinkedList<entry>();
     Transform res_cache_root;
-    int cur_cahce_count;
+    int cur_cache_count;
     public int max_cache_count = 30;
     public float max_cache_time = 10;
      public int CurCacheCount
     {
         get
         {
-            return cur_cahce_count;
+            return cur_cache_count;
         }
     }
     public static ResCacheMan Instance
@@ -44,7 +44,7 @@ public class ResCacheMan
     }
     public int CacheCount
     {
-        get { return cur_cahce_count; }
+        get { return cur_cache_count; }
     }
     public bool FindResCache(string respath, out entry ent)
     {
@@ -59,7 +59,7 @@ public class ResCacheMan
             {
                 res_cache_tab.Remove(respath);
             }
-            cur_cahce_count--;
+            cur_cache_count--;
             return true;
         }
         ent = new entry();
@@ -73,7 +73,7 @@ public class ResCacheMan
         LinkedList<LinkedListNode<entry>> ll;
         if (!res_cache_tab.TryGetValue(respath, out ll))
         {
-            if (cur_cahce_count >= max_cache_count)
+            if (cur_cache_count >= max_cache_count)
             {
                 RemoveFirst();
             }
@@ -81,7 +81,7 @@ public class ResCacheMan
             ll = new LinkedList<LinkedListNode<entry>>();
             res_cache_tab[respath] = ll;
         }
-        else if (cur_cahce_count >= max_cache_count)
+        else if (cur_cache_count >= max_cache_count)
         {
             LinkedListNode<entry> node = ll.First.Value;
             entry ent = node.Value;
@@ -89,7 +89,7 @@ public class ResCacheMan
 
             GameObject go2 = ent.res as GameObject;
             ll.RemoveFirst();
-            cur_cahce_count--;
+            cur_cache_count--;
             if (go2 != null)
             {
                 GameObject.Destroy(go2);
@@ -108,7 +108,7 @@ public class ResCacheMan
         ent2.path = respath;
         LinkedListNode<entry> node2 = res_list.AddLast(ent2);
         LinkedListNode<LinkedListNode<entry>> node3 = ll.AddLast(node2);
-        cur_cahce_count++;
+        cur_cache_count++;
     }
     bool RemoveFirst()
     {
@@ -128,7 +128,7 @@ public class ResCacheMan
                 res_cache_tab.Remove(ent.path);
             }
             res_list.RemoveFirst();
-            cur_cahce_count--;
+            cur_cache_count--;
             return true;
         }
 
@@ -147,7 +147,7 @@ public class ResCacheMan
         }
         res_list.Clear();
         res_cache_tab.Clear();
-        cur_cahce_count = 0;
+        cur_cache_count = 0;
     }
     public int UpdateResCache(int count)
     {

@@ -34,12 +34,12 @@ namespace AssetUtility
             get { return m_taskQueue.ActionTimeLimit; }
         }
 
-        static int m_CreateImmidiateThreshold = 0;
+        static int m_CreateImmediateThreshold = 0;
 
-        public static int CreateImmidiateThreshold
+        public static int CreateImmediateThreshold
         {
-            get { return m_CreateImmidiateThreshold; }
-            set { m_CreateImmidiateThreshold = value; }
+            get { return m_CreateImmediateThreshold; }
+            set { m_CreateImmediateThreshold = value; }
         }
 
         static ResourceLoader()

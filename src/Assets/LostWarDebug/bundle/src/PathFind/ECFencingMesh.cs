@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ECFenceingMesh {
+public class ECFencingMesh {
     public static void CreateMesh(GameObject go, Vector3[] pts)
     {
         if (pts.Length < 2) return;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 //技能图标上的冷却遮罩: 按 ECTimeManager 里 CDIndex 号冷却填充 UISprite, 冷却结束时隐藏自己并调用 onOver
-public class CoolDownComponet : MonoBehaviour
+public class CoolDownComponent : MonoBehaviour
 {
     public delegate void OnOver();
 

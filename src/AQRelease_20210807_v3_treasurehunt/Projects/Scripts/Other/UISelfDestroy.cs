@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // destroys its object _LifeTime seconds after it is added
-public class UISelfDestory : MonoBehaviour
+public class UISelfDestroy : MonoBehaviour
 {
     public float _LifeTime;
     float mElapsed;
