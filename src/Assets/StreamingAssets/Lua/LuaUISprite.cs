@@ -347,16 +347,16 @@ namespace LuaInterface
 				return 1;
 			}
 
-			UISpriteData returnn_result = obj.GetAtlasSprite();
-			string returnn_resultType = returnn_result == null ? string.Empty : returnn_result.GetType().Name;
+			UISpriteData result = obj.GetAtlasSprite();
+			string resultType = result == null ? string.Empty : result.GetType().Name;
 			if (LuaDLL.lua_isstring(L, 2))
 			{
-				returnn_resultType = LuaDLL.lua_tostring(L, 2);
+				resultType = LuaDLL.lua_tostring(L, 2);
 			}
-			if(returnn_result==null) { 
+			if(result==null) { 
 				LuaStatic.addGameObject2Lua(L, null, string.Empty);	
 			} else {
-				LuaStatic.addGameObject2Lua(L, returnn_result, returnn_resultType);
+				LuaStatic.addGameObject2Lua(L, result, resultType);
 			}
 			return 1;
 		}

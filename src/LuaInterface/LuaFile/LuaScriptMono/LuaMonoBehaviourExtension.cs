@@ -86,14 +86,14 @@ namespace LuaInterface {
                 return 1;
             }
 
-            Vector3 endpos = LuaStatic.ReadVector3FromLua(L, 2);
+            Vector3 from = LuaStatic.ReadVector3FromLua(L, 2);
 
             GameObject target = null;
-            Vector3 startpos = default(Vector3);
+            Vector3 destPos = default(Vector3);
             bool usePos = false;
             if (LuaDLL.lua_istable(L, 3)) {
                 usePos = true;
-                startpos = LuaStatic.ReadVector3FromLua(L, 3);
+                destPos = LuaStatic.ReadVector3FromLua(L, 3);
             }
             else if (LuaDLL.lua_isuserdata(L, 3)) {
                 GameObject gameObject = null;
@@ -113,14 +113,14 @@ namespace LuaInterface {
                 return 1;
             }
 
-            float duration = 0;
-            duration = (float)LuaDLL.lua_tonumber(L, 4);
-
-            float height = 0;
-            height = (float)LuaDLL.lua_tonumber(L, 5);
-
             float speed = 0;
-            speed = (float)LuaDLL.lua_tonumber(L, 6);
+            speed = (float)LuaDLL.lua_tonumber(L, 4);
+
+            float duration = 0;
+            duration = (float)LuaDLL.lua_tonumber(L, 5);
+
+            float tolerance = 0;
+            tolerance = (float)LuaDLL.lua_tonumber(L, 6);
 
 
             if (LuaDLL.lua_isfunction(L, 7) == false) {
@@ -132,10 +132,10 @@ namespace LuaInterface {
             int functionRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
 
             if (!usePos) {
-                self.Fly(endpos, target.transform, duration, height, speed, functionRef);
+                self.Fly(from, target.transform, speed, duration, tolerance, functionRef);
             }
             else {
-                self.Fly(endpos, startpos, duration, height, speed, functionRef);
+                self.Fly(from, destPos, speed, duration, tolerance, functionRef);
             }
 
             return 0;

@@ -158,10 +158,10 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            Vector2 heh;
-            heh = default(Vector2);
-            heh = LuaStatic.ReadVector2FromLua(L, 2);
-            obj.relativeOffset = heh;
+            Vector2 offset;
+            offset = default(Vector2);
+            offset = LuaStatic.ReadVector2FromLua(L, 2);
+            obj.relativeOffset = offset;
 
             return 0;
         }
@@ -188,10 +188,10 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            Vector2 heh;
-            heh = default(Vector2);
-            heh = LuaStatic.ReadVector2FromLua(L, 2);
-            obj.pixelOffset = heh;
+            Vector2 offset;
+            offset = default(Vector2);
+            offset = LuaStatic.ReadVector2FromLua(L, 2);
+            obj.pixelOffset = offset;
 
             return 0;
         }

@@ -985,10 +985,10 @@ namespace LuaInterface
         {
             IntPtr p = LuaDLL.lua_touserdata(L, 1);
             UIPopupList gameObj = null;
-            object go_iteml = null;
-            if (objs.TryGetValue(p.ToInt64(), out go_iteml))
+            object o = null;
+            if (objs.TryGetValue(p.ToInt64(), out o))
             {
-                gameObj = (UIPopupList)go_iteml;
+                gameObj = (UIPopupList)o;
 #pragma warning disable 618
                 LuaDLL.lua_pushboolean(L, (gameObj == null));
 #pragma warning restore 618

@@ -78,7 +78,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_list(IntPtr L)
         {
-            int newStackSize = 0;
+            int index = 0;
             LuaDLL.lua_newtable(L);
 
             foreach (var it in UIToggle.list)
@@ -92,9 +92,9 @@ namespace LuaInterface
                     LuaStatic.addGameObject2Lua(L, it, "UIToggle");
                 }
 
-                newStackSize += 1;
+                index += 1;
 
-                LuaDLL.lua_pushnumber(L, newStackSize);
+                LuaDLL.lua_pushnumber(L, index);
 
                 LuaDLL.lua_insert(L, -2);
 
@@ -399,7 +399,7 @@ namespace LuaInterface
                 return 1;
             }
 
-            int newStackSize = 0;
+            int index = 0;
             LuaDLL.lua_newtable(L);
 
             foreach (var it in obj.onChange)
@@ -413,9 +413,9 @@ namespace LuaInterface
                     LuaStatic.addGameObject2Lua(L, it, "EventDelegate");
                 }
 
-                newStackSize += 1;
+                index += 1;
 
-                LuaDLL.lua_pushnumber(L, newStackSize);
+                LuaDLL.lua_pushnumber(L, index);
 
                 LuaDLL.lua_insert(L, -2);
 

@@ -938,12 +938,12 @@ namespace LuaInterface
             _clipPlane_obj = LuaStatic.ReadVector4FromLua(L, 2);
             _clipPlane = _clipPlane_obj;
             UnityEngine.Matrix4x4 result = o.CalculateObliqueMatrix(_clipPlane);
-            string reusltName = result.GetType().Name;
+            string resultName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 3))
             {
-                reusltName = LuaDLL.lua_tostring(L, 3);
+                resultName = LuaDLL.lua_tostring(L, 3);
             }
-            LuaStatic.addGameObject2Lua(L, result, reusltName);
+            LuaStatic.addGameObject2Lua(L, result, resultName);
             return 1;
         }
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -1081,12 +1081,12 @@ namespace LuaInterface
             _pos_obj = LuaStatic.ReadVector3FromLua(L, 2);
             _pos = _pos_obj;
             UnityEngine.Ray result = o.ScreenPointToRay(_pos);
-            string reusltName = result.GetType().Name;
+            string resultName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 3))
             {
-                reusltName = LuaDLL.lua_tostring(L, 3);
+                resultName = LuaDLL.lua_tostring(L, 3);
             }
-            LuaStatic.addGameObject2Lua(L, result, reusltName);
+            LuaStatic.addGameObject2Lua(L, result, resultName);
             return 1;
         }
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -1143,12 +1143,12 @@ namespace LuaInterface
             _pos_obj = LuaStatic.ReadVector3FromLua(L, 2);
             _pos = _pos_obj;
             UnityEngine.Ray result = o.ViewportPointToRay(_pos);
-            string reusltName = result.GetType().Name;
+            string resultName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 3))
             {
-                reusltName = LuaDLL.lua_tostring(L, 3);
+                resultName = LuaDLL.lua_tostring(L, 3);
             }
-            LuaStatic.addGameObject2Lua(L, result, reusltName);
+            LuaStatic.addGameObject2Lua(L, result, resultName);
             return 1;
         }
         [MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -1147,10 +1147,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int Raycast(IntPtr L)
         {
-            Vector3 inPos;
-            Vector3 zero = new Vector3();
-            zero = LuaStatic.ReadVector3FromLua(L, 1);
-            inPos = zero;
+            Vector3 inPos = LuaStatic.ReadVector3FromLua(L, 1);
             bool flag = UICamera.Raycast(inPos);
             LuaDLL.lua_pushboolean(L, flag);
             return 1;
@@ -1218,9 +1215,9 @@ namespace LuaInterface
             {
                 arg0 = null;
             }
-            bool logNoReciever = false;
-            logNoReciever = LuaDLL.lua_toboolean(L, 4);
-            UICamera.Notify(obj2, funcName, arg0, logNoReciever);
+            bool logNoReceiver = false;
+            logNoReceiver = LuaDLL.lua_toboolean(L, 4);
+            UICamera.Notify(obj2, funcName, arg0, logNoReceiver);
             return 0;
         }
 

@@ -210,11 +210,11 @@ public class LuaAnchorPoint
 		else
 			_targetTrans = null;
 
-		float _localPosX = 0f;
-		_localPosX = (float)LuaDLL.lua_tonumber(L, 3);
-		float _localPosY = 0f;
-		_localPosY = (float)LuaDLL.lua_tonumber(L, 4);
-		o.Set(_targetTrans, (float)_localPosX, (float)_localPosY);
+		float _relative = 0f;
+		_relative = (float)LuaDLL.lua_tonumber(L, 3);
+		float _absolute = 0f;
+		_absolute = (float)LuaDLL.lua_tonumber(L, 4);
+		o.Set(_targetTrans, (float)_relative, (float)_absolute);
 		return 0;
 	}
 
@@ -228,13 +228,13 @@ public class LuaAnchorPoint
 			return 1;
 		}
 
-		float _bottomLeftX = 0f;
-		_bottomLeftX = (float)LuaDLL.lua_tonumber(L, 2);
-		float _topLeftX = 0f;
-		_topLeftX = (float)LuaDLL.lua_tonumber(L, 3);
-		float _rightX = 0f;
-		_rightX = (float)LuaDLL.lua_tonumber(L, 4);
-		o.SetToNearest((float)_bottomLeftX, (float)_topLeftX, (float)_rightX);
+		float _abs0 = 0f;
+		_abs0 = (float)LuaDLL.lua_tonumber(L, 2);
+		float _abs1 = 0f;
+		_abs1 = (float)LuaDLL.lua_tonumber(L, 3);
+		float _abs2 = 0f;
+		_abs2 = (float)LuaDLL.lua_tonumber(L, 4);
+		o.SetToNearest((float)_abs0, (float)_abs1, (float)_abs2);
 		return 0;
 	}
 
@@ -248,19 +248,19 @@ public class LuaAnchorPoint
 			return 1;
 		}
 
-		float _bottomLeftX = 0f;
-		_bottomLeftX = (float)LuaDLL.lua_tonumber(L, 2);
-		float _bottomLeftY = 0f;
-		_bottomLeftY = (float)LuaDLL.lua_tonumber(L, 3);
-		float _topLeftX = 0f;
-		_topLeftX = (float)LuaDLL.lua_tonumber(L, 4);
-		float _topLeftY = 0f;
-		_topLeftY = (float)LuaDLL.lua_tonumber(L, 5);
-		float _rightX = 0f;
-		_rightX = (float)LuaDLL.lua_tonumber(L, 6);
-		float _rightY = 0f;
-		_rightY = (float)LuaDLL.lua_tonumber(L, 7);
-		o.SetToNearest((float)_bottomLeftX, (float)_bottomLeftY, (float)_topLeftX, (float)_topLeftY, (float)_rightX, (float)_rightY);
+		float _rel0 = 0f;
+		_rel0 = (float)LuaDLL.lua_tonumber(L, 2);
+		float _rel1 = 0f;
+		_rel1 = (float)LuaDLL.lua_tonumber(L, 3);
+		float _rel2 = 0f;
+		_rel2 = (float)LuaDLL.lua_tonumber(L, 4);
+		float _abs0 = 0f;
+		_abs0 = (float)LuaDLL.lua_tonumber(L, 5);
+		float _abs1 = 0f;
+		_abs1 = (float)LuaDLL.lua_tonumber(L, 6);
+		float _abs2 = 0f;
+		_abs2 = (float)LuaDLL.lua_tonumber(L, 7);
+		o.SetToNearest((float)_rel0, (float)_rel1, (float)_rel2, (float)_abs0, (float)_abs1, (float)_abs2);
 		return 0;
 	}
 

@@ -90,11 +90,11 @@ public class LuaAnimEvent
 				return 1;
 			}
 			LuaDLL.lua_pushvalue(L, 2);
-			int Updateref = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
+			int msgTableRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
 			LuaDLL.lua_pushvalue(L, 3);
-			int FixedUpdateref = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
+			int instanceRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
 
-			objRef.SetMsgTable(Updateref, FixedUpdateref);
+			objRef.SetMsgTable(msgTableRef, instanceRef);
 			return 0;
 		}catch(Exception ex){
 			error = ex.ToString();

@@ -11,48 +11,48 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_isEnabled(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushboolean(L, gBuf.isEnabled);
+            LuaDLL.lua_pushboolean(L, button.isEnabled);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_isEnabled(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.isEnabled = LuaDLL.lua_toboolean(L, 2);
+            button.isEnabled = LuaDLL.lua_toboolean(L, 2);
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_target(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            if (gBuf.target == null)
+            if (button.target == null)
             {
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             }
             else
             {
-                LuaStatic.addGameObject2Lua(L, gBuf.target, "UISprite");
+                LuaStatic.addGameObject2Lua(L, button.target, "UISprite");
             }
             return 1;
         }
@@ -60,8 +60,8 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_target(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -69,11 +69,11 @@ namespace LuaInterface
             }
             if (!LuaDLL.lua_isnil(L, 2))
             {
-                gBuf.target = (UISprite) Funcs.GetObj(L, 2);
+                button.target = (UISprite) Funcs.GetObj(L, 2);
             }
             else
             {
-                gBuf.target = null;
+                button.target = null;
             }
             return 0;
         }
@@ -81,140 +81,140 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_normalSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushstring(L, gBuf.normalSprite);
+            LuaDLL.lua_pushstring(L, button.normalSprite);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_normalSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.normalSprite = LuaDLL.lua_tostring(L, 2);
+            button.normalSprite = LuaDLL.lua_tostring(L, 2);
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_hoverSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushstring(L, gBuf.hoverSprite);
+            LuaDLL.lua_pushstring(L, button.hoverSprite);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_hoverSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.hoverSprite = LuaDLL.lua_tostring(L, 2);
+            button.hoverSprite = LuaDLL.lua_tostring(L, 2);
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_pressedSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushstring(L, gBuf.pressedSprite);
+            LuaDLL.lua_pushstring(L, button.pressedSprite);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_pressedSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.pressedSprite = LuaDLL.lua_tostring(L, 2);
+            button.pressedSprite = LuaDLL.lua_tostring(L, 2);
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_disabledSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushstring(L, gBuf.disabledSprite);
+            LuaDLL.lua_pushstring(L, button.disabledSprite);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_disabledSprite(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.disabledSprite = LuaDLL.lua_tostring(L, 2);
+            button.disabledSprite = LuaDLL.lua_tostring(L, 2);
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_pixelSnap(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushboolean(L, gBuf.pixelSnap);
+            LuaDLL.lua_pushboolean(L, button.pixelSnap);
             return 1;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_pixelSnap(IntPtr L)
         {
-            UIImageButton gBuf = Funcs.GetObj(L, 1) as UIImageButton;
-            if (gBuf == null)
+            UIImageButton button = Funcs.GetObj(L, 1) as UIImageButton;
+            if (button == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            gBuf.pixelSnap = LuaDLL.lua_toboolean(L, 2);
+            button.pixelSnap = LuaDLL.lua_toboolean(L, 2);
             return 0;
         }
 
