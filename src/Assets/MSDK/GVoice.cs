@@ -247,7 +247,7 @@ public static class GVoice
 		}
 		if (ret != GVOICE_RETURN_SUCC)
 		{
-			if (ret == 8194)
+			if (ret == (int)GCloudVoiceErr.GCLOUD_VOICE_JOIN_ERR)
 			{
 				return JOIN_ROOM_FAILED;
 			}
@@ -284,7 +284,7 @@ public static class GVoice
 				ret = OpenMic();
 				if (ret != GVOICE_RETURN_SUCC)
 				{
-					if (ret == 8196)
+					if (ret == (int)GCloudVoiceErr.GCLOUD_VOICE_OPENMIC_NOTANCHOR_ERR)
 					{
 						errnoCode = OPENMIC_NOT_ANCHOR;
 					}
@@ -411,7 +411,7 @@ public static class GVoice
         if ((m_roomInfo.roomType == ROOM_TYPE.ROOM_ANCHOR) || (m_roomInfo.roomType == ROOM_TYPE.ROOM_TEAMER))
 		{
 			int ret = m_voiceengine.OpenMic();
-			if (ret == 8196)
+			if (ret == (int)GCloudVoiceErr.GCLOUD_VOICE_OPENMIC_NOTANCHOR_ERR)
 			{
 				return OPENMIC_NOT_ANCHOR;
 			}

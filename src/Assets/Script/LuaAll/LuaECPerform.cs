@@ -11,7 +11,7 @@ public class LuaECPerform
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_FxIDNum(IntPtr L)
 	{
-		LuaDLL.lua_pushinteger(L, 4);
+		LuaDLL.lua_pushinteger(L, ECPerform.FxIDNum);
 		return 1;
 	}
 
@@ -673,7 +673,7 @@ public class LuaECPerform
 		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
 		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
 		int num = 0;
-		for(int i = 0; i < 4; i++) {
+		for(int i = 0; i < ECPerform.FxIDNum; i++) {
 			LuaDLL.lua_pushinteger(L, (int)cs_self.SkillGfxIDs[i]);
 			num++;
 		}

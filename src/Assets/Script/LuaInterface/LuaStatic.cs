@@ -233,7 +233,7 @@ namespace LuaInterface
                 int argc = 0;
                 if (pushargs != null)
                     argc = pushargs();
-                return LuaDLL.lua_call(L, argc, -1);
+                return LuaDLL.lua_call(L, argc, LuaIndexes.LUA_MULTRET);
             }
             finally
             {
@@ -251,7 +251,7 @@ namespace LuaInterface
             if (pushargs != null)
                 argc = pushargs();
 
-            return LuaDLL.lua_pcall(L, argc, -1, 0);
+            return LuaDLL.lua_pcall(L, argc, LuaIndexes.LUA_MULTRET, 0);
         }
 
         public static int doGlobalFunction(IntPtr L, string funcName, PushArgsCallback pushargs = null)
@@ -267,7 +267,7 @@ namespace LuaInterface
             if (pushargs != null)
                 argc = pushargs();
 
-            int res = LuaDLL.lua_pcall(L, argc, -1, 0);
+            int res = LuaDLL.lua_pcall(L, argc, LuaIndexes.LUA_MULTRET, 0);
             if (res != 0) {
                 string err = LuaDLL.lua_tostring(L, -1);
                 LuaDLL.lua_pop(L, 1);  // pop error message from the stack
@@ -291,7 +291,7 @@ namespace LuaInterface
             if (pushargs != null)
                 argc = pushargs();
 
-            int res = LuaDLL.lua_pcall(L, argc, -1, 0);
+            int res = LuaDLL.lua_pcall(L, argc, LuaIndexes.LUA_MULTRET, 0);
             if (res != 0) {
                 string err = LuaDLL.lua_tostring(L, -1);
                 LuaDLL.lua_pop(L, 1);  // pop error message from the stack
@@ -315,7 +315,7 @@ namespace LuaInterface
             if (pushargs != null)
                 argc = pushargs();
 
-            int res = LuaDLL.lua_pcall(L, argc, -1, 0);
+            int res = LuaDLL.lua_pcall(L, argc, LuaIndexes.LUA_MULTRET, 0);
             if (res != 0) {
                 string err = LuaDLL.lua_tostring(L, -1);
                 LuaDLL.lua_pop(L, 1);  // pop error message from the stack
@@ -483,15 +483,15 @@ namespace LuaInterface
         public static Vector3 ReadVector3FromLua(IntPtr L, int index)
         {
             LuaDLL.lua_getfield(L, index, "x");
-            float x = (float)LuaDLL.lua_tofloat(L, -1);
+            float x = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "y");
-            float y = (float)LuaDLL.lua_tofloat(L, -1);
+            float y = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "z");
-            float z = (float)LuaDLL.lua_tofloat(L, -1);
+            float z = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             readVecCache.x = x;
@@ -514,19 +514,19 @@ namespace LuaInterface
         public static Vector4 ReadVector4FromLua(IntPtr L, int index)
         {
             LuaDLL.lua_getfield(L, index, "x");
-            float x = (float)LuaDLL.lua_tofloat(L, -1);
+            float x = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "y");
-            float y = (float)LuaDLL.lua_tofloat(L, -1);
+            float y = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "z");
-            float z = (float)LuaDLL.lua_tofloat(L, -1);
+            float z = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "w");
-            float w = (float)LuaDLL.lua_tofloat(L, -1);
+            float w = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             readVec4Cache.x = x;
@@ -549,11 +549,11 @@ namespace LuaInterface
         public static Vector2 ReadVector2FromLua(IntPtr L, int index)
         {
             LuaDLL.lua_getfield(L, index, "x");
-            float x = (float)LuaDLL.lua_tofloat(L, -1);
+            float x = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "y");
-            float y = (float)LuaDLL.lua_tofloat(L, -1);
+            float y = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             readVec2Cache.x = x;
@@ -574,19 +574,19 @@ namespace LuaInterface
         public static Rect ReadRectFromLua(IntPtr L, int index)
         {
             LuaDLL.lua_getfield(L, index, "x");
-            float x = (float)LuaDLL.lua_tofloat(L, -1);
+            float x = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             LuaDLL.lua_getfield(L, index, "y");
-            float y = (float)LuaDLL.lua_tofloat(L, -1);
+            float y = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
 
             LuaDLL.lua_getfield(L, index, "width");
-            float width = (float)LuaDLL.lua_tofloat(L, -1);
+            float width = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
 
             LuaDLL.lua_getfield(L, index, "height");
-            float height = (float)LuaDLL.lua_tofloat(L, -1);
+            float height = LuaDLL.lua_tofloat(L, -1);
             LuaDLL.lua_pop(L, 1);
             
             

@@ -48,7 +48,7 @@ public class DirInfo : Protocol
 		public uint versionListLength;/* 支持的版本号列表长度，实际确定于数组长度 */
 
 		public DirInfo()
-			: base (7101,32768,1)
+			: base (PROTOCOL_TYPE,32768,1)
 		{
 			serverList = new Octets();
 			version = new Octets();
@@ -100,7 +100,7 @@ public class GameDataSend : Protocol
 		public Command rawCommand;
 
 		public GameDataSend()
-			: base (34,65535,1)
+			: base (PROTOCOL_TYPE,65535,1)
 		{
 			data = new Octets();
 		}
@@ -132,7 +132,7 @@ public class KeepAlive : Protocol
 		
 		public sbyte code;
 		
-		public KeepAlive() : base (90,16,0) {}
+		public KeepAlive() : base (PROTOCOL_TYPE,16,0) {}
 
 		static public float Lastsend = 0;
 		static public float LastReceive = 0;
@@ -163,11 +163,11 @@ public class ProtocolDefault : Protocol
 		public int errorType;
 		
 		public ProtocolDefault()
-			: base (0,16,0)
+			: base (PROTOCOL_TYPE,16,0)
 		{
 		}
 		public ProtocolDefault(int type)
-			: base (0,16,0)
+			: base (PROTOCOL_TYPE,16,0)
 		{
 			errorType = type;
 		}
@@ -193,7 +193,7 @@ public class KeyExchange : Protocol
 		public Octets nonce = new Octets();
 
 		public KeyExchange()
-			: base (2,32,101)
+			: base (PROTOCOL_TYPE,32,101)
 		{
 		}
 
@@ -222,7 +222,7 @@ public class MarshalData : Protocol
 		public Octets data;    // 客户端需要映射的数据
 		public uint localsid;	// 客户端SID
 		
-		public MarshalData() : base (56,65536,1)
+		public MarshalData() : base (PROTOCOL_TYPE,65536,1)
 		{
 			data = new Octets();
 			localsid = 0;
@@ -264,7 +264,7 @@ public class Response : Protocol
 		public Octets	subpanel;		// sub panel info for login
 
 		public Response()
-			: base (3,1024,101)
+			: base (PROTOCOL_TYPE,1024,101)
 		{
 			identity = new Octets();
 		    userid = 0;

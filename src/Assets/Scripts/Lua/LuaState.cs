@@ -111,7 +111,7 @@ require 'Types.Rect'
             errorFuncRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
 
             if (LuaStatic.loadbuffer(L, mtindex2, "mtindex2") != 0
-                            || LuaDLL.lua_pcall(L, 0, -1, 0) != 0)
+                            || LuaDLL.lua_pcall(L, 0, LuaIndexes.LUA_MULTRET, 0) != 0)
             {
                 Debug.Log("Init mtindex error");
                 return;
@@ -180,7 +180,7 @@ require 'Types.Rect'
             int top = LuaDLL.lua_gettop(L);
             if (LuaStatic.loadbuffer(L, chunk, chunkName) == 0)
             {
-                if (PCall(0, -1))
+                if (PCall(0, LuaIndexes.LUA_MULTRET))
                 {
                     LuaDLL.lua_settop(L, top);
                     return true;

@@ -779,7 +779,7 @@ namespace LANRAREL
         public UInt16 face_dir;
 
         public player_move()
-            : base(1)
+            : base(COMMAND_TYPE)
         {
         }
 
@@ -794,7 +794,7 @@ namespace LANRAREL
             bw.Write(use_time);
             bw.Write(speed);
             bw.Write(move_stamp);
-            if ((flags & ((UInt16)0x800)) != 0)
+            if ((flags & ((UInt16)GP_MOVE_FLAG.GP_MOVE_DIR_DIFF)) != 0)
                 bw.Write(face_dir);
         }
     }
@@ -818,7 +818,7 @@ namespace LANRAREL
         public byte move_stamp;
         public UInt16 face_dir;
         public player_skill_move()
-            : base(116)
+            : base(COMMAND_TYPE)
         {
         }
 
@@ -833,7 +833,7 @@ namespace LANRAREL
             bw.Write(use_time);
             bw.Write(speed);
             bw.Write(move_stamp);
-            if ((flags & ((UInt16)0x800)) != 0)
+            if ((flags & ((UInt16)GP_MOVE_FLAG.GP_MOVE_DIR_DIFF)) != 0)
                 bw.Write(face_dir);
         }
 

@@ -62,7 +62,7 @@ namespace LANRAREL
 
         public override void OnRecvProtocol(Session session, Protocol protocol)
         {
-            if (protocol.getProtocolType() == 7101)
+            if (protocol.getProtocolType() == DirInfo.PROTOCOL_TYPE)
             {
                 DirInfo info = protocol as DirInfo;
                 if (info != null)
