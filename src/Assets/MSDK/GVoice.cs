@@ -284,7 +284,7 @@ public static class GVoice
 				ret = OpenMic();
 				if (ret != GVOICE_RETURN_SUCC)
 				{
-					if (ret == (int)GCloudVoiceErr.GCLOUD_VOICE_OPENMIC_NOTANCHOR_ERR)
+					if (ret == OPENMIC_NOT_ANCHOR)
 					{
 						errnoCode = OPENMIC_NOT_ANCHOR;
 					}
