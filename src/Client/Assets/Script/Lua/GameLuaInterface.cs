@@ -432,7 +432,7 @@ public partial class GameLuaInterface
         LuaDLL.lua_pushvalue(L, 2);
         int callback_ref = LuaDLL.luaL_ref(L,LuaIndexes.LUA_REGISTRYINDEX);
 
-        snap.SnapFullScreen(LuaDLL.lua_tostring(L, 1), callback_ref, SnapFullScreenCallback);
+        LuaDLL.lua_pushstring(L, snap.SnapFullScreen(LuaDLL.lua_tostring(L, 1), callback_ref, SnapFullScreenCallback));
         return 1;
     }
 
