@@ -18,6 +18,7 @@ namespace LuaInterface
             if (LuaDLL.lua_isnil(L, -1))
             {
                 global = false;
+                LuaDLL.lua_pop(L, 1);
                 LuaDLL.lua_newtable(L);
             }
             for (int i = 0; i < funcs.Length; ++i)
