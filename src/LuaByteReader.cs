@@ -179,8 +179,6 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int ByteReaderWithTextAsset(IntPtr L)
         {
-            TextAsset ret = null;
-
             TextAsset textAsset = null;
 
             if (!LuaDLL.lua_isnil(L, 1))
@@ -189,9 +187,7 @@ namespace LuaInterface
                 textAsset = (TextAsset)objs[ud.ToInt64()];
             }
 
-            ret = textAsset;
-
-            ByteReader robj = new ByteReader(ret );
+            ByteReader robj = new ByteReader(textAsset);
 			LuaStatic.addGameObject2Lua(L, robj, "ByteReader");
 
             return 1;

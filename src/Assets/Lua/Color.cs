@@ -299,7 +299,7 @@ namespace LuaInterface
                         LuaDLL.lua_error(L);
                         return 1;
                     }
-                    val2 = new UnityEngine.Color((float)val3.r, (float)val3.g, (float)val3.b, (float)val3.a);
+                    val2 = new UnityEngine.Color(val3.r, val3.g, val3.b, val3.a);
                 }
                 else
                 {
@@ -314,7 +314,7 @@ namespace LuaInterface
                             args[i] = LuaDLL.lua_tofloat(L, i + 1);
                     }
                     if (argc == 3) args[3] = 1;
-                    val2 = new UnityEngine.Color((float)args[0], (float)args[1], (float)args[2], args[3]);
+                    val2 = new UnityEngine.Color(args[0], args[1], args[2], args[3]);
                 }
                 LuaStatic.addGameObject2Lua(L, val2, "Color");
                 return 1;

@@ -19,9 +19,7 @@ namespace PatcherSpace
 			m_stringMap = new Dictionary<string, string>();
 			try 
 			{
-				SecurityElement doc = SecurityXml.FromString(content);
-				
-				SecurityElement root = doc;
+				SecurityElement root = SecurityXml.FromString(content);
 				if (root == null)
 				{
 					return false;

@@ -14,7 +14,7 @@ public class UpdateChooseBox
 	{
 		string prefabName = "ui/prefab/panel_updatechoose";
 
-		GameObject dialog = ECUpdateUIManagerInstance.Value.CreateDialog(prefabName) as GameObject;
+		GameObject dialog = ECUpdateUIManagerInstance.Value.CreateDialog(prefabName);
 
 		UpdateMsgBoxSleepControl.AddSleepControl(dialog.gameObject, 30, 30000);
 
@@ -58,7 +58,7 @@ public class UpdateChooseBox
 	{
 		string prefabName = "ui/prefab/panel_updatechoose";
 
-		GameObject dialog = ECUpdateUIManagerInstance.Value.CreateDialog(prefabName) as GameObject;
+		GameObject dialog = ECUpdateUIManagerInstance.Value.CreateDialog(prefabName);
 
 		UpdateMsgBoxSleepControl.AddSleepControl(dialog.gameObject, 30, 30000);
 

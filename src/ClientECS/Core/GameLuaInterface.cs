@@ -12,8 +12,7 @@ public partial class GameLuaInterface
 		double from = LuaDLL.lua_tonumber(L, 1);
 		double to = LuaDLL.lua_tonumber(L, 2);
 		double t = LuaDLL.lua_tonumber(L, 3);
-		float result = Mathf.Lerp((float)from, (float)to, (float)t);
-		LuaDLL.lua_pushnumber(L, result);
+		LuaDLL.lua_pushnumber(L, Mathf.Lerp((float)from, (float)to, (float)t));
 		return 1;
 	}
 
@@ -23,8 +22,7 @@ public partial class GameLuaInterface
 		double from = LuaDLL.lua_tonumber(L, 1);
 		double to = LuaDLL.lua_tonumber(L, 2);
 		double t = LuaDLL.lua_tonumber(L, 3);
-		float result = Mathf.LerpAngle((float)from, (float)to, (float)t);
-		LuaDLL.lua_pushnumber(L, result);
+		LuaDLL.lua_pushnumber(L, Mathf.LerpAngle((float)from, (float)to, (float)t));
 		return 1;
 	}
 
@@ -33,16 +31,14 @@ public partial class GameLuaInterface
 	{
 		Vector3 from = LuaStatic.ReadVector3FromLua(L, 1);
 		Vector3 to = LuaStatic.ReadVector3FromLua(L, 2);
-		float angle = Vector3.Angle(from, to);
-		LuaDLL.lua_pushnumber(L, angle);
+		LuaDLL.lua_pushnumber(L, Vector3.Angle(from, to));
 		return 1;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int ShowFPS(IntPtr L)
 	{
-		bool show = LuaDLL.lua_toboolean(L, 1);
-		EntryPoint.Instance.ShowFPS(show);
+		EntryPoint.Instance.ShowFPS(LuaDLL.lua_toboolean(L, 1));
 		return 0;
 	}
 
@@ -83,8 +79,7 @@ public partial class GameLuaInterface
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int ShowStat(IntPtr L)
 	{
-		bool show = LuaDLL.lua_toboolean(L, 1);
-		EntryPoint.Instance.ShowStat(show);
+		EntryPoint.Instance.ShowStat(LuaDLL.lua_toboolean(L, 1));
 		return 0;
 	}
 
@@ -179,8 +174,7 @@ public partial class GameLuaInterface
 		}
 		catch (Exception ex)
 		{
-			string message = ex.ToString();
-			LuaStatic.traceback(L, message);
+			LuaStatic.traceback(L, ex.ToString());
 			LuaDLL.lua_error(L);
 			return 1;
 		}
@@ -267,8 +261,7 @@ public partial class GameLuaInterface
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int GetMonoTotalMemory(IntPtr L)
 	{
-		long totalMemory = System.GC.GetTotalMemory(false);
-		LuaDLL.lua_pushnumber(L, totalMemory);
+		LuaDLL.lua_pushnumber(L, System.GC.GetTotalMemory(false));
 		return 1;
 	}
 
@@ -301,8 +294,7 @@ public partial class GameLuaInterface
 		}
 		Vector3 pos = LuaStatic.ReadVector3FromLua(L, 1);
 		pos.y = pos.y + 50f;
-		float height = ECUtility.GetSupportPlaneHeight(pos, 0f);
-		LuaDLL.lua_pushnumber(L, height);
+		LuaDLL.lua_pushnumber(L, ECUtility.GetSupportPlaneHeight(pos, 0f));
 		return 1;
 	}
 
@@ -330,8 +322,7 @@ public partial class GameLuaInterface
 		Vector3 first = LuaStatic.ReadVector3FromLua(L, 1);
 		Vector3 second = LuaStatic.ReadVector3FromLua(L, 2);
 		Vector3 third = LuaStatic.ReadVector3FromLua(L, 3);
-		bool available = ECUtility.CheckArcPointAvailable(first, second, third);
-		LuaDLL.lua_pushboolean(L, available);
+		LuaDLL.lua_pushboolean(L, ECUtility.CheckArcPointAvailable(first, second, third));
 		return 1;
 	}
 
@@ -660,24 +651,21 @@ public partial class GameLuaInterface
 			return 1;
 		}
 		LuaDLL.lua_pushvalue(L, 2);
-		int callbackRef = LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX);
-		follow.SetCBWhenVisible(callbackRef);
+		follow.SetCBWhenVisible(LuaDLL.luaL_ref(L, LuaIndexes.LUA_REGISTRYINDEX));
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int EnableHudText(IntPtr L)
 	{
-		bool enable = LuaDLL.lua_toboolean(L, 1);
-		ECObjectComponent.EnableHudText = enable;
+		ECObjectComponent.EnableHudText = LuaDLL.lua_toboolean(L, 1);
 		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	public static int EnableIOLog(IntPtr L)
 	{
-		bool enable = LuaDLL.lua_toboolean(L, 1);
-		AssetUtility.FileLoader.EnableLog(enable);
+		AssetUtility.FileLoader.EnableLog(LuaDLL.lua_toboolean(L, 1));
 		return 0;
 	}
 

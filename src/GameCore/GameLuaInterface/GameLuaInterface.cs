@@ -89,32 +89,28 @@ public partial class GameLuaInterface
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetDefaultSyncIO(IntPtr L)
     {
-        bool bDefaultSyncIO = LuaDLL.lua_toboolean( L, 1 );
-        m_bDefaultSyncIO = bDefaultSyncIO;
+        m_bDefaultSyncIO = LuaDLL.lua_toboolean( L, 1 );
         return 0;
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetDefaultCreateImmidiate(IntPtr L)
     {
-        bool bDefaultCreateImmediate = LuaDLL.lua_toboolean( L, 1 );
-        m_bDefaultCreateImmediate = bDefaultCreateImmediate;
+        m_bDefaultCreateImmediate = LuaDLL.lua_toboolean( L, 1 );
         return 0;
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetLoadTimeLimit(IntPtr L)
     {
-        double nLimit = LuaDLL.lua_tonumber( L, 1 );
-        (AssetUtility.ResourceLoader.LoadTimeLimit) = (float)nLimit;
+        (AssetUtility.ResourceLoader.LoadTimeLimit) = (float)LuaDLL.lua_tonumber( L, 1 );
         return 0;
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetCreateImmidiateThreshold(IntPtr L)
     {
-        int nLimit = LuaDLL.lua_tointeger( L, 1 );
-        (AssetUtility.ResourceLoader.CreateImmediateThreshold) = nLimit;
+        (AssetUtility.ResourceLoader.CreateImmediateThreshold) = LuaDLL.lua_tointeger( L, 1 );
         return 0;
     }
 
@@ -214,8 +210,7 @@ public partial class GameLuaInterface
                 LuaDLL.lua_pushnil(L);
             }
 
-            bool success = wLua.L.PCallWithFunctionInfo(1, 0);
-            if (success == true)
+            if (wLua.L.PCallWithFunctionInfo(1, 0))
             {
                 LuaDLL.lua_pop(L, 1);
             }
@@ -332,8 +327,7 @@ public partial class GameLuaInterface
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int SetFileLoaderLowPriority(IntPtr L)
     {
-        bool bLow = LuaDLL.lua_toboolean(L, 1);
-        AssetUtility.FileLoader.SetThreadPriority(bLow ? System.Threading.ThreadPriority.BelowNormal : System.Threading.ThreadPriority.Normal);
+        AssetUtility.FileLoader.SetThreadPriority(LuaDLL.lua_toboolean(L, 1) ? System.Threading.ThreadPriority.BelowNormal : System.Threading.ThreadPriority.Normal);
         return 0;
         
     }
@@ -728,8 +722,7 @@ public partial class GameLuaInterface
 
         Vector3 chargeTargetPos = LuaStatic.ReadVector3FromLua(L, 2);
 
-        int pathDis = ecObject.ChangeChargeTargetPos(chargeTargetPos);
-        LuaDLL.lua_pushinteger( L, pathDis );
+        LuaDLL.lua_pushinteger( L, ecObject.ChangeChargeTargetPos(chargeTargetPos) );
         return 1;
     }
 

@@ -10,8 +10,7 @@ namespace PatcherSpace
 		public static string AddRandomParamToUrl(string url)
 		{
 			char splt = url.IndexOf('?') < 0 ? '?' : '&';
-			string rand = new System.Random().Next().ToString();
-			return string.Format("{0}{1}r={2}", url, splt, rand); 
+			return string.Format("{0}{1}r={2}", url, splt, new System.Random().Next()); 
 		}
 
 	}

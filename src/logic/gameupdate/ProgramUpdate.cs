@@ -180,9 +180,7 @@ public static class ProgramUpdate {
     private static string GetUpdateFailedString()
     {
         StringTable stringTable = PatcherSpace.GameUpdateManager.Instance.StringTable;
-        string strText = stringTable["failed to check for update. click confirm to retry"];
-
-        return strText;
+        return stringTable["failed to check for update. click confirm to retry"];
     }
 
     public static IEnumerable GetDirInfoBackDirCoroutine()
@@ -585,8 +583,7 @@ public static class ProgramUpdate {
         SecurityElement xmlRootElm;
         xmlRootElm = SecurityXml.FromString(str);
 
-        int currentVersion = Convert.ToInt32(xmlRootElm.Attributes["value"].ToString());
-        return currentVersion;
+        return Convert.ToInt32(xmlRootElm.Attributes["value"].ToString());
     }
 
     public static ProgramVersionInfo GetProgramCurrentVersionInfo()
@@ -600,8 +597,7 @@ public static class ProgramUpdate {
         string name = descriptionNode.Attributes["name"].ToString();
         string content = descriptionNode.Attributes["content"].ToString();
 
-        ProgramVersionInfo ret = new ProgramVersionInfo(currentVersion, name, content);
-        return ret;
+        return new ProgramVersionInfo(currentVersion, name, content);
     }
 
     public static bool GetResBaseCanDowngrade()

@@ -610,8 +610,7 @@ public class EntryPoint : MonoBehaviour
         {
             AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject ao = cls.GetStatic<AndroidJavaObject>("currentActivity");
-            bool res = ao.Call<bool>("isAssetsFileExist", filename);
-            return res;
+            return ao.Call<bool>("isAssetsFileExist", filename);
         }
         catch (Exception)
         {

@@ -81,7 +81,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushinteger(L, (int)self.ID);
+		LuaDLL.lua_pushinteger(L, self.ID);
 		return 1;
 	}
 
@@ -109,7 +109,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushnumber(L, (float)self.TTL);
+		LuaDLL.lua_pushnumber(L, self.TTL);
 		return 1;
 	}
 
@@ -252,7 +252,7 @@ public class LuaECPerform
 		int len = 0;
 		LuaDLL.lua_newtable(L);
 		foreach(int item in self.SkillGfxIDs) {
-			LuaDLL.lua_pushinteger(L, (int)item);
+			LuaDLL.lua_pushinteger(L, item);
 			++len;
 			LuaDLL.lua_pushnumber(L, len);
 			LuaDLL.lua_insert(L, -2);
@@ -278,7 +278,7 @@ public class LuaECPerform
 			int temp = 0;
 			LuaDLL.lua_pushinteger(L, i+1);
 			LuaDLL.lua_gettable(L, -2);
-			temp = (int)LuaDLL.lua_tointeger(L, -1);
+			temp = LuaDLL.lua_tointeger(L, -1);
 			LuaDLL.lua_pop(L, 1);
 			objList.Add(temp);
 		}
@@ -299,7 +299,7 @@ public class LuaECPerform
 		int len = 0;
 		LuaDLL.lua_newtable(L);
 		foreach(int item in self.SkillSfxIDs) {
-			LuaDLL.lua_pushinteger(L, (int)item);
+			LuaDLL.lua_pushinteger(L, item);
 			++len;
 			LuaDLL.lua_pushnumber(L, len);
 			LuaDLL.lua_insert(L, -2);
@@ -325,7 +325,7 @@ public class LuaECPerform
 			int temp = 0;
 			LuaDLL.lua_pushinteger(L, i+1);
 			LuaDLL.lua_gettable(L, -2);
-			temp = (int)LuaDLL.lua_tointeger(L, -1);
+			temp = LuaDLL.lua_tointeger(L, -1);
 			LuaDLL.lua_pop(L, 1);
 			objList.Add(temp);
 		}
@@ -399,7 +399,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushinteger(L, (int)self.Att);
+		LuaDLL.lua_pushinteger(L, self.Att);
 		return 1;
 	}
 
@@ -427,7 +427,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushinteger(L, (int)self.HitGfxID);
+		LuaDLL.lua_pushinteger(L, self.HitGfxID);
 		return 1;
 	}
 
@@ -455,7 +455,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushinteger(L, (int)self.HitSfxID);
+		LuaDLL.lua_pushinteger(L, self.HitSfxID);
 		return 1;
 	}
 
@@ -483,7 +483,7 @@ public class LuaECPerform
 			return 1;
 		}
 
-		LuaDLL.lua_pushnumber(L, (float)self.ShoutOdds);
+		LuaDLL.lua_pushnumber(L, self.ShoutOdds);
 		return 1;
 	}
 
@@ -624,17 +624,15 @@ public class LuaECPerform
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int GetHitGfxID(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
-		LuaDLL.lua_pushinteger(L, (int)cs_self.HitGfxID);
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
+		LuaDLL.lua_pushinteger(L, cs_self.HitGfxID);
 		return 1;
 	}
 
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_type(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
 		LuaDLL.lua_pushinteger(L, (int)cs_self.Type);
 		LuaDLL.lua_pushinteger(L, (int)cs_self.Type2);
 		return 2;
@@ -643,26 +641,23 @@ public class LuaECPerform
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_id(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
-		LuaDLL.lua_pushinteger(L, (int)cs_self.ID);
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
+		LuaDLL.lua_pushinteger(L, cs_self.ID);
 		return 1;
 	}
 
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_ttl(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
-		LuaDLL.lua_pushnumber(L, (float)cs_self.TTL);
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
+		LuaDLL.lua_pushnumber(L, cs_self.TTL);
 		return 1;
 	}
 
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_anm_name(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
 		LuaDLL.lua_pushstring(L, cs_self.AnmName);
 		return 1;
 	}
@@ -670,11 +665,10 @@ public class LuaECPerform
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int get_skill_gfx_ids(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
 		int num = 0;
 		for(int i = 0; i < ECPerform.FxIDNum; i++) {
-			LuaDLL.lua_pushinteger(L, (int)cs_self.SkillGfxIDs[i]);
+			LuaDLL.lua_pushinteger(L, cs_self.SkillGfxIDs[i]);
 			num++;
 		}
 		return num;
@@ -683,9 +677,8 @@ public class LuaECPerform
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int GetAttID(IntPtr L)
 	{
-		System.IntPtr tempPtr = LuaDLL.lua_touserdata(L, 1);
-		ECPerform cs_self = (ECPerform)objs[tempPtr.ToInt64()];
-		LuaDLL.lua_pushinteger(L, (int)cs_self.Att);
+		ECPerform cs_self = (ECPerform)objs[LuaDLL.lua_touserdata(L, 1).ToInt64()];
+		LuaDLL.lua_pushinteger(L, cs_self.Att);
 		return 1;
 	}
 

@@ -34,8 +34,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         static public int panic(IntPtr L)
         {
-            string reason = string.Format("unprotected error in call to Lua API ({0})", LuaDLL.lua_tostring(L ,-1));
-            throw new LuaException(reason);
+            throw new LuaException(string.Format("unprotected error in call to Lua API ({0})", LuaDLL.lua_tostring(L ,-1)));
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -193,8 +192,7 @@ namespace LuaInterface
             fileName += ".lua";
             IntPtr buf = IntPtr.Zero;
                                 
-            string filePath = LuaStatic.LuaSubPath() + fileName;
-            string path = System.IO.Path.Combine(m_strBaseDir, filePath);
+            string path = System.IO.Path.Combine(m_strBaseDir, LuaStatic.LuaSubPath() + fileName);
             try
             {
                 int bufsize = 0;
@@ -330,8 +328,7 @@ namespace LuaInterface
             IntPtr buf = IntPtr.Zero;
             try
             {
-                string s = LuaDLL.lua_tostring(L, -1);
-                filePath = s;
+                filePath = LuaDLL.lua_tostring(L, -1);
                 int bufsize;
                 bool result = AFileWrapper.af_ReadFileAllBytes(filePath, out buf, out bufsize);
                 if (!result)
@@ -339,7 +336,7 @@ namespace LuaInterface
                     LuaDLL.lua_pushstring(L, "loadfileFromAssetsPath failed to read file with path: " + filePath);
                     return 3;
                 }
-                return LuaDLL.luaL_loadbufferPtr(L, buf, bufsize, "@" + s);
+                return LuaDLL.luaL_loadbufferPtr(L, buf, bufsize, "@" + filePath);
             }
             finally
             {
@@ -360,8 +357,7 @@ namespace LuaInterface
 
             LuaDLL.lua_pushvalue(L, 1);  /* push file name */
             string filePath;
-            bool bLoadOk = (loadfileFromAssetsPath(L, out filePath) == 0);
-            if (!bLoadOk)
+            if (loadfileFromAssetsPath(L, out filePath) != 0)
             {
                 LuaDLL.lua_error(L);
                 return 0;
@@ -400,8 +396,7 @@ namespace LuaInterface
 
             for (int i = 0; i < obj.transform.childCount; ++i)
             {
-                Transform child = obj.transform.GetChild(i);
-                GameObject go = child.gameObject;
+                GameObject go = obj.transform.GetChild(i).gameObject;
 
                 if (go.name == childname)
                 {
@@ -424,8 +419,7 @@ namespace LuaInterface
         {
             for (int i = 0; i < obj.transform.childCount; ++i)
             {
-                Transform child = obj.transform.GetChild(i);
-                GameObject go = child.gameObject;
+                GameObject go = obj.transform.GetChild(i).gameObject;
 
                 if (go.name.StartsWith(childprefixname))
                 {
@@ -473,9 +467,7 @@ namespace LuaInterface
             {
                 for (int i = 0; i < obj.transform.childCount; ++i)
                 {
-                    Transform child = obj.transform.GetChild(i);
-                    GameObject go = child.gameObject;
-                    SetLayer(go, layer, allChildren);
+                    SetLayer(obj.transform.GetChild(i).gameObject, layer, allChildren);
                 }
             }
         }
@@ -619,8 +611,7 @@ namespace LuaInterface
 
             for (int i = 0; i < obj.transform.childCount; ++i)
             {
-                Transform child = obj.transform.GetChild(i);
-                GameObject go = child.gameObject;
+                GameObject go = obj.transform.GetChild(i).gameObject;
 
                 com = GetComponentInChildren(go, comname);
                 if (com != null)
@@ -634,14 +625,12 @@ namespace LuaInterface
 
         public static Component[] GetComponents(GameObject obj, string typename)
         {
-            Type type = Type.GetType(typename);
-            return obj.GetComponents(type);
+            return obj.GetComponents(Type.GetType(typename));
         }
   
         public static Component[] GetComponentsInChildren(GameObject obj, string typename, bool includeInactive)
         {
-            Type type = Type.GetType(typename);
-            return obj.GetComponentsInChildren(type, includeInactive);
+            return obj.GetComponentsInChildren(Type.GetType(typename), includeInactive);
         }
 
         public static int addGameObject2Lua(IntPtr L, object obj, string metatable)
@@ -673,16 +662,14 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         static public int removeGameObjectFrameCache(IntPtr L)
         {
-            IntPtr idptr = LuaDLL.lua_touserdata(L, 1);
-            RemoveGameObject(idptr);
+            RemoveGameObject(LuaDLL.lua_touserdata(L, 1));
             return 0;
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         static public int GameObjectGC(IntPtr L)
         {
-            IntPtr idptr = LuaDLL.lua_touserdata(L, 1);
-            RemoveGameObjectOnGC(idptr);
+            RemoveGameObjectOnGC(LuaDLL.lua_touserdata(L, 1));
             return 0;
         }
 
@@ -693,13 +680,7 @@ namespace LuaInterface
 
         public static void RemoveGameObject (IntPtr idptr)
         {
-            long id = idptr.ToInt64();
-            
-            object obj;
-            if (objs.TryGetValue(id, out obj))
-            {
-                objs.Remove(id);
-            }
+            objs.Remove(idptr.ToInt64());
         }
 
         [MonoPInvokeCallback(typeof(LuaCSFunction))]

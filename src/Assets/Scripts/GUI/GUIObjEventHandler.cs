@@ -205,8 +205,6 @@ internal class GUIObjEventHandler : MonoBehaviour
 		if (callbackList != null) {
 			for (int i = 0; i < callbackList.Count; ++i) {
 				LuaDLL.lua_rawgeti(l, LuaIndexes.LUA_REGISTRYINDEX, callbackList[i]);
-				bool funcParamIs = LuaDLL.lua_isfunction(l, -1);
-				bool funcMainIs = LuaDLL.lua_isfunction(l, -2);
 				if (LuaDLL.lua_rawequal(l, -1, -2) != 0) {
 					callbackList[i] = LUAREF.LUA_NOREF;
 					result = true;

@@ -262,16 +262,14 @@ require 'Types.Rect'
 
         public bool PCallWithFunctionInfo(int nArgs, int nResults)
         {
-            var ret = PCall(nArgs, nResults);
-            if (ret)
+            if (PCall(nArgs, nResults))
             {
                 return true;
             }
             var error = LuaDLL.lua_tostring(L, -1);
             LuaDLL.lua_pop(L, 1);
             LuaDLL.lua_pushvalue(L, -1);
-            var info = GetFunctionInfo();
-            error = string.Format("{0}\ncallback: {1}", error, info);
+            error = string.Format("{0}\ncallback: {1}", error, GetFunctionInfo());
             LuaDLL.lua_pushstring(L, error);
             return false;
         }
@@ -281,8 +279,7 @@ require 'Types.Rect'
             var top = LuaDLL.lua_gettop(L);
             LuaDLL.lua_pushvalue(L, top - nArgs - 1);
             var info = GetFunctionInfo();
-            var ret = PCall(nArgs, nResults);
-            if (ret)
+            if (PCall(nArgs, nResults))
             {
                 return true;
             }

@@ -289,8 +289,7 @@ namespace LuaInterface
 			int p0 = LuaDLL.lua_tointeger(L, 2);
 			LANRAREL.Common.OctetsStream p1 = (LANRAREL.Common.OctetsStream)Funcs.GetObj(L, 3);
 
-			LANRAREL.CommonData datap = new LANRAREL.CommonData(p0, p1);
-			ecgamesession.SendNetData(datap);
+			ecgamesession.SendNetData(new LANRAREL.CommonData(p0, p1));
 			return 0;
 		}
 

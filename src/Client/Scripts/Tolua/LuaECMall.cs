@@ -182,8 +182,7 @@ namespace LuaInterface
 		[MonoPInvokeCallback(typeof(LuaCSFunction))]
 		public static int Create(IntPtr L)
 		{
-			ECMall gInst = new ECMall();
-			LuaStatic.addGameObject2Lua(L, gInst, "ECMall");
+			LuaStatic.addGameObject2Lua(L, new ECMall(), "ECMall");
 			return 1;
 		}
 	} // class LuaECMall

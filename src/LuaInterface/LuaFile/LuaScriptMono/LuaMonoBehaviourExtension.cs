@@ -96,7 +96,6 @@ namespace LuaInterface {
                 destPos = LuaStatic.ReadVector3FromLua(L, 3);
             }
             else if (LuaDLL.lua_isuserdata(L, 3)) {
-                GameObject gameObject = null;
                 IntPtr addr = LuaDLL.lua_touserdata(L, 3);
                 object o1;
                 if (!objs.TryGetValue(addr.ToInt64(), out o1)) {
@@ -104,8 +103,7 @@ namespace LuaInterface {
                     LuaDLL.lua_error(L);
                     return 1;
                 }
-                gameObject = (GameObject)o1;
-                target = gameObject;
+                target = (GameObject)o1;
             }
             else {
                 LuaStatic.traceback(L, "Motor.Fly #3 must be EC.Vector3 or GameObject");

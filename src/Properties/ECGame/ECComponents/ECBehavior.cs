@@ -251,9 +251,7 @@ public class ECHPArcMoveBehavior : ECBehavior
         if (_createframecount == Time.frameCount)
             return false;
 
-        bool b = TickInternal(dt);
-
-        return b;
+        return TickInternal(dt);
     }
 
     private bool TickInternal(float dt)
@@ -405,9 +403,7 @@ public class ECHPAutoMoveBehavior : ECBehavior
     {
         if (_createframecount == Time.frameCount)
             return false;
-        bool b = TickInternal(dt);
-
-        return b;
+        return TickInternal(dt);
     }
 
     private bool TickInternal(float dt)
@@ -582,8 +578,7 @@ public class ECHPJoystickMoveBehavior : ECBehavior
     {
         if (_createframecount == Time.frameCount)  
             return false;
-        bool b = TickInternal(dt);
-        return b;
+        return TickInternal(dt);
     }
 
     /// <summary>
@@ -920,8 +915,7 @@ public class ECHPMoveBehavior : ECBehavior
     {
         if (_createframecount == Time.frameCount)
             return false;
-        bool b = TickInternal(dt);
-        return b;
+        return TickInternal(dt);
     }
 
     private bool TickInternal(float dt)

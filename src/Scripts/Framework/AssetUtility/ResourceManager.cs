@@ -1025,8 +1025,7 @@ namespace AssetUtility
                             }
 							else
                             {
-								ECAssetBundleHeader.DepInfo depend2 = assetDepends.deps[dependIndex];
-                                LoadOrResolveResource(bAsync, depend2.path, syncIO, createImmediate, IncreaseResolveLevel(resolveLevel), delegate (Object dependAsset)
+                                LoadOrResolveResource(bAsync, depend.path, syncIO, createImmediate, IncreaseResolveLevel(resolveLevel), delegate (Object dependAsset)
                                 {
                                     PromptIfLoadDependFailed(path, dependAsset);
                                     if (dependAsset is Shader)

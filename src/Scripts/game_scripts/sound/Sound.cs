@@ -87,8 +87,7 @@ public class SoundCacheMan : MonoBehaviour {
 				GameObject[] gos = new GameObject[toRemove] ;
 				for(int i=0; i<toRemove; i++)
 				{
-					Transform t = m_unusedSoundOne.GetChild(i);
-					gos[i] = t.gameObject;
+					gos[i] = m_unusedSoundOne.GetChild(i).gameObject;
 				}
 				
 				foreach(GameObject go in gos )
@@ -324,9 +323,7 @@ public class SoundClip : MonoBehaviour {
 
 			foreach(SoundOne one in m_deferGetSounds)
 			{
-				GameObject go = one.gameObject;
-				AudioSource audiosrc = go.audio;
-				audiosrc.clip = m_clip;
+				one.audio.clip = m_clip;
 
 				if( one.IsPlaying )
 				{

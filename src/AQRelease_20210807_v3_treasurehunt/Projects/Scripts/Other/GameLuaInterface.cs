@@ -58,17 +58,14 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int GetObjMapCount(IntPtr L)
     {
-        int count = LuaInterface.LuaStatic.objs.Count;
-        LuaInterface.LuaDLL.lua_pushinteger(L, count);
+        LuaInterface.LuaDLL.lua_pushinteger(L, LuaInterface.LuaStatic.objs.Count);
         return 1;
     }
 
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int UIReleaseInactive(IntPtr L)
     {
-        int maxSize = LuaInterface.LuaDLL.lua_tointeger(L, 1);
-
-        UIDrawCall.ReleaseInactive(maxSize);
+        UIDrawCall.ReleaseInactive(LuaInterface.LuaDLL.lua_tointeger(L, 1));
         return 0;
     }
 
@@ -82,8 +79,7 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int GetUsedHeap(IntPtr L)
     {
-        uint heapSize = Profiler.usedHeapSize;
-        LuaInterface.LuaDLL.lua_pushnumber(L, heapSize);
+        LuaInterface.LuaDLL.lua_pushnumber(L, Profiler.usedHeapSize);
         return 1;
     }
 
@@ -166,8 +162,7 @@ public partial class GameLuaInterface
     {
         string text = LuaInterface.LuaDLL.lua_tostring(L, 1);
         byte[] bytes = System.Text.Encoding.GetEncoding("utf-8").GetBytes(text);
-        string strTmp = Convert.ToBase64String(bytes);
-        LuaInterface.LuaDLL.lua_pushstring(L, strTmp);
+        LuaInterface.LuaDLL.lua_pushstring(L, Convert.ToBase64String(bytes));
         return 1;
     }
 
@@ -176,8 +171,7 @@ public partial class GameLuaInterface
     {
         string text = LuaInterface.LuaDLL.lua_tostring(L, 1);
         var bytes = Convert.FromBase64String(text);
-        string str = System.Text.Encoding.GetEncoding("utf-8").GetString(bytes);
-        LuaInterface.LuaDLL.lua_pushstring(L, str);
+        LuaInterface.LuaDLL.lua_pushstring(L, System.Text.Encoding.GetEncoding("utf-8").GetString(bytes));
         return 1;
     }
 
@@ -255,8 +249,7 @@ public partial class GameLuaInterface
     public static int RemoveAssetCache(IntPtr L)
     {
         string cachePath = LuaInterface.LuaDLL.lua_tostring(L, 1);
-        bool success = AssetCacheMan.Instance.RemoveAssetCache(cachePath);
-        LuaInterface.LuaDLL.lua_pushboolean(L, success);
+        LuaInterface.LuaDLL.lua_pushboolean(L, AssetCacheMan.Instance.RemoveAssetCache(cachePath));
         return 1;
     }
 
@@ -277,24 +270,21 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int GetAssetCacheCount(IntPtr L)
     {
-        int count = AssetCacheMan.Instance.CacheCount;
-        LuaInterface.LuaDLL.lua_pushinteger(L, count);
+        LuaInterface.LuaDLL.lua_pushinteger(L, AssetCacheMan.Instance.CacheCount);
         return 1;
     }
 
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int SetMaxAssetCacheCount(IntPtr L)
     {
-        int maxSize = LuaInterface.LuaDLL.lua_tointeger(L, 1);
-        AssetCacheMan.Instance.max_asset_count = maxSize;
+        AssetCacheMan.Instance.max_asset_count = LuaInterface.LuaDLL.lua_tointeger(L, 1);
         return 0;
     }
 
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int SetMaxAssetCacheTime(IntPtr L)
     {
-        float maxTime = LuaInterface.LuaDLL.lua_tofloat(L, 1);
-        AssetCacheMan.Instance.max_asset_time = maxTime;
+        AssetCacheMan.Instance.max_asset_time = LuaInterface.LuaDLL.lua_tofloat(L, 1);
         return 0;
     }
 
@@ -412,8 +402,7 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     static int Kill(IntPtr L)
     {
-        var prc = System.Diagnostics.Process.GetCurrentProcess();
-        prc.Kill();
+        System.Diagnostics.Process.GetCurrentProcess().Kill();
         return 0;
     }
 
@@ -432,8 +421,7 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     static int GetEntryPointConfig(IntPtr L)
     {
-        string s = EntryPointConfig.getConfigText();
-        LuaDLL.lua_pushstring(L, s);
+        LuaDLL.lua_pushstring(L, EntryPointConfig.getConfigText());
         return 1;
     }
 
@@ -494,8 +482,7 @@ public partial class GameLuaInterface
         {
             bytearray = (ByteArray)LuaInterface.Funcs.GetObj(L, 1);
             bytes = bytearray.bytes;
-            var str = Convert.ToBase64String(bytes);
-            LuaDLL.lua_pushstring(L, str);
+            LuaDLL.lua_pushstring(L, Convert.ToBase64String(bytes));
             return 1;
         }
         return 0;
@@ -515,8 +502,7 @@ public partial class GameLuaInterface
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     static int GetIpAddress(IntPtr L)
     {
-        var ip = ECGameUtility.GetIpAddress();
-        LuaDLL.lua_pushstring(L, ip);
+        LuaDLL.lua_pushstring(L, ECGameUtility.GetIpAddress());
         return 1;
     }
 
@@ -552,8 +538,7 @@ public partial class GameLuaInterface
             return 0;
         }
 
-        Vector3 dir = LuaStatic.ReadVector3FromLua(L, 1);
-        joystick.JoyStickValue = dir;
+        joystick.JoyStickValue = LuaStatic.ReadVector3FromLua(L, 1);
         return 0;
     }
 
@@ -561,8 +546,7 @@ public partial class GameLuaInterface
     static int isAssetsFileExist(IntPtr L)
     {
         string relateFilePath = LuaDLL.lua_tostring(L, 1);
-        var ret = EntryPoint.isAssetsFileExist(relateFilePath);
-        LuaDLL.lua_pushboolean(L, ret);
+        LuaDLL.lua_pushboolean(L, EntryPoint.isAssetsFileExist(relateFilePath));
         return 1;
     }
 

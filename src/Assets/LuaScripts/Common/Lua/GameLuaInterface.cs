@@ -621,8 +621,7 @@ public partial class GameLuaInterface
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static public int SetSupportPlaneRaycastMask(System.IntPtr L)
     {
-        int o = LuaDLL.lua_tointeger(L, 1);
-        ECUtility.supportplaneraycastmask = o;
+        ECUtility.supportplaneraycastmask = LuaDLL.lua_tointeger(L, 1);
         return 0;
     }
 
@@ -768,8 +767,7 @@ public partial class GameLuaInterface
         Vector3 vb = default(Vector3);
         va = LuaStatic.ReadVector3FromLua(L, 1);
         vb = LuaStatic.ReadVector3FromLua(L, 2);
-        float dis = Vector3.Distance(va, vb);
-        LuaDLL.lua_pushnumber(L, dis);
+        LuaDLL.lua_pushnumber(L, Vector3.Distance(va, vb));
         return 1;
     }
 
@@ -782,8 +780,7 @@ public partial class GameLuaInterface
         va.y = 0.0f;
         vb = LuaStatic.ReadVector3FromLua(L, 2);
         vb.y = 0.0f;
-        float dis = Vector3.Distance(va, vb);
-        LuaDLL.lua_pushnumber(L, dis);
+        LuaDLL.lua_pushnumber(L, Vector3.Distance(va, vb));
         return 1;
     }
 

@@ -88,7 +88,6 @@ public class GameUpdateManager {
             }
         }
         else {
-            var updateResult = new ReturnTuple<ProgramUpdate.ProgramsUpdateRetcode>();
             foreach (var item in ProgramUpdate.UpdateVersionInfo( maintenanceInfo ) ) {
                 yield return item;
             }

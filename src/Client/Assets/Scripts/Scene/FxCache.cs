@@ -340,8 +340,7 @@ public class FxCacheMan : MonoBehaviour {
             if (fxUnuseCount > 0) {
                 GameObject[] objs = new GameObject[fxUnuseCount];
                 for (int i = 0; i < fxUnuseCount; ++i) {
-                    Transform entryTemp = m_unusedFxOne.GetChild(i);
-                    objs[i] = entryTemp.gameObject;
+                    objs[i] = m_unusedFxOne.GetChild(i).gameObject;
                 }
                 for (int i = 0; i < objs.Length; ++i) {
                     GameObject.Destroy(objs[i]);

@@ -251,13 +251,11 @@ public class ECSkillManager
 
 							for(int i1=0; i1<ECPerform.FxIDNum; i1++)
 							{
-								string attrNameFx	= string.Format("SkillGfxID{0}", i1+1);
-								pform.SkillGfxIDs[i1]= Convert.ToInt32(sel.Attribute(attrNameFx));
+								pform.SkillGfxIDs[i1]= Convert.ToInt32(sel.Attribute(string.Format("SkillGfxID{0}", i1+1)));
 							}
 							for(int i1=0; i1<ECPerform.FxIDNum; i1++)
 							{
-								string attrNameFx	= string.Format("SkillSfxID{0}", i1+1);
-								pform.SkillSfxIDs[i1]= Convert.ToInt32(sel.Attribute(attrNameFx));
+								pform.SkillSfxIDs[i1]= Convert.ToInt32(sel.Attribute(string.Format("SkillSfxID{0}", i1+1)));
 							}
 							PerformMap[iPerformID] = pform;
 						}

@@ -217,8 +217,7 @@ public static class ResourceUpdate
                                 @"res_base_version.xml")));
                 versionStr = root1.Attributes["value"].ToString();
             }
-            var separator = new char[]{'.'};
-            var versions = versionStr.Split(separator);
+            var versions = versionStr.Split('.');
             int major = Convert.ToInt32(versions[0]);
             int minor = Convert.ToInt32(versions[1]);
             int revision = Convert.ToInt32(versions[2]);

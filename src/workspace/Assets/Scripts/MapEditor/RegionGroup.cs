@@ -74,8 +74,7 @@ namespace MapEditor
 
             viewer.UpdateGameObjectName();
 
-            List<RegionViewer> viewers = viewerDict[type];
-            viewers.Add(viewer);
+            viewerDict[type].Add(viewer);
             ++regionNum;
 
             return viewer;
@@ -129,8 +128,7 @@ namespace MapEditor
                 RegionViewer childViewer = child.gameObject.GetComponent<RegionViewer>();
                 if (childViewer == null) continue;
 
-                List<RegionViewer> viewers = viewerDict[childViewer.regionType];
-                viewers.Add(childViewer);
+                viewerDict[childViewer.regionType].Add(childViewer);
                 ++regionNum;
             }
 

@@ -107,7 +107,7 @@ public class ResCacheMan
         ent2.stamp = Time.time;
         ent2.path = respath;
         LinkedListNode<entry> node2 = res_list.AddLast(ent2);
-        LinkedListNode<LinkedListNode<entry>> node3 = ll.AddLast(node2);
+        ll.AddLast(node2);
         cur_cache_count++;
     }
     bool RemoveFirst()

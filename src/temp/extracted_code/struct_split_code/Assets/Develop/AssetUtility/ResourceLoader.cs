@@ -229,8 +229,7 @@ namespace AssetUtility
 
                     stream.Seek(-depFileLen, SeekOrigin.Current);
 
-                    int rValue = new System.Random().Next();
-                    string postfix = rValue.ToString();
+                    string postfix = new System.Random().Next().ToString();
 
                     string tmpDepPath = depFilePath + postfix;
                     WriteStreamToFile(tmpDepPath, stream, depFileLen);
