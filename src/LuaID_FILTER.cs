@@ -8,7 +8,7 @@ public class LuaID_FILTER
 	static public int ISPLAYERID(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISPLAYERID(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;
@@ -17,7 +17,7 @@ public class LuaID_FILTER
 	static public int ISNPCID(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISNPCID(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;
@@ -26,7 +26,7 @@ public class LuaID_FILTER
 	static public int ISMATTERID(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISMATTERID(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;
@@ -35,7 +35,7 @@ public class LuaID_FILTER
 	static public int ISSUBOBJECTID(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISSUBOBJECTID(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;
@@ -44,7 +44,7 @@ public class LuaID_FILTER
 	static public int ISDYNBLDID(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISDYNBLDID(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;
@@ -53,7 +53,7 @@ public class LuaID_FILTER
 	static public int ISMODELPROXYRENDERMODEL(System.IntPtr L)
 	{
 		double a = 0;
-		a = (double)LuaDLL.lua_tonumber(L, 1);
+		a = LuaDLL.lua_tonumber(L, 1);
 		bool o = ID_FILTER.ISMODELPROXYRENDERMODEL(a);
 		LuaDLL.lua_pushboolean(L, o);
 		return 1;

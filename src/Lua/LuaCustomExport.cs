@@ -357,7 +357,7 @@ public class LuaUIWrapContent
             LuaDLL.lua_error(L);
             return 1;
         }
-        ret.itemSize = (int)LuaDLL.lua_tointeger(L, 2);
+        ret.itemSize = LuaDLL.lua_tointeger(L, 2);
 
         return 0;
     }

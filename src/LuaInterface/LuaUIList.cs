@@ -173,7 +173,7 @@ namespace LuaInterface
 				return 1;
 			}
 			
-			obj.columns = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+			obj.columns = LuaDLL.lua_tointeger(L, 2);
 			
 			return 0;
 		}
@@ -260,7 +260,7 @@ namespace LuaInterface
 				return 1;
 			}
 			
-			LuaDLL.lua_pushinteger(L, (Int32)obj.itemCount);			
+			LuaDLL.lua_pushinteger(L, obj.itemCount);			
 			return 1;
 		}
 
@@ -275,7 +275,7 @@ namespace LuaInterface
 				return 1;
 			}
 			
-			obj.itemCount = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+			obj.itemCount = LuaDLL.lua_tointeger(L, 2);
 			
 			return 0;
 		}
@@ -381,7 +381,7 @@ namespace LuaInterface
 				return 1;
 			}
 			System.Int32 arg0 = 0;
-			arg0 = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+			arg0 = LuaDLL.lua_tointeger(L, 2);
 			GameObject ret = obj.GetItem(arg0);
 			string type = ret != null ? ret.GetType().Name : string.Empty;
 			if (LuaDLL.lua_isstring(L, 3))
@@ -440,7 +440,7 @@ namespace LuaInterface
 				return 1;
 			}
 			System.Int32 arg0 = 0;
-			arg0 = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+			arg0 = LuaDLL.lua_tointeger(L, 2);
 			System.Single arg1 = 0;
 			arg1 = (float)LuaDLL.lua_tonumber(L, 3);
 			obj.DragToMakeVisible(arg0, arg1);

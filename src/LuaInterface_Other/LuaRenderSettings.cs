@@ -182,7 +182,7 @@ namespace LuaInterface
             } 
             else 
             {
-                UnityEngine.RenderSettings.skybox = (UnityEngine.Material)null;
+                UnityEngine.RenderSettings.skybox = null;
             }
             return 0;
         }

@@ -570,8 +570,8 @@ namespace LuaInterface {
 				_clip = null;
 			}
 			 String _newName = null;_newName = LuaDLL.lua_tostring(L, 3);
-			 Int32 _firstFrame = default(Int32);_firstFrame = (Int32)LuaDLL.lua_tointeger(L, 4);
-			 Int32 _lastFrame = default(Int32);_lastFrame = (Int32)LuaDLL.lua_tointeger(L, 5);
+			 Int32 _firstFrame = default(Int32);_firstFrame = LuaDLL.lua_tointeger(L, 4);
+			 Int32 _lastFrame = default(Int32);_lastFrame = LuaDLL.lua_tointeger(L, 5);
 			 System.Boolean _addLoopFrame = default(System.Boolean);_addLoopFrame = LuaDLL.lua_toboolean(L, 6);
 			 o.AddClip(_clip, _newName, _firstFrame, _lastFrame, _addLoopFrame);
 			return 0;
@@ -591,8 +591,8 @@ namespace LuaInterface {
 				_clip = null;
 			}
 			 String _newName = null;_newName = LuaDLL.lua_tostring(L, 3);
-			 Int32 _firstFrame = default(Int32);_firstFrame = (Int32)LuaDLL.lua_tointeger(L, 4);
-			 Int32 _lastFrame = default(Int32);_lastFrame = (Int32)LuaDLL.lua_tointeger(L, 5);
+			 Int32 _firstFrame = default(Int32);_firstFrame = LuaDLL.lua_tointeger(L, 4);
+			 Int32 _lastFrame = default(Int32);_lastFrame = LuaDLL.lua_tointeger(L, 5);
 			 o.AddClip(_clip, _newName, _firstFrame, _lastFrame);
 			return 0;
 		}
@@ -672,7 +672,7 @@ namespace LuaInterface {
 				LuaDLL.lua_error (L);
 				return 1;
 			}
-			 Int32 _layer = default(Int32);_layer = (Int32)LuaDLL.lua_tointeger(L, 2);
+			 Int32 _layer = default(Int32);_layer = LuaDLL.lua_tointeger(L, 2);
 			 o.SyncLayer(_layer);
 			return 0;
 		}

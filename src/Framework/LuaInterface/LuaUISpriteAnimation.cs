@@ -44,7 +44,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			o.framesPerSecond = (int)LuaDLL.lua_tointeger(L, 2);
+			o.framesPerSecond = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 

@@ -71,7 +71,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.width = (int)LuaDLL.lua_tointeger(L, 2);
+            self.width = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
         [MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -97,7 +97,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.height = (int)LuaDLL.lua_tointeger(L, 2);
+            self.height = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
         [MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -313,7 +313,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.depth = (int)LuaDLL.lua_tointeger(L, 2);
+            self.depth = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
         [MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -886,9 +886,9 @@ namespace LuaInterface
                 return 1;
             }
             int arg0 = 0;
-            arg0 = (int)LuaDLL.lua_tointeger(L, 2);
+            arg0 = LuaDLL.lua_tointeger(L, 2);
             int arg1 = 0;
-            arg1 = (int)LuaDLL.lua_tointeger(L, 3);
+            arg1 = LuaDLL.lua_tointeger(L, 3);
             self.SetDimensions(arg0, arg1);
             return 0;
         }
@@ -935,8 +935,8 @@ namespace LuaInterface
                 return 1;
             }
             int arg0 = 0;
-            arg0 = (int)LuaDLL.lua_tointeger(L, 2);
-            float returnValue = self.CalculateFinalAlpha((int)arg0);
+            arg0 = LuaDLL.lua_tointeger(L, 2);
+            float returnValue = self.CalculateFinalAlpha(arg0);
             LuaDLL.lua_pushnumber(L, returnValue);
             return 1;
         }
@@ -966,8 +966,8 @@ namespace LuaInterface
                 return 1;
             }
             int arg0 = 0;
-            arg0 = (int)LuaDLL.lua_tointeger(L, 2);
-            float returnValue = self.CalculateCumulativeAlpha((int)arg0);
+            arg0 = LuaDLL.lua_tointeger(L, 2);
+            float returnValue = self.CalculateCumulativeAlpha(arg0);
             LuaDLL.lua_pushnumber(L, returnValue);
             return 1;
         }
@@ -989,7 +989,7 @@ namespace LuaInterface
             arg2 =  (float)LuaDLL.lua_tonumber(L,4);
             float arg3 = 0;
             arg3 =  (float)LuaDLL.lua_tonumber(L,5);
-            self.SetRect((float)arg0, (float)arg1, (float)arg2, (float)arg3);
+            self.SetRect(arg0, arg1, arg2, arg3);
             return 0;
         }
         [MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -1093,7 +1093,7 @@ namespace LuaInterface
             {
                 arg0 = null;
             }
-            Bounds returnValue = self.CalculateBounds((Transform)arg0);
+            Bounds returnValue = self.CalculateBounds(arg0);
             string luaTypeName = returnValue.GetType().Name;
             if (LuaDLL.lua_isstring(L, 3))
             {
@@ -1209,8 +1209,8 @@ namespace LuaInterface
                 return 1;
             }
             int arg0 = 0;
-            arg0 = (int)LuaDLL.lua_tointeger(L, 2);
-            bool returnValue = self.UpdateTransform((int)arg0);
+            arg0 = LuaDLL.lua_tointeger(L, 2);
+            bool returnValue = self.UpdateTransform(arg0);
             LuaDLL.lua_pushboolean(L, returnValue);
             return 1;
         }
@@ -1225,8 +1225,8 @@ namespace LuaInterface
                 return 1;
             }
             int arg0 = 0;
-            arg0 = (int)LuaDLL.lua_tointeger(L, 2);
-            bool returnValue = self.UpdateGeometry((int)arg0);
+            arg0 = LuaDLL.lua_tointeger(L, 2);
+            bool returnValue = self.UpdateGeometry(arg0);
             LuaDLL.lua_pushboolean(L, returnValue);
             return 1;
         }

@@ -377,7 +377,7 @@ namespace LuaInterface
                 int arg0 = 0;
                 if (!LuaDLL.lua_isnil(L, 2))
                 {
-                    arg0 = (int)LuaDLL.lua_tointeger(L, 2);
+                    arg0 = LuaDLL.lua_tointeger(L, 2);
                 }
                 byte[] result = t_Lua.ReadBytes(arg0);
                 LuaDLL.lua_pushlstring(L, result, result.Length);
@@ -412,7 +412,7 @@ namespace LuaInterface
                 int arg0 = 0;
                 if (!LuaDLL.lua_isnil(L, 2))
                 {
-                    arg0 = (int)LuaDLL.lua_tointeger(L, 2);
+                    arg0 = LuaDLL.lua_tointeger(L, 2);
                 }
                 byte[] bytes = t_Lua.ReadBytes(arg0);
                 string result = System.Text.Encoding.Unicode.GetString(bytes);
@@ -505,7 +505,7 @@ namespace LuaInterface
                 }
                 long result = t_Lua.BaseStream.Position;
                 LuaDLL.lua_pushnumber(L, result);
-                objs[ud.ToInt64()] = (System.IO.BinaryReader)t_Lua;
+                objs[ud.ToInt64()] = t_Lua;
                 return 1;
             }
             catch (System.Exception e)
@@ -536,7 +536,7 @@ namespace LuaInterface
                 }
                 long result = t_Lua.BaseStream.Length;
                 LuaDLL.lua_pushnumber(L, result);
-                objs[ud.ToInt64()] = (System.IO.BinaryReader)t_Lua;
+                objs[ud.ToInt64()] = t_Lua;
                 return 1;
             }
             catch (System.Exception e)

@@ -236,7 +236,7 @@ namespace LuaInterface
 				_rot = UnityEngine_Quaternion_int0;
 			}
 
-			TweenRotation gen_ret = TweenRotation.Begin(_go, (float)_duration, _rot);
+			TweenRotation gen_ret = TweenRotation.Begin(_go, _duration, _rot);
 			string className = gen_ret != null ? gen_ret.GetType().Name : string.Empty;
 
 			if (LuaDLL.lua_isstring(L, 4))

@@ -115,7 +115,7 @@ namespace LuaInterface
 			_scale = LuaStatic.ReadVector3FromLua(L, 3);
 			UnityEngine_Vector3_int = _scale;
 
-			TweenScale gen_ret = TweenScale.Begin(_go, (float)_duration, UnityEngine_Vector3_int);
+			TweenScale gen_ret = TweenScale.Begin(_go, _duration, UnityEngine_Vector3_int);
 			string className = gen_ret != null ? gen_ret.GetType().Name : string.Empty;
 
 			if (LuaDLL.lua_isstring(L, 4))

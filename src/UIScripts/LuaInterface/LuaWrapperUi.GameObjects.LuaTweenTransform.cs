@@ -26,7 +26,7 @@ namespace LuaInterface
 			else
 				_to = null;
 
-			TweenTransform gen_ret = TweenTransform.Begin(_go, (float)_duration, _to);
+			TweenTransform gen_ret = TweenTransform.Begin(_go, _duration, _to);
 			string className = gen_ret != null ? gen_ret.GetType().Name : string.Empty;
 
 			if (LuaDLL.lua_isstring(L, 4))
@@ -64,7 +64,7 @@ namespace LuaInterface
 			else
 				_cusTo = null;
 
-			TweenTransform gen_ret = TweenTransform.Begin(_go, (float)_duration, _to, _cusTo);
+			TweenTransform gen_ret = TweenTransform.Begin(_go, _duration, _to, _cusTo);
 			string className = gen_ret != null ? gen_ret.GetType().Name : string.Empty;
 
 			if (LuaDLL.lua_isstring(L, 5))

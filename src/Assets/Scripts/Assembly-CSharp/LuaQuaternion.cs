@@ -108,7 +108,7 @@ namespace LuaInterface
             new_z_2 = (float)LuaDLL.lua_tonumber(L, 4);
             float new_w_3 = 0.0f;
             new_w_3 = (float)LuaDLL.lua_tonumber(L, 5);
-            self_object.Set((float)new_x_0, (float)new_y_1, (float)new_z_2, (float)new_w_3);
+            self_object.Set(new_x_0, new_y_1, new_z_2, new_w_3);
             IntPtr luaIndex_0 = LuaDLL.lua_touserdata(L, 1);
             objs[luaIndex_0.ToInt64()] = self_object;
             return 0;
@@ -216,7 +216,7 @@ namespace LuaInterface
                 arg1 = LuaStatic.ReadVector3FromLua(L, 2);
                 axis_1 = arg1;
             }
-            UnityEngine.Quaternion result = UnityEngine.Quaternion.AngleAxis((float)angle_0, axis_1);
+            UnityEngine.Quaternion result = UnityEngine.Quaternion.AngleAxis(angle_0, axis_1);
             string newGameObjectName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 3))
                 newGameObjectName = LuaDLL.lua_tostring(L, 3);
@@ -328,7 +328,7 @@ namespace LuaInterface
             }
             float t_2 = 0.0f;
             t_2 = (float)LuaDLL.lua_tonumber(L, 3);
-            UnityEngine.Quaternion result = UnityEngine.Quaternion.Lerp(a_0, b_1, (float)t_2);
+            UnityEngine.Quaternion result = UnityEngine.Quaternion.Lerp(a_0, b_1, t_2);
             string newGameObjectName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 4))
                 newGameObjectName = LuaDLL.lua_tostring(L, 4);
@@ -396,7 +396,7 @@ namespace LuaInterface
             }
             float maxDegreesDelta_2 = 0.0f;
             maxDegreesDelta_2 = (float)LuaDLL.lua_tonumber(L, 3);
-            UnityEngine.Quaternion result = UnityEngine.Quaternion.RotateTowards(from_0, to_1, (float)maxDegreesDelta_2);
+            UnityEngine.Quaternion result = UnityEngine.Quaternion.RotateTowards(from_0, to_1, maxDegreesDelta_2);
             string newGameObjectName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 4))
                 newGameObjectName = LuaDLL.lua_tostring(L, 4);
@@ -426,7 +426,7 @@ namespace LuaInterface
             }
             float t_2 = 0.0f;
             t_2 = (float)LuaDLL.lua_tonumber(L, 3);
-            UnityEngine.Quaternion result = UnityEngine.Quaternion.Slerp(a_0, b_1, (float)t_2);
+            UnityEngine.Quaternion result = UnityEngine.Quaternion.Slerp(a_0, b_1, t_2);
             string newGameObjectName = result.GetType().Name;
             if (LuaDLL.lua_isstring(L, 4))
                 newGameObjectName = LuaDLL.lua_tostring(L, 4);
@@ -444,7 +444,7 @@ namespace LuaInterface
             z_2 = (float)LuaDLL.lua_tonumber(L, 3);
             float w_3 = 0.0f;
             w_3 = (float)LuaDLL.lua_tonumber(L, 4);
-            UnityEngine.Quaternion result = new UnityEngine.Quaternion((float)x_0, (float)y_1, (float)z_2, (float)w_3);
+            UnityEngine.Quaternion result = new UnityEngine.Quaternion(x_0, y_1, z_2, w_3);
             LuaStatic.addGameObject2Lua(L, result, "Quaternion");
             return 1;
         }

@@ -105,11 +105,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int set_delatPos(IntPtr L)
         {
-            Vector3 vector2;
-            Vector3 vector3 = new Vector3();
-            vector2 = vector3;
-            vector2 = LuaStatic.ReadVector3FromLua(L, 1);
-            ECPateTextComponent.delatPos = vector2;
+            ECPateTextComponent.delatPos = LuaStatic.ReadVector3FromLua(L, 1);
             return 0;
         }
 

@@ -35,7 +35,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.x = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.x = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -51,7 +51,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.y = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.y = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -67,7 +67,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.width = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.width = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -83,7 +83,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.height = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.height = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -99,7 +99,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.borderLeft = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.borderLeft = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -115,7 +115,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.borderRight = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.borderRight = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -131,7 +131,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.borderTop = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.borderTop = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -147,7 +147,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.borderBottom = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.borderBottom = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -163,7 +163,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.paddingLeft = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.paddingLeft = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -179,7 +179,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.paddingRight = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.paddingRight = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -195,7 +195,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.paddingTop = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.paddingTop = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -211,7 +211,7 @@ namespace LuaInterface
 		{
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
-			obj.paddingBottom = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.paddingBottom = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -236,13 +236,13 @@ namespace LuaInterface
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
 			int x = 0;
-			x = (int)LuaDLL.lua_tointeger(L, 2);
+			x = LuaDLL.lua_tointeger(L, 2);
 			int y = 0;
-			y = (int)LuaDLL.lua_tointeger(L, 3);
+			y = LuaDLL.lua_tointeger(L, 3);
 			int width = 0;
-			width = (int)LuaDLL.lua_tointeger(L, 4);
+			width = LuaDLL.lua_tointeger(L, 4);
 			int height = 0;
-			height = (int)LuaDLL.lua_tointeger(L, 5);
+			height = LuaDLL.lua_tointeger(L, 5);
 			obj.SetRect(x, y, width, height);
 			return 0;
 		}
@@ -252,13 +252,13 @@ namespace LuaInterface
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
 			int left = 0;
-			left = (int)LuaDLL.lua_tointeger(L, 2);
+			left = LuaDLL.lua_tointeger(L, 2);
 			int right = 0;
-			right = (int)LuaDLL.lua_tointeger(L, 3);
+			right = LuaDLL.lua_tointeger(L, 3);
 			int top = 0;
-			top = (int)LuaDLL.lua_tointeger(L, 4);
+			top = LuaDLL.lua_tointeger(L, 4);
 			int bottom = 0;
-			bottom = (int)LuaDLL.lua_tointeger(L, 5);
+			bottom = LuaDLL.lua_tointeger(L, 5);
 			obj.SetPadding(left, right, top, bottom);
 			return 0;
 		}
@@ -268,13 +268,13 @@ namespace LuaInterface
 			UISpriteData obj = Funcs.GetObj(L, 1) as UISpriteData;
 			if(obj == null) { LuaStatic.traceback(L, "nullobj call"); LuaDLL.lua_error(L); return 1;}
 			int left = 0;
-			left = (int)LuaDLL.lua_tointeger(L, 2);
+			left = LuaDLL.lua_tointeger(L, 2);
 			int right = 0;
-			right = (int)LuaDLL.lua_tointeger(L, 3);
+			right = LuaDLL.lua_tointeger(L, 3);
 			int top = 0;
-			top = (int)LuaDLL.lua_tointeger(L, 4);
+			top = LuaDLL.lua_tointeger(L, 4);
 			int bottom = 0;
-			bottom = (int)LuaDLL.lua_tointeger(L, 5);
+			bottom = LuaDLL.lua_tointeger(L, 5);
 			obj.SetBorder(left, right, top, bottom);
 			return 0;
 		}

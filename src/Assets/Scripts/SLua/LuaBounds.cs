@@ -112,24 +112,12 @@ namespace LuaInterface
         public static int SetMinMax(IntPtr L)
         {
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
-            Vector3 argv0,argv1,argv2,argv3;
+            Vector3 argv0,argv2;
             IntPtr userData;
-            Vector3 ab;
-            ab = default(Vector3);
-            argv0 = ab;
-            Vector3 abb;
-            abb = default(Vector3);
-            argv1 = abb;
-            argv1 = LuaStatic.ReadVector3FromLua(L, 2);
-            argv0 = argv1;
-            Vector3 abbb;
-            abbb = default(Vector3);
-            argv2 = abbb;
-            Vector3 abbbb;
-            abbbb = default(Vector3);
-            argv3 = abbbb;
-            argv3 = LuaStatic.ReadVector3FromLua(L, 3);
-            argv2 = argv3;
+            argv0 = default(Vector3);
+            argv0 = LuaStatic.ReadVector3FromLua(L, 2);
+            argv2 = default(Vector3);
+            argv2 = LuaStatic.ReadVector3FromLua(L, 3);
             self.SetMinMax(argv0,argv2);
             userData = LuaDLL.lua_touserdata(L, 1);
             objs[userData.ToInt64()]=self;
@@ -139,16 +127,10 @@ namespace LuaInterface
         public static int Encapsulate(IntPtr L)
         {
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
-            Vector3 argv0,argv1;
+            Vector3 argv0;
             IntPtr userData;
-            Vector3 ab;
-            ab = default(Vector3);
-            argv0 = ab;
-            Vector3 abb;
-            abb = default(Vector3);
-            argv1 = abb;
-            argv1 = LuaStatic.ReadVector3FromLua(L, 2);
-            argv0 = argv1;
+            argv0 = default(Vector3);
+            argv0 = LuaStatic.ReadVector3FromLua(L, 2);
             self.Encapsulate(argv0);
             userData = LuaDLL.lua_touserdata(L, 1);
             objs[userData.ToInt64()]=self;
@@ -160,18 +142,14 @@ namespace LuaInterface
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
             Bounds argv0;
             IntPtr userData;
-            Bounds ab;
-            ab = default(Bounds);
-            argv0 = ab;
+            argv0 = default(Bounds);
             if(!LuaDLL.lua_isnil(L,2))
             {
                 argv0 = (Bounds)Funcs.GetObj(L, 2);
             }
             else
             {
-                Bounds abb;
-                abb = default(Bounds);
-                argv0 = abb;
+                argv0 = default(Bounds);
             }
             self.Encapsulate(argv0);
             userData = LuaDLL.lua_touserdata(L, 1);
@@ -193,16 +171,10 @@ namespace LuaInterface
         public static int Expand_2(IntPtr L)
         {
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
-            Vector3 argv0,argv1;
+            Vector3 argv0;
             IntPtr userData;
-            Vector3 ab;
-            ab = default(Vector3);
-            argv0 = ab;
-            Vector3 abb;
-            abb = default(Vector3);
-            argv1 = abb;
-            argv1 = LuaStatic.ReadVector3FromLua(L, 2);
-            argv0 = argv1;
+            argv0 = default(Vector3);
+            argv0 = LuaStatic.ReadVector3FromLua(L, 2);
             self.Expand(argv0);
             userData = LuaDLL.lua_touserdata(L, 1);
             objs[userData.ToInt64()]=self;
@@ -215,18 +187,14 @@ namespace LuaInterface
             Bounds argv0;
             bool argv1;
             IntPtr userData;
-            Bounds ab;
-            ab = default(Bounds);
-            argv0 = ab;
+            argv0 = default(Bounds);
             if(!LuaDLL.lua_isnil(L,2))
             {
                 argv0 = (Bounds)Funcs.GetObj(L, 2);
             }
             else
             {
-                Bounds abb;
-                abb = default(Bounds);
-                argv0 = abb;
+                argv0 = default(Bounds);
             }
             argv1 = self.Intersects(argv0);
             LuaDLL.lua_pushboolean(L, argv1);
@@ -238,17 +206,11 @@ namespace LuaInterface
         public static int Contains(IntPtr L)
         {
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
-            Vector3 argv0,argv1;
+            Vector3 argv0;
             bool argv2;
             IntPtr userData;
-            Vector3 ab;
-            ab = default(Vector3);
-            argv0 = ab;
-            Vector3 abb;
-            abb = default(Vector3);
-            argv1 = abb;
-            argv1 = LuaStatic.ReadVector3FromLua(L, 2);
-            argv0 = argv1;
+            argv0 = default(Vector3);
+            argv0 = LuaStatic.ReadVector3FromLua(L, 2);
             argv2 = self.Contains(argv0);
             LuaDLL.lua_pushboolean(L, argv2);
             userData = LuaDLL.lua_touserdata(L, 1);
@@ -259,17 +221,11 @@ namespace LuaInterface
         public static int SqrDistance(IntPtr L)
         {
             Bounds self = (Bounds)Funcs.GetObj(L, 1);
-            Vector3 argv0,argv1;
+            Vector3 argv0;
             float argv2;
             IntPtr userData;
-            Vector3 ab;
-            ab = default(Vector3);
-            argv0 = ab;
-            Vector3 abb;
-            abb = default(Vector3);
-            argv1 = abb;
-            argv1 = LuaStatic.ReadVector3FromLua(L, 2);
-            argv0 = argv1;
+            argv0 = default(Vector3);
+            argv0 = LuaStatic.ReadVector3FromLua(L, 2);
             argv2 = self.SqrDistance(argv0);
             LuaDLL.lua_pushnumber(L, argv2);
             userData = LuaDLL.lua_touserdata(L, 1);
@@ -283,18 +239,14 @@ namespace LuaInterface
             Ray argv0;
             bool argv1;
             IntPtr userData;
-            Ray ab;
-            ab = default(Ray);
-            argv0 = ab;
+            argv0 = default(Ray);
             if(!LuaDLL.lua_isnil(L,2))
             {
                 argv0 = (Ray)Funcs.GetObj(L, 2);
             }
             else
             {
-                Ray abb;
-                abb = default(Ray);
-                argv0 = abb;
+                argv0 = default(Ray);
             }
             argv1 = self.IntersectRay(argv0);
             LuaDLL.lua_pushboolean(L, argv1);
@@ -307,31 +259,23 @@ namespace LuaInterface
         {
             Bounds a,b;
             bool c;
-            Bounds ab;
-            ab = default(Bounds);
-            a = ab;
+            a = default(Bounds);
             if(!LuaDLL.lua_isnil(L,1))
             {
                 a = (Bounds)Funcs.GetObj(L, 1);
             }
             else
             {
-                Bounds abb;
-                abb = default(Bounds);
-                a = abb;
+                a = default(Bounds);
             }
-            Bounds abbb;
-            abbb = default(Bounds);
-            b = abbb;
+            b = default(Bounds);
             if(!LuaDLL.lua_isnil(L,2))
             {
                 b = (Bounds)Funcs.GetObj(L, 2);
             }
             else
             {
-                Bounds abbbb;
-                abbbb = default(Bounds);
-                b = abbbb;
+                b = default(Bounds);
             }
             c = a == b;
             LuaDLL.lua_pushboolean(L, c);
@@ -342,31 +286,23 @@ namespace LuaInterface
         {
             Bounds a,b;
             bool c;
-            Bounds ab;
-            ab = default(Bounds);
-            a = ab;
+            a = default(Bounds);
             if(!LuaDLL.lua_isnil(L,1))
             {
                 a = (Bounds)Funcs.GetObj(L, 1);
             }
             else
             {
-                Bounds abb;
-                abb = default(Bounds);
-                a = abb;
+                a = default(Bounds);
             }
-            Bounds abbb;
-            abbb = default(Bounds);
-            b = abbb;
+            b = default(Bounds);
             if(!LuaDLL.lua_isnil(L,2))
             {
                 b = (Bounds)Funcs.GetObj(L, 2);
             }
             else
             {
-                Bounds abbbb;
-                abbbb = default(Bounds);
-                b = abbbb;
+                b = default(Bounds);
             }
             c = a != b;
             LuaDLL.lua_pushboolean(L, c);

@@ -90,7 +90,7 @@ LuaDLL.lua_pop(L, 1);
                     LuaDLL.lua_error(L);
                     return 1;
                 }
-                LuaDLL.lua_pushlstring(L, self.bytes, (int)self.bytes.Length);
+                LuaDLL.lua_pushlstring(L, self.bytes, self.bytes.Length);
                 return 1;
             }
             catch (Exception e)

@@ -179,11 +179,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			UnityEngine.Vector4 i,i_default;
-			i_default=new UnityEngine.Vector4();
-			i=i_default;
-			i=LuaStatic.ReadVector4FromLua(L,2);
-			o.border=i;
+			o.border=LuaStatic.ReadVector4FromLua(L,2);
 			return 0;
 		}
 
@@ -213,11 +209,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			UnityEngine.Rect i,i_default;
-			i_default=new UnityEngine.Rect();
-			i=i_default;
-			i=LuaStatic.ReadRectFromLua(L,2);
-			o.uvRect=i;
+			o.uvRect=LuaStatic.ReadRectFromLua(L,2);
 			return 0;
 		}
 

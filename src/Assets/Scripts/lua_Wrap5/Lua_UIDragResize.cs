@@ -90,7 +90,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushinteger(L, (int)self.minWidth);
+            LuaDLL.lua_pushinteger(L, self.minWidth);
             return 1;
         }
 
@@ -104,7 +104,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.minWidth = (Int32)LuaDLL.lua_tointeger(L, 2);
+            self.minWidth = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
 
@@ -118,7 +118,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushinteger(L, (int)self.minHeight);
+            LuaDLL.lua_pushinteger(L, self.minHeight);
             return 1;
         }
 
@@ -132,7 +132,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.minHeight = (Int32)LuaDLL.lua_tointeger(L, 2);
+            self.minHeight = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
 
@@ -146,7 +146,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushinteger(L, (int)self.maxWidth);
+            LuaDLL.lua_pushinteger(L, self.maxWidth);
             return 1;
         }
 
@@ -160,7 +160,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.maxWidth = (Int32)LuaDLL.lua_tointeger(L, 2);
+            self.maxWidth = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
 
@@ -174,7 +174,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushinteger(L, (int)self.maxHeight);
+            LuaDLL.lua_pushinteger(L, self.maxHeight);
             return 1;
         }
 
@@ -188,7 +188,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            self.maxHeight = (Int32)LuaDLL.lua_tointeger(L, 2);
+            self.maxHeight = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
 

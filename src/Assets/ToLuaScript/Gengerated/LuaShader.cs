@@ -219,7 +219,7 @@ public class LuaShader
 		arg0 = LuaDLL.lua_tostring(L, 1);
 		float arg1 = 0;
 		arg1 = (float)LuaDLL.lua_tonumber(L, 2);
-		Shader.SetGlobalFloat(arg0, (float)arg1);
+		Shader.SetGlobalFloat(arg0, arg1);
 		return 0;
 	}
 
@@ -232,7 +232,7 @@ public class LuaShader
 		arg0 = (Int32)LuaDLL.lua_tointeger(L, 1);
 		float arg1 = 0;
 		arg1 = (float)LuaDLL.lua_tonumber(L, 2);
-		Shader.SetGlobalFloat(arg0, (float)arg1);
+		Shader.SetGlobalFloat(arg0, arg1);
 		return 0;
 	}
 

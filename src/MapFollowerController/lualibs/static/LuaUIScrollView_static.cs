@@ -928,7 +928,7 @@ namespace LuaInterface
 			bool updateScrollbars = false;
 			updateScrollbars = LuaDLL.lua_toboolean(L, 4);
 
-			o.SetDragAmount((float)x,(float)y,updateScrollbars);
+			o.SetDragAmount(x,y,updateScrollbars);
 			return 0;	
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -949,7 +949,7 @@ namespace LuaInterface
 			float y = 0f;
 			y = (float)LuaDLL.lua_tonumber(L, 3);
 
-			Vector3 returnValue = o.CalcPosByDragAmount((float)x,(float)y);
+			Vector3 returnValue = o.CalcPosByDragAmount(x,y);
 			LuaStatic.WriteVector3ToLua(L, returnValue);
 			return 1;	
 		}
@@ -974,7 +974,7 @@ namespace LuaInterface
 			bool updateScrollbars = false;
 			updateScrollbars = LuaDLL.lua_toboolean(L, 4);
 
-			o.SetDragDistance((float)x,(float)y,updateScrollbars);
+			o.SetDragDistance(x,y,updateScrollbars);
 			return 0;	
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -995,7 +995,7 @@ namespace LuaInterface
 			float y = 0f;
 			y = (float)LuaDLL.lua_tonumber(L, 3);
 
-			Vector3 returnValue = o.CalcPosByDragDistance((float)x,(float)y);
+			Vector3 returnValue = o.CalcPosByDragDistance(x,y);
 			LuaStatic.WriteVector3ToLua(L, returnValue);
 			return 1;	
 		}
@@ -1024,7 +1024,7 @@ namespace LuaInterface
 			float padding = 0f;
 			padding = (float)LuaDLL.lua_tonumber(L, 3);
 
-			o.DragToMakeVisible(child,(float)padding);
+			o.DragToMakeVisible(child,padding);
 			return 0;	
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -1198,7 +1198,7 @@ namespace LuaInterface
 			float delta = 0f;
 			delta = (float)LuaDLL.lua_tonumber(L, 2);
 
-			o.Scroll((float)delta);
+			o.Scroll(delta);
 			return 0;	
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]

@@ -356,7 +356,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            obj.numberOfSteps = (int)LuaDLL.lua_tointeger(L, 2);
+            obj.numberOfSteps = LuaDLL.lua_tointeger(L, 2);
             return 0;
         }
 
@@ -455,7 +455,7 @@ namespace LuaInterface
             }
             {
                 bool _sign = false;
-                _sign = (bool) LuaDLL.lua_toboolean(L, 2);
+                _sign = LuaDLL.lua_toboolean(L, 2);
 
                 float _autostart = 0;
                 _autostart = (float) LuaDLL.lua_tonumber(L, 3);
@@ -466,7 +466,7 @@ namespace LuaInterface
                 float _progressperStep = 0;
                 _progressperStep = (float) LuaDLL.lua_tonumber(L, 5);
 
-                obj.AutoProgress(_sign, (float) _autostart, (float) _progressperSecond, (float) _progressperStep);
+                obj.AutoProgress(_sign, _autostart, _progressperSecond, _progressperStep);
             }
             return 0;
         }

@@ -169,7 +169,7 @@ public class LuaTweenAlpha
             }
             fDuration = (float)LuaDLL.lua_tonumber(L, 2);
             to = (float)LuaDLL.lua_tonumber(L, 3);
-            ta = TweenAlpha.Begin(go, (float)fDuration, (float)to);
+            ta = TweenAlpha.Begin(go, fDuration, to);
 
             userName = ta != null ? ta.GetType().Name : string.Empty;
             if (LuaDLL.lua_isstring(L, 4))

@@ -182,7 +182,7 @@ public class LuaTweenColor
             {
             to = new UnityEngine.Color();
             }
-            ta = TweenColor.Begin(go, (float)fDuration, to);
+            ta = TweenColor.Begin(go, fDuration, to);
 
             userName = ta != null ? ta.GetType().Name : string.Empty;
             if (LuaDLL.lua_isstring(L, 4))

@@ -146,7 +146,7 @@ namespace LuaInterface
             else
             {
 #pragma warning disable 618
-                gameObj.selectIndex = (int)LuaDLL.lua_tointeger(L, 2);
+                gameObj.selectIndex = LuaDLL.lua_tointeger(L, 2);
 #pragma warning restore 618
                     }
             return 0;
@@ -378,7 +378,7 @@ namespace LuaInterface
             else
             {
 #pragma warning disable 618
-                gameObj.fontSize = (int)LuaDLL.lua_tointeger(L, 2);
+                gameObj.fontSize = LuaDLL.lua_tointeger(L, 2);
 #pragma warning restore 618
                     }
             return 0;

@@ -16,7 +16,7 @@ namespace LuaInterface {
 			if (arg0.shader == null) {
 				LuaStatic.addGameObject2Lua(L, null, string.Empty);
 			} else {
-				LuaStatic.addGameObject2Lua(L, (object)(UnityEngine.Shader)arg0.shader, "Shader");
+				LuaStatic.addGameObject2Lua(L, (object)arg0.shader, "Shader");
 			}
 			return 1;
 		}
@@ -47,7 +47,7 @@ namespace LuaInterface {
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			LuaStatic.addGameObject2Lua(L, (object)(UnityEngine.Color)arg0.color, "Color");
+			LuaStatic.addGameObject2Lua(L, (object)arg0.color, "Color");
 			return 1;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -80,7 +80,7 @@ namespace LuaInterface {
 			if (arg0.mainTexture == null) {
 				LuaStatic.addGameObject2Lua(L, null, string.Empty);
 			} else {
-				LuaStatic.addGameObject2Lua(L, (object)(UnityEngine.Texture)arg0.mainTexture, "Texture");
+				LuaStatic.addGameObject2Lua(L, (object)arg0.mainTexture, "Texture");
 			}
 			return 1;
 		}
@@ -249,7 +249,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = new UnityEngine.Color();
 			}
-			arg0.SetColor(arg1, (UnityEngine.Color)arg2);
+			arg0.SetColor(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -269,7 +269,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = new UnityEngine.Color();
 			}
-			arg0.SetColor(arg1, (UnityEngine.Color)arg2);
+			arg0.SetColor(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -327,7 +327,7 @@ namespace LuaInterface {
 			UnityEngine.Vector4 temp=new UnityEngine.Vector4();
 			temp = LuaStatic.ReadVector4FromLua(L, 3);
 			arg2 = temp;
-			arg0.SetVector(arg1, (UnityEngine.Vector4)arg2);
+			arg0.SetVector(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -345,7 +345,7 @@ namespace LuaInterface {
 			UnityEngine.Vector4 temp=new UnityEngine.Vector4();
 			temp = LuaStatic.ReadVector4FromLua(L, 3);
 			arg2 = temp;
-			arg0.SetVector(arg1, (UnityEngine.Vector4)arg2);
+			arg0.SetVector(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -397,7 +397,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = null;
 			}
-			arg0.SetTexture(arg1, (UnityEngine.Texture)arg2);
+			arg0.SetTexture(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -417,7 +417,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = null;
 			}
-			arg0.SetTexture(arg1, (UnityEngine.Texture)arg2);
+			arg0.SetTexture(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -487,7 +487,7 @@ namespace LuaInterface {
 			UnityEngine.Vector2 temp=new UnityEngine.Vector2();
 			temp = LuaStatic.ReadVector2FromLua(L, 3);
 			arg2 = temp;
-			arg0.SetTextureOffset(arg1, (UnityEngine.Vector2)arg2);
+			arg0.SetTextureOffset(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -521,7 +521,7 @@ namespace LuaInterface {
 			UnityEngine.Vector2 temp=new UnityEngine.Vector2();
 			temp = LuaStatic.ReadVector2FromLua(L, 3);
 			arg2 = temp;
-			arg0.SetTextureScale(arg1, (UnityEngine.Vector2)arg2);
+			arg0.SetTextureScale(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -557,7 +557,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = new UnityEngine.Matrix4x4();
 			}
-			arg0.SetMatrix(arg1, (UnityEngine.Matrix4x4)arg2);
+			arg0.SetMatrix(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -577,7 +577,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = new UnityEngine.Matrix4x4();
 			}
-			arg0.SetMatrix(arg1, (UnityEngine.Matrix4x4)arg2);
+			arg0.SetMatrix(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -633,7 +633,7 @@ namespace LuaInterface {
 			arg1 = LuaDLL.lua_tostring(L, 2);
 			float arg2 = 0;
 			arg2 = (float)LuaDLL.lua_tonumber(L, 3);
-			arg0.SetFloat(arg1, (float)arg2);
+			arg0.SetFloat(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -649,7 +649,7 @@ namespace LuaInterface {
 			arg1 = LuaDLL.lua_tointeger(L, 2);
 			float arg2 = 0;
 			arg2 = (float)LuaDLL.lua_tonumber(L, 3);
-			arg0.SetFloat(arg1, (float)arg2);
+			arg0.SetFloat(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -765,7 +765,7 @@ namespace LuaInterface {
 			} else {
 				arg2 = null;
 			}
-			arg0.SetBuffer(arg1, (UnityEngine.ComputeBuffer)arg2);
+			arg0.SetBuffer(arg1, arg2);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
@@ -861,7 +861,7 @@ namespace LuaInterface {
 			}
 			float arg3 = 0;
 			arg3 = (float)LuaDLL.lua_tonumber(L, 4);
-			arg0.Lerp((UnityEngine.Material)arg1, (UnityEngine.Material)arg2, (float)arg3);
+			arg0.Lerp(arg1, arg2, arg3);
 			return 0;
 		}
 		[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]

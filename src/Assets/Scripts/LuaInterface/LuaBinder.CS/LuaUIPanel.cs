@@ -203,7 +203,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            LuaDLL.lua_pushinteger(L, (Int32)(self.startingRenderQueue));
+            LuaDLL.lua_pushinteger(L, self.startingRenderQueue);
             return 1;
         }
         [MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -13,7 +13,7 @@ namespace LuaInterface
         public static int get_useWorldSpace(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -26,7 +26,7 @@ namespace LuaInterface
         public static int set_useWorldSpace(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -39,7 +39,7 @@ namespace LuaInterface
         public static int SetWidth(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -56,7 +56,7 @@ namespace LuaInterface
         public static int SetColors(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -81,7 +81,7 @@ namespace LuaInterface
         public static int SetVertexCount(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -96,7 +96,7 @@ namespace LuaInterface
         public static int SetPosition(IntPtr L)
         {
             LineRenderer obj = Funcs.GetObj(L, 1) as LineRenderer;
-            if(((LineRenderer)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);

@@ -12,7 +12,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_s_controledCamera(IntPtr L)
         {
-            if(((Camera)MainCamera.s_controledCamera) == null)
+            if(MainCamera.s_controledCamera == null)
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             else
                 LuaStatic.addGameObject2Lua(L, MainCamera.s_controledCamera, typeof(Camera).Name);
@@ -66,7 +66,7 @@ namespace LuaInterface
         [MonoPInvokeCallback(typeof(LuaCSFunction))]
         public static int get_host(IntPtr L)
         {
-            if(((GameObject)MainCamera.host) == null)
+            if(MainCamera.host == null)
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             else
                 LuaStatic.addGameObject2Lua(L, MainCamera.host, typeof(GameObject).Name);

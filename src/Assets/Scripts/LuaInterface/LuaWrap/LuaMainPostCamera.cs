@@ -13,13 +13,13 @@ namespace LuaInterface
         public static int get_postShader(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            if(((Shader)obj.postShader) == null)
+            if(obj.postShader == null)
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             else
                 LuaStatic.addGameObject2Lua(L, obj.postShader, typeof(Shader).Name);
@@ -29,7 +29,7 @@ namespace LuaInterface
         public static int set_postShader(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -45,7 +45,7 @@ namespace LuaInterface
         public static int get_PostCullMask(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -58,7 +58,7 @@ namespace LuaInterface
         public static int set_PostCullMask(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -71,7 +71,7 @@ namespace LuaInterface
         public static int get_CullMask(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -84,7 +84,7 @@ namespace LuaInterface
         public static int set_CullMask(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
@@ -97,13 +97,13 @@ namespace LuaInterface
         public static int get_postCam(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            if(((Camera)obj.postCam) == null)
+            if(obj.postCam == null)
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             else
                 LuaStatic.addGameObject2Lua(L, obj.postCam, typeof(Camera).Name);
@@ -113,7 +113,7 @@ namespace LuaInterface
         public static int set_postCam(IntPtr L)
         {
             MainPostCamera obj = Funcs.GetObj(L, 1) as MainPostCamera;
-            if(((MainPostCamera)obj) == null)
+            if(obj == null)
             {
                 LuaStatic.traceback(L, "nullobj call");
                 LuaDLL.lua_error(L);

@@ -106,7 +106,7 @@ namespace LuaInterface
             }
             float arg1 = 0;
             arg1 = (float)LuaDLL.lua_tonumber(L, 2);
-            UnityEngine.AudioSource res = NGUITools.PlaySound(arg0, (float)arg1);
+            UnityEngine.AudioSource res = NGUITools.PlaySound(arg0, arg1);
             string resType = (res != null) ? res.GetType().Name : String.Empty;
             if (LuaDLL.lua_isstring(L, 3))
             {
@@ -138,7 +138,7 @@ namespace LuaInterface
             arg1 = (float)LuaDLL.lua_tonumber(L, 2);
             float arg2 = 0;
             arg2 = (float)LuaDLL.lua_tonumber(L, 3);
-            UnityEngine.AudioSource res = NGUITools.PlaySound(arg0, (float)arg1, (float)arg2);
+            UnityEngine.AudioSource res = NGUITools.PlaySound(arg0, arg1, arg2);
             string resType = (res != null) ? res.GetType().Name : String.Empty;
             if (LuaDLL.lua_isstring(L, 4))
             {
@@ -971,7 +971,7 @@ namespace LuaInterface
             }
             float arg1 = 0;
             arg1 = (float)LuaDLL.lua_tonumber(L, 2);
-            UnityEngine.Vector3[] res = NGUITools.GetSides(arg0, (float)arg1);
+            UnityEngine.Vector3[] res = NGUITools.GetSides(arg0, arg1);
             int count = 0;
             LuaDLL.lua_newtable(L);
             foreach (UnityEngine.Vector3 temp in res)
@@ -1041,7 +1041,7 @@ namespace LuaInterface
             {
                 arg2 = null;
             }
-            UnityEngine.Vector3[] res = NGUITools.GetSides(arg0, (float)arg1, arg2);
+            UnityEngine.Vector3[] res = NGUITools.GetSides(arg0, arg1, arg2);
             int count = 0;
             LuaDLL.lua_newtable(L);
             foreach (UnityEngine.Vector3 temp in res)
@@ -1094,7 +1094,7 @@ namespace LuaInterface
             }
             float arg1 = 0;
             arg1 = (float)LuaDLL.lua_tonumber(L, 2);
-            UnityEngine.Vector3[] res = NGUITools.GetWorldCorners(arg0, (float)arg1);
+            UnityEngine.Vector3[] res = NGUITools.GetWorldCorners(arg0, arg1);
             int count = 0;
             LuaDLL.lua_newtable(L);
             foreach (UnityEngine.Vector3 temp in res)
@@ -1164,7 +1164,7 @@ namespace LuaInterface
             {
                 arg2 = null;
             }
-            UnityEngine.Vector3[] res = NGUITools.GetWorldCorners(arg0, (float)arg1, arg2);
+            UnityEngine.Vector3[] res = NGUITools.GetWorldCorners(arg0, arg1, arg2);
             int count = 0;
             LuaDLL.lua_newtable(L);
             foreach (UnityEngine.Vector3 temp in res)

@@ -540,7 +540,7 @@ namespace LuaInterface
 			else animation = null;
 			float time = 0;
 			time =  (float)LuaDLL.lua_tonumber(L, 3);
-			ptr.SampleAnimation( animation, (float)time);
+			ptr.SampleAnimation( animation, time);
 			return 0;
 		}
 
@@ -3231,7 +3231,7 @@ namespace LuaInterface
 			arg2 = arg3;
 			float angle = 0;
 			angle =  (float)LuaDLL.lua_tonumber(L, 4);
-			gb.transform.RotateAround(arg0,arg2,(float)angle);
+			gb.transform.RotateAround(arg0,arg2,angle);
 			
 			objs[ptr.ToInt64()] = gb;
 				

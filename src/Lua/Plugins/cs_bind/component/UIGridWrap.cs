@@ -337,7 +337,7 @@ namespace LuaInterface
             }
 
             int index = 0;
-            index = (int)LuaDLL.lua_tointeger(L, 2);
+            index = LuaDLL.lua_tointeger(L, 2);
             Transform gameObjChild = obj.GetChild(index);
 
             string childname = gameObjChild != null ? gameObjChild.GetType().Name : string.Empty;
@@ -590,10 +590,10 @@ namespace LuaInterface
             }
 
             int obj_0 = 0;
-		    obj_0 = (int)LuaDLL.lua_tointeger(L, 2);
+		    obj_0 = LuaDLL.lua_tointeger(L, 2);
             float obj_1 = 0;
 		    obj_1 = (float)LuaDLL.lua_tonumber(L, 3);
-			obj.DragToMakeVisible(obj_0, (float)obj_1);
+			obj.DragToMakeVisible(obj_0, obj_1);
             return 0;
         }
 

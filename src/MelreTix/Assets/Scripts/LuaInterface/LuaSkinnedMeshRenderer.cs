@@ -219,7 +219,7 @@ namespace LuaInterface {
 
 			arg1 = (float)LuaDLL.lua_tonumber(L, 3);
 
-			obj.SetBlendShapeWeight(arg0, (System.Single)arg1);
+			obj.SetBlendShapeWeight(arg0, arg1);
 			return 0;
 		}
 

@@ -396,7 +396,7 @@ namespace LuaInterface
             LuaDLL.lua_newtable(L);
             foreach (var obj in o.layerCullDistances)
             {
-                float tmpobj = (float)obj;
+                float tmpobj = obj;
                 LuaDLL.lua_pushnumber(L, tmpobj);
                 n += 1;
                 LuaDLL.lua_pushnumber(L, n);

@@ -40,7 +40,7 @@ namespace LuaInterface
 			 offset = vectorArg;
 			float amount = 0;
 			amount =(float)LuaDLL.lua_tonumber(L,4);
-			_CGLuaEventShake.Shake(target,offset,(float)amount);
+			_CGLuaEventShake.Shake(target,offset,amount);
 			return 0;
 		}
 

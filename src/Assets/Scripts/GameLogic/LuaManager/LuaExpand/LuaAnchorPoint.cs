@@ -188,7 +188,7 @@ public class LuaAnchorPoint
 		_relative = (float)LuaDLL.lua_tonumber(L, 2);
 		float _absolute = 0f;
 		_absolute = (float)LuaDLL.lua_tonumber(L, 3);
-		o.Set((float)_relative, (float)_absolute);
+		o.Set(_relative, _absolute);
 		return 0;
 	}
 
@@ -214,7 +214,7 @@ public class LuaAnchorPoint
 		_relative = (float)LuaDLL.lua_tonumber(L, 3);
 		float _absolute = 0f;
 		_absolute = (float)LuaDLL.lua_tonumber(L, 4);
-		o.Set(_targetTrans, (float)_relative, (float)_absolute);
+		o.Set(_targetTrans, _relative, _absolute);
 		return 0;
 	}
 
@@ -234,7 +234,7 @@ public class LuaAnchorPoint
 		_abs1 = (float)LuaDLL.lua_tonumber(L, 3);
 		float _abs2 = 0f;
 		_abs2 = (float)LuaDLL.lua_tonumber(L, 4);
-		o.SetToNearest((float)_abs0, (float)_abs1, (float)_abs2);
+		o.SetToNearest(_abs0, _abs1, _abs2);
 		return 0;
 	}
 
@@ -260,7 +260,7 @@ public class LuaAnchorPoint
 		_abs1 = (float)LuaDLL.lua_tonumber(L, 6);
 		float _abs2 = 0f;
 		_abs2 = (float)LuaDLL.lua_tonumber(L, 7);
-		o.SetToNearest((float)_rel0, (float)_rel1, (float)_rel2, (float)_abs0, (float)_abs1, (float)_abs2);
+		o.SetToNearest(_rel0, _rel1, _rel2, _abs0, _abs1, _abs2);
 		return 0;
 	}
 
@@ -284,7 +284,7 @@ public class LuaAnchorPoint
 
 		float _localPosX = 0f;
 		_localPosX = (float)LuaDLL.lua_tonumber(L, 3);
-		o.SetHorizontal(_targetTrans, (float)_localPosX);
+		o.SetHorizontal(_targetTrans, _localPosX);
 		return 0;
 	}
 
@@ -308,7 +308,7 @@ public class LuaAnchorPoint
 
 		float _localPosY = 0f;
 		_localPosY = (float)LuaDLL.lua_tonumber(L, 3);
-		o.SetVertical(_targetTrans, (float)_localPosY);
+		o.SetVertical(_targetTrans, _localPosY);
 		return 0;
 	}
 

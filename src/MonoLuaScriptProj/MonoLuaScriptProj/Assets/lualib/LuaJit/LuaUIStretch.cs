@@ -26,7 +26,7 @@ namespace LuaInterface
             if (_this.uiCamera == null) {
                 LuaStatic.addGameObject2Lua(L, null, string.Empty);
             } else {
-            LuaStatic.addGameObject2Lua(L, (Camera)_this.uiCamera, "Camera");}
+            LuaStatic.addGameObject2Lua(L, _this.uiCamera, "Camera");}
 
             return 1;
         }

@@ -286,7 +286,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;}
 
-            LuaStatic.addGameObject2Lua(L, (UnityEngine.Bounds)_this.mTotalBounds, "Bounds");
+            LuaStatic.addGameObject2Lua(L, _this.mTotalBounds, "Bounds");
 
             return 1;
         }

@@ -363,7 +363,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			obj.priority = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.priority = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -459,7 +459,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			obj.timeSamples = (int)LuaDLL.lua_tointeger(L, 2);
+			obj.timeSamples = LuaDLL.lua_tointeger(L, 2);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -615,7 +615,7 @@ namespace LuaInterface
 			}
 			float arg0=0.0f;
 			arg0=(float)LuaDLL.lua_tonumber(L,2);
-			obj.PlayDelayed((float)arg0);
+			obj.PlayDelayed(arg0);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -635,7 +635,7 @@ namespace LuaInterface
 			
 			float arg1=0.0f;
 			arg1=(float)LuaDLL.lua_tonumber(L,3);
-			obj.PlayOneShot(arg0,(float)arg1);
+			obj.PlayOneShot(arg0,arg1);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -648,8 +648,8 @@ namespace LuaInterface
 				return 1;
 			}
 			double arg0=0;
-			arg0=(double)LuaDLL.lua_tonumber(L,2);
-			obj.PlayScheduled((double)arg0);
+			arg0=LuaDLL.lua_tonumber(L,2);
+			obj.PlayScheduled(arg0);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -662,8 +662,8 @@ namespace LuaInterface
 				return 1;
 			}
 			double arg0=0;
-			arg0=(double)LuaDLL.lua_tonumber(L,2);
-			obj.SetScheduledEndTime((double)arg0);
+			arg0=LuaDLL.lua_tonumber(L,2);
+			obj.SetScheduledEndTime(arg0);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -676,8 +676,8 @@ namespace LuaInterface
 				return 1;
 			}
 			double arg0=0;
-			arg0=(double)LuaDLL.lua_tonumber(L,2);
-			obj.SetScheduledStartTime((double)arg0);
+			arg0=LuaDLL.lua_tonumber(L,2);
+			obj.SetScheduledStartTime(arg0);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]
@@ -706,7 +706,7 @@ namespace LuaInterface
 			arg1=temp1;
 			float arg2=0.0f;
 			arg2=(float)LuaDLL.lua_tonumber(L,3);
-			UnityEngine.AudioSource.PlayClipAtPoint(arg0,arg1,(float)arg2);
+			UnityEngine.AudioSource.PlayClipAtPoint(arg0,arg1,arg2);
 			return 0;
 		}
 [MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -362,7 +362,7 @@ public class LuaOctetsStream
 			return 1;
 		}
 		int arg0 = 0;
-		arg0 = (int)LuaDLL.lua_tointeger (L, 2);
+		arg0 = LuaDLL.lua_tointeger (L, 2);
 		self.marshal_int (arg0);
 		return 0;
 	}
@@ -399,7 +399,7 @@ public class LuaOctetsStream
 		}
 		float arg0 = 0;
 		arg0 = (float)LuaDLL.lua_tonumber (L, 2);
-		self.marshal_float ((float)arg0);
+		self.marshal_float (arg0);
 		return 0;
 	}
 	
@@ -416,8 +416,8 @@ public class LuaOctetsStream
 			return 1;
 		}
 		double arg0 = 0;
-		arg0 = (double)LuaDLL.lua_tonumber (L, 2);
-		self.marshal_double ((double)arg0);
+		arg0 = LuaDLL.lua_tonumber (L, 2);
+		self.marshal_double (arg0);
 		return 0;
 	}
 	
@@ -483,7 +483,7 @@ public class LuaOctetsStream
 			return 1;
 		}
 		int arg0 = 0;
-		arg0 = (int)LuaDLL.lua_tointeger (L, 2);
+		arg0 = LuaDLL.lua_tointeger (L, 2);
 		LANRAREL.Common.OctetsStream result = self.compact_sint32 (arg0);
 		string className = (result == null) ? string.Empty : result.GetType ().Name;
 		if (LuaDLL.lua_isstring (L, 3)) {

@@ -31,7 +31,7 @@ public class LuaECSubObjSkill
 			LuaStatic.traceback(L,"nullobj call");LuaDLL.lua_error(L);return 1;
 		}
 		
-		obj.ID=(Int32)LuaDLL.lua_tointeger(L,2);
+		obj.ID=LuaDLL.lua_tointeger(L,2);
 		return 0;
 	}
 	//(index to src transform)get PerformList

@@ -27,7 +27,7 @@ public class LuaResolution
 	public static int set_height(IntPtr L)
 	{
         UnityEngine.Resolution arg0 = (UnityEngine.Resolution)Funcs.GetObj(L, 1);
-        arg0.height = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+        arg0.height = LuaDLL.lua_tointeger(L, 2);
         IntPtr ptr = LuaDLL.lua_touserdata(L, 1);
         objs[ptr.ToInt64()] = arg0;
         return 0;
@@ -45,7 +45,7 @@ public class LuaResolution
 	public static int set_width(IntPtr L)
 	{
         UnityEngine.Resolution arg0 = (UnityEngine.Resolution)Funcs.GetObj(L, 1);
-        arg0.width = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+        arg0.width = LuaDLL.lua_tointeger(L, 2);
         IntPtr ptr = LuaDLL.lua_touserdata(L, 1);
         objs[ptr.ToInt64()] = arg0;
         return 0;
@@ -61,7 +61,7 @@ public class LuaResolution
 	public static int set_refreshRate(IntPtr L)
 	{
         UnityEngine.Resolution arg0 = (UnityEngine.Resolution)Funcs.GetObj(L, 1);
-        arg0.refreshRate = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+        arg0.refreshRate = LuaDLL.lua_tointeger(L, 2);
         IntPtr ptr = LuaDLL.lua_touserdata(L, 1);
         objs[ptr.ToInt64()] = arg0;
         return 0;

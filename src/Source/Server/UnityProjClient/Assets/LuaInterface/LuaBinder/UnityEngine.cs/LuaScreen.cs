@@ -25,7 +25,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_autorotateToLandscapeLeft(IntPtr L)
 	{
-        UnityEngine.Screen.autorotateToLandscapeLeft = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.autorotateToLandscapeLeft = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -41,7 +41,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_autorotateToLandscapeRight(IntPtr L)
 	{
-        UnityEngine.Screen.autorotateToLandscapeRight = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.autorotateToLandscapeRight = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -57,7 +57,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_autorotateToPortrait(IntPtr L)
 	{
-        UnityEngine.Screen.autorotateToPortrait = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.autorotateToPortrait = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -73,7 +73,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_autorotateToPortraitUpsideDown(IntPtr L)
 	{
-        UnityEngine.Screen.autorotateToPortraitUpsideDown = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.autorotateToPortraitUpsideDown = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -105,7 +105,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_fullScreen(IntPtr L)
 	{
-        UnityEngine.Screen.fullScreen = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.fullScreen = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -129,7 +129,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_lockCursor(IntPtr L)
 	{
-        UnityEngine.Screen.lockCursor = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.lockCursor = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -179,7 +179,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_showCursor(IntPtr L)
 	{
-        UnityEngine.Screen.showCursor = (System.Boolean)LuaDLL.lua_toboolean(L, 1);
+        UnityEngine.Screen.showCursor = LuaDLL.lua_toboolean(L, 1);
         return 0;
 	}
     
@@ -195,7 +195,7 @@ public class LuaScreen
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	public static int set_sleepTimeout(IntPtr L)
 	{
-        UnityEngine.Screen.sleepTimeout = (System.Int32)LuaDLL.lua_tointeger(L, 1);
+        UnityEngine.Screen.sleepTimeout = LuaDLL.lua_tointeger(L, 1);
         return 0;
 	}
     
@@ -212,13 +212,13 @@ public class LuaScreen
 	public static int SetResolution(IntPtr L)
 	{
         System.Int32 arg0 = 0;
-            arg0 = (System.Int32)LuaDLL.lua_tointeger(L, 1);
+            arg0 = LuaDLL.lua_tointeger(L, 1);
         System.Int32 arg1 = 0;
-            arg1 = (System.Int32)LuaDLL.lua_tointeger(L, 2);
+            arg1 = LuaDLL.lua_tointeger(L, 2);
         System.Boolean arg2 = false;
-            arg2 = (System.Boolean)LuaDLL.lua_toboolean(L, 3);
+            arg2 = LuaDLL.lua_toboolean(L, 3);
         System.Int32 arg3 = 0;
-            arg3 = (System.Int32)LuaDLL.lua_tointeger(L, 4);
+            arg3 = LuaDLL.lua_tointeger(L, 4);
         UnityEngine.Screen.SetResolution(arg0,arg1,arg2,arg3);
         return 0;
 	}

@@ -267,7 +267,7 @@ namespace LuaInterface
 			childIndex = LuaDLL.lua_tointeger(L, 2);
 			System.Single strength = 0;
 			strength = (System.Single)LuaDLL.lua_tonumber(L, 3);
-            obj.DragToMakeVisible(childIndex, (float)strength);
+            obj.DragToMakeVisible(childIndex, strength);
             return 0;
         }
         [MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -65,7 +65,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			o.texWidth = (int)LuaDLL.lua_tointeger(L,2);
+			o.texWidth = LuaDLL.lua_tointeger(L,2);
 			return 0;
 		}
 
@@ -93,7 +93,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			o.texHeight = (int)LuaDLL.lua_tointeger(L,2);
+			o.texHeight = LuaDLL.lua_tointeger(L,2);
 			return 0;
 		}
 
@@ -346,7 +346,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			o.size = (int)LuaDLL.lua_tointeger(L,2);
+			o.size = LuaDLL.lua_tointeger(L,2);
 			return 0;
 		}
 
@@ -374,7 +374,7 @@ namespace LuaInterface
 				LuaDLL.lua_error(L);
 				return 1;
 			}
-			o.defaultSize = (int)LuaDLL.lua_tointeger(L,2);
+			o.defaultSize = LuaDLL.lua_tointeger(L,2);
 			return 0;
 		}
 
@@ -546,9 +546,9 @@ namespace LuaInterface
 			string arg0 = null;
 			arg0 = LuaDLL.lua_tostring(L,2);
 			int arg1 = 0;
-			arg1 = (int)LuaDLL.lua_tointeger(L,3);
+			arg1 = LuaDLL.lua_tointeger(L,3);
 			int arg2 = 0;
-			arg2 = (int)LuaDLL.lua_tointeger(L,4);
+			arg2 = LuaDLL.lua_tointeger(L,4);
 			BMSymbol pret = o.MatchSymbol(arg0,arg1,arg2);
 			string type = pret==null?string.Empty:pret.GetType().Name;
 			if(LuaDLL.lua_isstring(L,5))
