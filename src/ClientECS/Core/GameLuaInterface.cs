@@ -55,7 +55,7 @@ public partial class GameLuaInterface
 		else
 		{
 			string path = "prot_static.csv";
-			FileStream stream = new FileStream(path, FileMode.OpenOrCreate);
+			FileStream stream = new FileStream(path, FileMode.Create);
 			StreamWriter writer = new StreamWriter(stream);
 			Debug.Log("======= Protocol Statistic Start=======");
 			foreach (KeyValuePair<int, int> entry in protocols)
