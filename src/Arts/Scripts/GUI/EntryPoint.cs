@@ -426,7 +426,7 @@ public class EntryPoint : MonoBehaviour
                 IsPlayingMovie = false;
                 PauseOnceAfterPlayMovie = false;
             }
-            return IsPlayingMovie && PauseOnceAfterPlayMovie;
+            return ret;
         }
         else
         {
