@@ -1,4 +1,4 @@
-// Stand-in for the HTML Engine text library (parts of it sit in src/___HTML-Engine and src/HtmlEngine): PoolableObject and Reader.
+// Stand-in for the HTML Engine text library (parts of it sit in src/HtmlEngine): PoolableObject and Reader.
 namespace HTMLEngine
 {
     internal abstract class PoolableObject

@@ -1,4 +1,4 @@
-// Stand-in for the PegNet parsing library (its interfaces sit in src/Map_mySDK/MapPathPat): Pattern and Substring.
+// Stand-in for the PegNet parsing library (its interfaces sit in src/PegNet): Pattern and Substring.
 namespace PegNet
 {
     public class Pattern
