@@ -49,18 +49,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            byte result;
-            try
-            {
-                result = t_Lua.ReadByte();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadByte();
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -75,18 +64,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            double result;
-            try
-            {
-                result = t_Lua.ReadDouble();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadDouble();
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -101,18 +79,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            short result;
-            try
-            {
-                result = t_Lua.ReadInt16();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadInt16();
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -127,18 +94,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            int result;
-            try
-            {
-                result = t_Lua.ReadInt32();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadInt32();
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -153,18 +109,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            sbyte result;
-            try
-            {
-                result = t_Lua.ReadSByte();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadSByte();
             LuaDLL.lua_pushinteger(L, result);
             return 1;
         }
@@ -179,18 +124,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            float result;
-            try
-            {
-                result = t_Lua.ReadSingle();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadSingle();
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -205,18 +139,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            ushort result;
-            try
-            {
-                result = t_Lua.ReadUInt16();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadUInt16();
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
@@ -231,18 +154,7 @@ namespace LuaInterface
                 LuaDLL.lua_error(L);
                 return 1;
             }
-            uint result;
-            try
-            {
-                result = t_Lua.ReadUInt32();
-            }
-            catch (System.Exception e)
-            {
-                string extraInfo = e.ToString();
-                LuaStatic.traceback(L, extraInfo);
-                LuaDLL.lua_error(L);
-                return 1;
-            }
+            var result = t_Lua.ReadUInt32();
             LuaDLL.lua_pushnumber(L, result);
             return 1;
         }
