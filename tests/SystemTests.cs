@@ -36,6 +36,16 @@ public class SystemTests
             Assert.Equal(new object[] { "join 1 guild", "quit 6 guild", 3.0 }, r);
             Assert.Empty(engine.Rooms);
             Assert.False(engine.MicOpen);
+
+            // with no join handler, a quit asked for while joining is done once: the next join stays
+            Assert.Equal(new object[] { 0.0, 17.0 }, lua.Run("return GVoice.AnchorJoinRoom('guild'), GVoice.QuitRoom()"));
+            for (int i = 0; i < 20; ++i)
+                FrameDriver.Step();
+            Assert.Empty(engine.Rooms);
+            Assert.Equal(0.0, lua.Run("return GVoice.AnchorJoinRoom('team')")[0]);
+            for (int i = 0; i < 20; ++i)
+                FrameDriver.Step();
+            Assert.True(engine.Rooms.ContainsKey("team"));
         }
     }
 

@@ -477,9 +477,9 @@ public static class GVoice
 			{
 				m_state = m_joinParam.state;
 				TryDoNextAction();
+				m_quitAfterJoin = false;
 				if (m_JoinHandler != null)
 				{
-					m_quitAfterJoin = false;
 					m_JoinHandler(m_joinParam.code, m_joinParam.roomName, m_joinParam.memberId);
 					m_joinParam.Reset();
 				}
